@@ -1,0 +1,37 @@
+using System;
+using System.ComponentModel;
+
+namespace CefSharp.Wpf.Example.Helpers
+{
+	public static class PropertyChangedPropagator
+	{
+		/// <summary>
+		/// Returns a handler that raises dependantPropertyName whenever sourcePropertyName changes.
+		/// Changes to other properties are ignored.
+		/// </summary>
+		public static PropertyChangedEventHandler Create(string sourcePropertyName, string dependantPropertyName, Action<string> raisePropertyChanged)
+		{
+			var infiniteRecursionDetected = false;
+			return new PropertyChangedEventHandler(
+				(sender, args) =>
+				{
+					try
+					{
+						if (args.PropertyName != sourcePropertyName)
+							return;
+						// The flag is set only while the dependant is being raised. If that raise
+						// re-enters this handler for the source property, it throws instead of
+						// looping forever.
+						if (infiniteRecursionDetected)
+							throw new InvalidOperationException("Infinite recursion detected");
+						infiniteRecursionDetected = true;
+						raisePropertyChanged(dependantPropertyName);
+					}
+					finally
+					{
+						infiniteRecursionDetected = false;
+					}
+				});
+		}
+	}
+}

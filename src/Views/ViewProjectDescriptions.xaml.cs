@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace CefSharp.Wpf.Example.Views
+{
+    public partial class ViewProjectDescriptions : UserControl
+    {
+        /// <summary>
+        /// No logic here; the panel is built entirely from its markup.
+        /// </summary>
+        public ViewProjectDescriptions()
+        {
+            InitializeComponent();
+        }
+    }
+}
