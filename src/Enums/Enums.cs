@@ -117,6 +117,16 @@ namespace CefSharp.Wpf.Example.Enums
       Useless,
     }
 
+    /// <summary>
+    /// Editions, the index of AppName.AppTypeNames.
+    /// </summary>
+    public enum AppTypeId
+    {
+      standard,
+      growth,
+      professional,
+    }
+
     internal enum MelverenAction
     {
       FIRST_RUN_FREE_VERSION,
@@ -133,6 +143,15 @@ namespace CefSharp.Wpf.Example.Enums
       RandomWithWeight,
       Sequential,
       SequentialOnce,
+    }
+
+    /// <summary>
+    /// The selection methods SelectionItemMethodManager knows, with SelectionItemMethodId values.
+    /// </summary>
+    public enum SelectionItemMethod : long
+    {
+      RANDOM = SelectionItemMethodId.Random,
+      BY_SORT_USAGE = SelectionItemMethodId.Sequential,
     }
 
     public enum ServerReportSendStatus

@@ -1,10 +1,19 @@
 using System;
 using System.ComponentModel;
+using System.Linq.Expressions;
 
 namespace CefSharp.Wpf.Example.Helpers
 {
 	public static class PropertyChangedPropagator
 	{
+		/// <summary>
+		/// The same, with both properties named by expressions such as () => Item.Name.
+		/// </summary>
+		public static PropertyChangedEventHandler Create<TSource, TDependant>(Expression<Func<TSource>> sourceProperty, Expression<Func<TDependant>> dependantProperty, Action<string> raisePropertyChanged)
+		{
+			return Create(((MemberExpression)sourceProperty.Body).Member.Name, ((MemberExpression)dependantProperty.Body).Member.Name, raisePropertyChanged);
+		}
+
 		/// <summary>
 		/// Returns a handler that raises dependantPropertyName whenever sourcePropertyName changes.
 		/// Changes to other properties are ignored.

@@ -45,7 +45,7 @@ namespace CefSharp.Wpf.Example.Helpers
             // and no counts are set.
             this.IsNewVersion
             (
-                onVersionIsNewer: () =>
+                onlyAddNewData: () =>
                 {
                     // Links this update record to the parent update so category imports are
                     // grouped under it.
@@ -62,7 +62,7 @@ namespace CefSharp.Wpf.Example.Helpers
                     _curentDataDatabaseUpdate.UpdatedRecordsCount = updatedRecordsCount;
                     _curentDataDatabaseUpdate.TotalRecordsCount = totalRecordsCount;
                 },
-                onVersionIsNotNewer: () => { },
+                updateData: () => { },
                 settingsInfoJson: settingsInfoJson);
         }
 

@@ -45,7 +45,7 @@ namespace CefSharp.Wpf.Example.Helpers
             
             this.IsNewVersion
             (
-                onVersionIsNewer: () =>
+                onlyAddNewData: () =>
                 {
                     _curentDataDatabaseUpdate.ParentDataDatabaseUpdateId = parentDataDatabaseUpdateId;
 
@@ -64,7 +64,7 @@ namespace CefSharp.Wpf.Example.Helpers
                     _curentDataDatabaseUpdate.UpdatedRecordsCount = updatedRecordsCount;
                     _curentDataDatabaseUpdate.TotalRecordsCount = totalRecordsCount;
                 },
-                onVersionIsNotNewer: () => { },
+                updateData: () => { },
                 settingsInfoJson: settingsInfoJson);
         }
 

@@ -43,7 +43,7 @@ namespace CefSharp.Wpf.Example.Helpers
 
             this.IsNewVersion
             (
-                onVersionIsNewer: () =>
+                onlyAddNewData: () =>
                 {
                     _curentDataDatabaseUpdate.ParentDataDatabaseUpdateId = parentDataDatabaseUpdateId;
 
@@ -62,7 +62,7 @@ namespace CefSharp.Wpf.Example.Helpers
                     _curentDataDatabaseUpdate.UpdatedRecordsCount = updatedRecordsCount;
                     _curentDataDatabaseUpdate.TotalRecordsCount = totalRecordsCount;
                 },
-                onVersionIsNotNewer: () => { },
+                updateData: () => { },
                 settingsInfoJson: settingsInfoJson);
         }
 

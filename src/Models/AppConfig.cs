@@ -1,5 +1,6 @@
+using System.Configuration;
 using System.Globalization;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace CefSharp.Wpf.Example.Models
 {
@@ -12,6 +13,11 @@ namespace CefSharp.Wpf.Example.Models
         /// Used only inside the constructor.
         /// </summary>
         private readonly IDataService _dataService;
+
+        /// <summary>
+        /// The maker's web site, from the program's settings; a test may point it elsewhere.
+        /// </summary>
+        public static string MistrzPozycjonowaniaWwwMainUrl { get; set; } = ConfigurationManager.AppSettings["MistrzPozycjonowaniaWwwMainUrl"];
 
         /// <summary>
         /// User

@@ -35,6 +35,10 @@ namespace CefSharp.Wpf.Example.Models
             get; set;
         }
         public static bool IsNoLogo { get; }
+        public static string ApplicationVersion => Version;
+        public static string ApplicationName => "SEO Browser";
+        public static string ApplicationWebsiteUrl => AppConfig.MistrzPozycjonowaniaWwwMainUrl;
+        public static string ApplicationUngradeInfoUrl => AppUrl.GetUrlUpgradeInfoWithParams();
 
         static AppVer()
         {

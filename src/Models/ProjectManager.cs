@@ -11,7 +11,6 @@ using CefSharp.Wpf.Example.Enums;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using CefSharp.Wpf.Example.Helpers;
-using CefSharp.Wpf.Example.ViewModel;
 
 namespace CefSharp.Wpf.Example.Models
 {

@@ -8,7 +8,7 @@ using System.Collections.ObjectModel;
 using CefSharp.Wpf.Example.Enums;
 using System.Linq;
 using CefSharp.Wpf.Example.Helpers;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using CefSharp.Wpf.Example.MessageInfrastructure;
 using Newtonsoft.Json;
@@ -440,8 +440,8 @@ namespace CefSharp.Wpf.Example.Models
                         SitesListsByStatus[projectSiteStatusId],
                         siteVisualListSymbol,
                         projectSiteStatusId,
-                        ChangeSiteAtProjectStatus: MoveSiteToOtherList,
-                        ChangeSiteIsBrokenStatus: ChangeSiteIsBrokenList
+                        functionMoveSiteToOtherList: MoveSiteToOtherList,
+                        functionChangeSiteIsBrokenList: ChangeSiteIsBrokenList
                         ));
             }
 

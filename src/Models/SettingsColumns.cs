@@ -4,9 +4,8 @@ using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using System.Collections.Generic;
 using CefSharp.Wpf.Example.Enums;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
-using CefSharp.Wpf.Example.Messages;
 using Action = System.Action;
 using CefSharp.Wpf.Example.Helpers;
 
@@ -131,7 +130,7 @@ namespace CefSharp.Wpf.Example.Models
             SiteColVisibility siteColVisibility = SitesColVisibilities[siteVisualListSymbol];
 
             // All boolean properties become false, not only column flags.
-            ObjectTools.SetAllBooleanProperties(siteColVisibility, isVisible: false);
+            ObjectTools.SetAllBooleanProperties(siteColVisibility, newValue: false);
             RaisePropertyChanged("ColVisibility");
             RaisePropertyChanged("SitesColVisibilities");
 

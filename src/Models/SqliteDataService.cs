@@ -1,6 +1,7 @@
 using CefSharp.Wpf.Example.Extensions;
+using CefSharp.Wpf.Example.Enums;
 using CefSharp.Wpf.Example.Helpers;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using System;
 using System.Data.SQLite;
@@ -411,6 +412,59 @@ namespace CefSharp.Wpf.Example.Models
             return Sites;
         }
 
+        /// <summary>
+        /// The project's sites with that status. A broken site leaves every status list but Added.
+        /// </summary>
+        public ObservableCollection<SiteAtProject> GetSitesAtProject(Project Prj, long projectSiteStatusId)
+        {
+            var qry = from ps in context.ProjectSites
+                      join site in context.Sites on ps.SiteId equals site.SiteId
+                      join pss in context.ProjectSiteStatuses on ps.ProjectSiteStatusId equals pss.ProjectSiteStatusId
+                      where ps.ProjectId == Prj.ProjectId && ps.ProjectSiteStatusId == projectSiteStatusId
+                            && (site.IsBroken != true || projectSiteStatusId == (long)ProjectSiteStatusId.Added)
+                      orderby site.SiteId
+                      select new { site, ps, pss };
+
+            return new ObservableCollection<SiteAtProject>(qry.AsEnumerable()
+                .Select(x => new SiteAtProject { Site = x.site, ProjectSite = x.ps, ProjectSiteStatus = x.pss }));
+        }
+
+        /// <summary>
+        /// The broken sites the project has a status for, and those of the free edition's sites it
+        /// has none for.
+        /// </summary>
+        public ObservableCollection<SiteAtProject> GetSitesBrokenAtProject(Project Prj)
+        {
+            var freeSiteIds = context.Sites.Where(site => site.IsAvailableInFreeApp == true)
+                .OrderBy(site => site.SiteId)
+                .Take(AppVer.SitesCountAvailableInFreeVersion)
+                .Select(site => site.SiteId);
+
+            var qry = from site in context.Sites
+                      join ps in context.ProjectSites.Where(p => p.ProjectId == Prj.ProjectId) on site.SiteId equals ps.SiteId into projectSites
+                      from ps in projectSites.DefaultIfEmpty()
+                      where site.IsBroken == true && (ps != null || freeSiteIds.Contains(site.SiteId))
+                      orderby site.SiteId
+                      select new { site, ps };
+
+            return new ObservableCollection<SiteAtProject>(qry.AsEnumerable()
+                .Select(x => new SiteAtProject { Site = x.site, ProjectSite = x.ps }));
+        }
+
+        /// <summary>
+        /// The site with the project's status for it; ProjectSite stays null while it has none.
+        /// </summary>
+        public SiteAtProject GetSiteAtProject(Site site, Project project)
+        {
+            ProjectSite projectSite = context.ProjectSites.FirstOrDefault(ps => ps.ProjectId == project.ProjectId && ps.SiteId == site.SiteId);
+            return new SiteAtProject
+            {
+                Site = site,
+                ProjectSite = projectSite,
+                ProjectSiteStatus = projectSite == null ? null : context.ProjectSiteStatuses.FirstOrDefault(pss => pss.ProjectSiteStatusId == projectSite.ProjectSiteStatusId)
+            };
+        }
+
         public Site GetSite(long siteId)
         {
             return context.Sites.Where(p => p.SiteId == siteId).SingleOrDefault();
@@ -579,6 +633,20 @@ namespace CefSharp.Wpf.Example.Models
             }           
         }
 
+
+        /// <summary>
+        /// The user's own column visibility for that list; null while none is stored.
+        /// </summary>
+        public SiteColVisibility GetSiteColVisibilityForUser(User user, string siteVisualListSymbol)
+        {
+            var query = from scv in context.SiteColVisibilities
+                        join scvu in context.SiteColVisibilityUsers on scv.SiteColVisibilityId equals scvu.SiteColVisibilityId
+                        join svl in context.SiteVisualLists on scvu.SiteVisualListId equals svl.SiteVisualListId
+                        where scvu.UserId == user.UserId && svl.Symbol == siteVisualListSymbol
+                        select scv;
+
+            return query.FirstOrDefault();
+        }
 
     public IQueryable<SiteVisualList> GetSiteVisualLists()
         {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CefSharp.Wpf.Example.Enums;
 using GalaSoft.MvvmLight;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace CefSharp.Wpf.Example.Models
 {

@@ -18,7 +18,7 @@ using CefSharp.Wpf.Example.Models;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 
 namespace CefSharp.Wpf.Example.ViewModels

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 using CefSharp.Wpf.Example.Helpers;
 using CefSharp.Wpf.Example.MessageInfrastructure;

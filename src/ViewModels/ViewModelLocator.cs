@@ -15,7 +15,7 @@
 using CefSharp.Wpf.Example.Models;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace CefSharp.Wpf.Example.ViewModels
 {

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Data;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace CefSharp.Wpf.Example.ViewModels
 {
@@ -410,7 +410,7 @@ namespace CefSharp.Wpf.Example.ViewModels
 
             _settings = new Settings();
 
-            SiteTypesItemsManager = new ListItemsManager<SiteType>(SiteTypes);
+            SiteTypesItemsManager = new ListItemsManager<SiteType>(SiteTypes, null, null, null);
             SiteTypesItemsManager.OnAfterChangeSelectedItemCommand = (oldSelectedItem, newSelectedItem) =>
             {
                 GetFormFieldGroups(newSelectedItem);

@@ -11,7 +11,7 @@ using CefSharp.Wpf.Example.Views;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using CefSharp.Wpf.Example.MessageInfrastructure;
 
 namespace CefSharp.Wpf.Example.ViewModels
@@ -459,7 +459,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             // The list is cleared before reloading, and every script starts unselected.
             Scripts.Clear();
 
-            List<string> results = _dataService.GetScripts();
+            ObservableCollection<string> results = _dataService.GetScripts();
             foreach (var item in results)
             {
                 Scripts.Add(new CollectionItemBoolString() { IsSelected = false, Description = item });
@@ -474,7 +474,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             // The list is cleared before reloading, and every theme starts unselected.
             Themes.Clear();
 
-            List<string> results = _dataService.GetThemes();
+            ObservableCollection<string> results = _dataService.GetThemes();
             foreach (var item in results)
             {
                 Themes.Add(new CollectionItemBoolString() { IsSelected = false, Description = item });

@@ -10,7 +10,7 @@ using CefSharp.Wpf.Example.Models;
 using CefSharp.Wpf.Example.Views;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace CefSharp.Wpf.Example.ViewModels
 {

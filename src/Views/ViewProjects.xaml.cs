@@ -1,10 +1,6 @@
 using CefSharp.Wpf.Example.Views.DialogBoxes;
 using System.Windows;
 using System.Windows.Controls;
-using wellavio.Entities.Models;
-using wellavio.Services.ProjectCategory;
-using wellavio.Services.ProjectDescription;
-using wellavio.Services.Project;
 
 namespace CefSharp.Wpf.Example.Views
 {

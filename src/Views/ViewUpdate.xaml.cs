@@ -1,9 +1,6 @@
 using CefSharp.Wpf.Example.Views.DialogBoxes;
 using System.Windows;
 using System.Windows.Controls;
-using wellavio.Services.Project;
-using wellavio.Entities.Models;
-using wellavio.Entities.DAL;
 
 namespace CefSharp.Wpf.Example.Views
 {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace Wellavio.Server.Model.ModelParts.Project
+namespace CefSharp.Wpf.Example.Models
 {
     /// <summary>
     /// Each setter returns early when the value is unchanged, so PropertyChanged fires only on a

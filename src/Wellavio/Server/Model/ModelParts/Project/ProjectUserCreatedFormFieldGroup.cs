@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-namespace Wellavio.Server.Model.ModelParts.Project
+namespace CefSharp.Wpf.Example.Models
 {
     /// <summary>
     /// Group of user-made alternative texts for one form field group. Unlike ProjectAddress,

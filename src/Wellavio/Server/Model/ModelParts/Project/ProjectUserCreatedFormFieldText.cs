@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace Wellavio.Server.Model.ModelParts.Project
+namespace CefSharp.Wpf.Example.Models
 {
     /// <summary>
     /// One alternative text in a group, with usage statistics. It implements ITextSeletableItem

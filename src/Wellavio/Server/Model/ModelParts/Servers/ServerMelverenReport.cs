@@ -1,6 +1,6 @@
 using System;
 
-namespace Wellavio.Server.Model.ModelParts.Servers
+namespace CefSharp.Wpf.Example.Models
 {
     /// <summary>
     /// Record of a performed action queued for sending. SendDate stays null and SendError holds the

@@ -1,6 +1,6 @@
 using System;
 
-namespace Wellavio.Server.Model.ModelParts.Servers
+namespace CefSharp.Wpf.Example.Models
 {
     /// <summary>
     /// Report about a broken site. The user-set broken and unbroken flags and their dates are

@@ -1,0 +1,82 @@
+// A small stand-in for the CefSharp example handlers and bound objects, not the real example
+// project: the classes the program creates, with the events it listens to. The plain renderer runs
+// no page, so only the program (or a test) calls the methods that raise these events.
+using System;
+
+namespace CefSharp.Example
+{
+    using CefSharp.Wpf.Example.Handlers;
+
+    public class RequestHandler : IRequestHandler
+    {
+    }
+
+    public class MenuHandler : IContextMenuHandler
+    {
+    }
+
+    public class GeolocationHandler : IGeolocationHandler
+    {
+    }
+
+    public class RenderProcessMessageHandler : IRenderProcessMessageHandler
+    {
+    }
+
+    public class BoundObject
+    {
+    }
+
+    public class AsyncBoundObject
+    {
+    }
+
+    public class LifespanHandler : ILifeSpanHandler
+    {
+        public event EventHandler OpenInNewTab;
+
+        /// <summary>
+        /// A popup opens in a new tab instead of a window.
+        /// </summary>
+        public void OnBeforePopup(string targetUrl)
+        {
+            OpenInNewTab?.Invoke(this, new NewTabEventArgs(targetUrl));
+        }
+    }
+
+    public class DownloadHandler : IDownloadHandler
+    {
+        public event EventHandler<DownloadItem> OnBeforeDownloadFired;
+        public event EventHandler<DownloadItem> OnDownloadUpdatedFired;
+
+        public void OnBeforeDownload(DownloadItem downloadItem)
+        {
+            OnBeforeDownloadFired?.Invoke(this, downloadItem);
+        }
+
+        public void OnDownloadUpdated(DownloadItem downloadItem)
+        {
+            OnDownloadUpdatedFired?.Invoke(this, downloadItem);
+        }
+    }
+
+    /// <summary>
+    /// Bound as "boundEvent": the page's scripts report events through RaiseEvent.
+    /// </summary>
+    public class ScriptedMethodsBoundObject
+    {
+        public event Action<string, object> EventArrived;
+
+        public void RaiseEvent(string eventName, object eventData)
+        {
+            EventArrived?.Invoke(eventName, eventData);
+        }
+    }
+}
+
+namespace CefSharp.Example.Handlers
+{
+    public class BrowserProcessHandler : IBrowserProcessHandler
+    {
+    }
+}
