@@ -42,7 +42,7 @@ namespace CefSharp.Wpf.Example.ViewModels {
             () => {
                 VariablesTable.Init(_dataService);
                 AppVer.SiteBuildinDatabase = _dataService.GetLastFinishedDataDatabaseUpdate(10);
-                IsUnlockFormVisible = false;
+                IsUnlockFormVisible = !isValidSavedLiceseKey();
                 sendReportProjects();
                 SplashScreenAnimated.Close();
 
