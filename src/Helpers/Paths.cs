@@ -9,9 +9,10 @@ namespace CefSharp.Wpf.Example.Helpers
 	public static class Paths
 	{
 		/// <summary>
-		/// Paths based on the entry executable's folder point at installed, bundled files.
+		/// Paths based on the entry executable's folder (the program's own folder under a host without one, as a test
+		/// runner) point at installed, bundled files.
 		/// </summary>
-		public static string DirAppLocation { get; } = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+		public static string DirAppLocation { get; } = Path.GetDirectoryName((Assembly.GetEntryAssembly() ?? typeof(Paths).Assembly).Location);
 		/// <summary>
 		/// The shared Documents folder keeps data common to all users of the machine.
 		/// </summary>

@@ -52,7 +52,8 @@ namespace CefSharp.Wpf.Example.Models
                 throw new FileNotFoundException(string.Format("File not found: {0}", dbPath));
             }
 
-            _providerConnectionString = string.Format(@"data source={0};Version=3;password={1};datetime format=UnixEpoch;datetime kind=Utc;foreign keys=True;", dbPath, dbPassword);
+            // No password key: no SQLite build to be had encrypts, and the provider throws on any password= key.
+            _providerConnectionString = string.Format(@"data source={0};Version=3;datetime format=UnixEpoch;datetime kind=Utc;foreign keys=True;", dbPath, dbPassword);
             string entityConnectionString = string.Format(@"metadata = res://*/Models.Sqlite.csdl|res://*/Models.Sqlite.ssdl|res://*/Models.Sqlite.msl;provider=System.Data.SQLite.EF6;provider connection string=""{0}"";", _providerConnectionString);
             context = new dbSqlite(entityConnectionString);
             DbSchemaMigrateToNewestVersion(new DbSchemaUpdates());

@@ -3,6 +3,7 @@ using System.Data.Entity.Infrastructure;
 
 namespace CefSharp.Wpf.Example.Models
 {
+    [DbConfigurationType(typeof(SqliteDbConfiguration))]
     public class dbSqlite : DbContext
     {
         public dbSqlite(string connectionString)

@@ -1,0 +1,48 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using CefSharp.Wpf.Example.Helpers;
+using CefSharp.Wpf.Example.Models;
+using CommonServiceLocator;
+using GalaSoft.MvvmLight.Ioc;
+
+namespace CefSharp.Wpf.Example.Tests
+{
+    /// <summary>
+    /// A fresh program database for a test, registered the way the program's ViewModelLocator does.
+    /// </summary>
+    public static class TestDatabase
+    {
+        /// <summary>
+        /// Deletes the data-folder database, so the new SqliteDataService copies Init/db.s3db and runs
+        /// the schema; registers it as IDataService, with an AppConfig, in a reset SimpleIoc.Default.
+        /// </summary>
+        public static SqliteDataService Fresh()
+        {
+            SimpleIoc.Default.Reset();
+            SQLiteConnection.ClearAllPools();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            if (File.Exists(Paths.FileDataBase))
+            {
+                File.Delete(Paths.FileDataBase);
+            }
+            Paths.CreateDirectories();
+
+            var ds = new SqliteDataService();
+            ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
+            SimpleIoc.Default.Register<IDataService>(() => ds);
+            SimpleIoc.Default.Register<AppConfig>(true);
+            return ds;
+        }
+
+        /// <summary>
+        /// Imports the shipped Init sites and settings data into the database.
+        /// </summary>
+        public static void ImportBundledData(SqliteDataService ds)
+        {
+            // filled by the bundled-data work
+            throw new NotImplementedException();
+        }
+    }
+}
