@@ -494,7 +494,9 @@ namespace CefSharp.Wpf.Example.Models
             if (dbSite != null)
             {
                 site.SiteId = dbSite.SiteId;
-                UpdateEntity(site);
+                // The tracked dbSite takes the values: attaching a second Site with its key throws.
+                context.Entry(dbSite).CurrentValues.SetValues(site);
+                context.SaveChanges();
             }
             else
             {
