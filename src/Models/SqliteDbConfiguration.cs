@@ -8,8 +8,7 @@ namespace CefSharp.Wpf.Example.Models
 {
     /// <summary>
     /// Registers the SQLite provider for Entity Framework in code, so the program needs no provider
-    /// entries in its config file. dbSqlite names it (Entity Framework's search of the assembly would
-    /// load the WPF types, which fails under Mono).
+    /// entries in its config file. Entity Framework finds it beside dbSqlite in this assembly.
     /// </summary>
     public class SqliteDbConfiguration : DbConfiguration
     {

@@ -3,7 +3,6 @@ using System.Data.Entity.Infrastructure;
 
 namespace CefSharp.Wpf.Example.Models
 {
-    [DbConfigurationType(typeof(SqliteDbConfiguration))]
     public class dbSqlite : DbContext
     {
         public dbSqlite(string connectionString)
