@@ -145,10 +145,10 @@ namespace CefSharp.Wpf.Example.Helpers {
 		}
 
 		protected void ExtractDataFile() {
-			// A missing zip only shows a message; UnZipToTemp still runs and ZipFile.Read then
-			// fails on the absent path.
+			// A missing zip only shows a message; nothing is extracted.
 			if (File.Exists(_zipDataFilePath) == false) {
 				MessageBox.Show(String.Format(LangTexts.GetTranslateText("LNG_INFO/FILE_NOT_FOUND"), _zipDataFilePath), LangTexts.GetTranslateText("LNG_INFO/ERROR"), MessageBoxButton.OK, MessageBoxImage.Error);
+				return;
 			}
 
 			UnZipToTemp(_zipDataFilePath, _zipExtractDirectory);

@@ -90,7 +90,7 @@ namespace CefSharp.Wpf.Example.Helpers
                 highlightTextGroups.Add(new HighlightTextGroup()
                 {
                     HighlightTextGroupId = highlightTextGroupId,
-                    ext_id_highlight_text_group = highlightTextGroupJson.Value<long>("id_form_field_group"),
+                    ext_id_highlight_text_group = highlightTextGroupJson.Value<long>("id_highlight_text_group"),
                     Color = highlightTextGroupJson.Value<string>("color"),
                     Name = highlightTextGroupJson.Value<string>("name"),
                     LangId = highlightTextGroupJson.Value<long>("id_lang"),

@@ -218,11 +218,8 @@ namespace CefSharp.Wpf.Example.Helpers {
 
 				}
 
-				// Every counted row is reported as new, including rows that were not added, and
-				// nothing is counted as updated.
-				result.DataImportStats.NewRecordsCount = result.DataImportStats.TotalRecordsCount;
-
-				_dataService.AddRecordsBulk(sitesList, "Sites", true);
+				// Only the rows AddRecordsBulk inserted are new; nothing is counted as updated.
+				result.DataImportStats.NewRecordsCount = _dataService.AddRecordsBulk(sitesList, "Sites", true).NewRecordsCount;
 			}
 
 			return result;
