@@ -398,7 +398,7 @@ namespace CefSharp.Wpf.Example.Models
                 .OrderBy(site => site.SiteId)
                 .Take(AppVer.SitesCountAvailableInFreeVersion);
 
-            qry = qry.Where(site => !(context.ProjectSites
+            qry = qry.Where(site => site.IsBroken != true && !(context.ProjectSites
                                 .Where(ps => ps.ProjectId == Prj.ProjectId)
                                 .Select(ps => ps.SiteId)
             .Contains(site.SiteId)));
