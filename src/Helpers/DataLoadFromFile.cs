@@ -2,6 +2,7 @@ using System;
 using Ionic.Zip;
 using Newtonsoft.Json.Linq;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using CefSharp.Wpf.Example.Enums;
 using CefSharp.Wpf.Example.Models;
@@ -92,7 +93,7 @@ namespace CefSharp.Wpf.Example.Helpers {
 		/// </summary>
 		public bool IsNewVersion(Action onlyAddNewData, Action updateData) {
 			if (File.Exists(FileInfoPath) == false) {
-				MessageBox.Show(String.Format(LangTexts.GetTranslateText("LNG_INFO/FILE_NOT_FOUND"), FileInfoPath), LangTexts.GetTranslateText("LNG_INFO/ERROR"), MessageBoxButton.OK, MessageBoxImage.Error);
+				ShowError(String.Format(LangTexts.GetTranslateText("LNG_INFO/FILE_NOT_FOUND"), FileInfoPath), LangTexts.GetTranslateText("LNG_INFO/ERROR"));
 				return false;
 			}
 
@@ -147,7 +148,7 @@ namespace CefSharp.Wpf.Example.Helpers {
 		protected void ExtractDataFile() {
 			// A missing zip only shows a message; nothing is extracted.
 			if (File.Exists(_zipDataFilePath) == false) {
-				MessageBox.Show(String.Format(LangTexts.GetTranslateText("LNG_INFO/FILE_NOT_FOUND"), _zipDataFilePath), LangTexts.GetTranslateText("LNG_INFO/ERROR"), MessageBoxButton.OK, MessageBoxImage.Error);
+				ShowError(String.Format(LangTexts.GetTranslateText("LNG_INFO/FILE_NOT_FOUND"), _zipDataFilePath), LangTexts.GetTranslateText("LNG_INFO/ERROR"));
 				return;
 			}
 
@@ -182,9 +183,16 @@ namespace CefSharp.Wpf.Example.Helpers {
 			// On a bad or null string this shows an error and returns null, so callers must cope
 			// with a null Version.
 			if (Version.TryParse(version, out Version versionTemp) == false) {
-				MessageBox.Show(String.Format(LangTexts.GetTranslateText("LNG_INFO/ERROR_NO"), "2"), LangTexts.GetTranslateText("LNG_UPDATE/APPLICATION"), MessageBoxButton.OK, MessageBoxImage.Error);
+				ShowError(String.Format(LangTexts.GetTranslateText("LNG_INFO/ERROR_NO"), "2"), LangTexts.GetTranslateText("LNG_UPDATE/APPLICATION"));
 			}
 			return versionTemp;
+		}
+
+		// The only place that names a WPF type, so that the loading runs without WPF (the tests
+		// under Mono); not inlined, so WPF is loaded only when an error is shown.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void ShowError(string text, string caption) {
+			MessageBox.Show(text, caption, MessageBoxButton.OK, MessageBoxImage.Error);
 		}
 
 		protected JObject GetJsonObjectFromFile(string filePath) {
