@@ -37,12 +37,13 @@ namespace CefSharp.Wpf.Example.Tests
         }
 
         /// <summary>
-        /// Imports the shipped Init sites and settings data into the database.
+        /// Imports the shipped Init sites and settings data into the database, as the program's start
+        /// does: the settings (ViewSettingsViewModel), then the sites (MainViewModel.initializeApp).
         /// </summary>
         public static void ImportBundledData(SqliteDataService ds)
         {
-            // filled by the bundled-data work
-            throw new NotImplementedException();
+            new SettingsLoadFromFile(ds, ds.AppConfig).Start();
+            new SitesLoadFromFile(ds, ds.AppConfig).Start();
         }
     }
 }
