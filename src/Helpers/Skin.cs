@@ -20,7 +20,9 @@ namespace CefSharp.Wpf.Example.Helpers
     private static string getNextSkinName(string currentSkinName)
     {
       List<string> availableSkins = Skin.GetAvailableSkinNames();
-      return availableSkins[availableSkins.IndexOf(currentSkinName) + 1 == availableSkins.Count ? 0 : availableSkins.IndexOf(currentSkinName) + 1];
+      // The resource names are lower case; the stored name ("SkinLight") is not.
+      int index = availableSkins.FindIndex(p => string.Equals(p, currentSkinName, StringComparison.OrdinalIgnoreCase));
+      return availableSkins[index + 1 == availableSkins.Count ? 0 : index + 1];
     }
 
     public static void Apply(string skinName)

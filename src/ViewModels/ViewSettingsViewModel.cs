@@ -550,6 +550,7 @@ namespace CefSharp.Wpf.Example.ViewModels
 
             FormFieldGroupsItemsManager.OnBeforeAddItemCommand = newItem =>
             {
+                newItem.SiteTypeId = SiteTypesItemsManager.SelectedItem.SiteTypeId;
                 newItem.IsUserCreated = true;
                 newItem.CreateUserId = AppConfig.User.UserId;
                 newItem.CreateDate = DateTime.Now;

@@ -108,7 +108,8 @@ namespace CefSharp.Wpf.Example.ViewModels
             {
                 return _showViewToolsCommand ?? (_showViewToolsCommand = new RelayCommand(() =>
                     {
-                       
+                        window = new ViewTools();
+                        window.ShowDialog();
                     }));
             }
         }
@@ -119,7 +120,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             {
                 return _closeViewCommand ?? (_closeViewCommand = new RelayCommand(() =>
                 {
-                    // Throws if window was never assigned; nothing in this class sets it.
+                    // The window kept by ShowViewToolsCommand.
                     window.Close();
                 }));
             }
@@ -301,7 +302,7 @@ namespace CefSharp.Wpf.Example.ViewModels
 
         public string PathDirAppLocation
         {
-            get { return Paths.DirLocalApplication; }
+            get { return Paths.DirAppLocation; }
         }
 
         public string PathFileDataBase
@@ -363,10 +364,6 @@ namespace CefSharp.Wpf.Example.ViewModels
             }
         }
 
-        /// <summary>
-        /// The data service argument is not stored, so _dataService stays null and both loaders
-        /// above throw if called.
-        /// </summary>
-        public ViewToolsViewModel(IDataService dataService) { }
+        public ViewToolsViewModel(IDataService dataService) { _dataService = dataService; }
     }
 }
