@@ -513,7 +513,7 @@ namespace CefSharp.Wpf.Example.Models
                     {
                         ServerReportSender.Send(new ServerReportSiteIsBroken { 
                             External_id_site = site.ext_id_site, 
-                            UrlUnified = site.Url, 
+                            UrlUnified = site.UrlUnified, 
                             SiteBrokenReasonId = site.SiteBrokenReasonId, 
                             BrokenComment = site.BrokenComment });
                     }

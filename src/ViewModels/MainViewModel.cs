@@ -316,7 +316,7 @@ namespace CefSharp.Wpf.Example.ViewModels {
 
                 var updaterFileUrl = fileUrls.ElementAt(random.Next(countFileUrls)).Trim() + fileName;
 
-                if (!File.Exists(pathUpdaterFile) || fileHash != Crypto.MD5forFile(pathUpdaterFile)) {
+                if (!File.Exists(pathUpdaterFile) || !string.Equals(fileHash.Trim(), Crypto.MD5forFile(pathUpdaterFile), StringComparison.OrdinalIgnoreCase)) {
                     await Download.FileFromUrl(updaterFileUrl, pathUpdaterFile);
                 }
 

@@ -192,7 +192,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                             CefSharp.Wpf.Example.Helpers.ServerReportSender.Send(new CefSharp.Wpf.Example.Models.ServerReportSiteEdit
                             {
                                 External_id_site = SelectedSite.ext_id_site,
-                                UrlUnified = SelectedSite.Url,
+                                UrlUnified = SelectedSite.UrlUnified,
                                 EditedProperties = editedProps
                             });
                         }
