@@ -1,3 +1,4 @@
+using CefSharp.Wpf.Example.Enums;
 using CefSharp.Wpf.Example.Helpers;
 using CefSharp.Wpf.Example.Models;
 using Newtonsoft.Json.Linq;
@@ -166,6 +167,85 @@ namespace CefSharp.Wpf.Example.Tests
             Assert.Equal("ERROR", withoutUrl.ServerReportDataResult.Result);
             Assert.Contains("UrlUnified", withoutUrl.ServerReportDataResult.Message);
             Assert.All(_server.Reports, r => Assert.False(r.IsAccepted));
+        }
+
+        // As MainViewModel.sendReportProjects sends the projects report and stores each project's status.
+        static async Task SendReportProjects(SqliteDataService ds)
+        {
+            var projectsToSend = ds.GetProjectsToSendAsServerReportProjects().ToList();
+            var newValidUrls = projectsToSend.Where(p => Url.IsValid(p.Url)).ToArray();
+            if (newValidUrls.Count() == 0)
+            {
+                return;
+            }
+            var serverReportResult = await ServerReportSender.Send(new ServerReportProjects { Urls = newValidUrls.Select(x => x.Url).Distinct().ToArray() });
+            var serverReportSendStatus = serverReportResult.IsConnectionSuccess ? ServerReportSendStatus.SendedProperly : ServerReportSendStatus.SendedButConnectionError;
+            ds.UpdateEntities(newValidUrls.Select(prj => { prj.ServerReportSendStatus = (int)serverReportSendStatus; return prj; }).ToList());
+        }
+
+        static Project AddProject(SqliteDataService ds, ProjectGroup group, string url, long sendStatus, bool isActive = true)
+        {
+            var project = new Project { ProjectGroupId = group.ProjectGroupId, Url = url, CreateDate = DateTime.Now, IsActive = isActive, IsEnabled = true, ServerReportSendStatus = sendStatus };
+            ds.AddEntity(project);
+            return project;
+        }
+
+        [Fact]
+        public async Task ProjectsReportPostsTheValidUnsentUrlsOnceAndStoresEachProjectsSendStatus()
+        {
+            SqliteDataService ds = TestDatabase.Fresh();
+            var group = new ProjectGroup { Name = "Klienci", IsActive = true, IsEnabled = true, CreateDate = DateTime.Now };
+            ds.AddEntity(group);
+            Project unsent = AddProject(ds, group, "http://www.firma.pl", 0);
+            Project failedBefore = AddProject(ds, group, "http://www.firma.pl", 2);
+            Project invalid = AddProject(ds, group, "firma bez adresu", 0);
+            Project sent = AddProject(ds, group, "http://sklep.pl", 1);
+            Project inactive = AddProject(ds, group, "http://stary.pl", 0, isActive: false);
+            StartServer();
+
+            await SendReportProjects(ds);
+            await SendReportProjects(ds);
+
+            Assert.Equal(new[] { "http://www.firma.pl" }, _server.Reports.Single().Report["Urls"].ToObject<string[]>());
+            var reread = new SqliteDataService();
+            Assert.Equal(new long?[] { 1, 1, 0, 1, 0 }, new[] { unsent, failedBefore, invalid, sent, inactive }.Select(p => reread.GetEntities<Project>(x => x.ProjectId == p.ProjectId).Single().ServerReportSendStatus));
+
+            // With the server down the project is marked with a connection error and sent again later.
+            Project added = AddProject(ds, group, "http://nowa-firma.pl", 0);
+            _server.Dispose();
+            _server = null;
+            await SendReportProjects(ds);
+            reread = new SqliteDataService();
+            Assert.Equal((long)ServerReportSendStatus.SendedButConnectionError, reread.GetEntities<Project>(x => x.ProjectId == added.ProjectId).Single().ServerReportSendStatus);
+            Assert.Contains(reread.GetProjectsToSendAsServerReportProjects(), p => p.ProjectId == added.ProjectId);
+        }
+
+        [Fact]
+        public void InstallSourceReportIsQueuedAtTheFirstStartWithTheSetupFilesId()
+        {
+            SqliteDataService ds = TestDatabase.Fresh();
+            File.WriteAllText(Paths.FileInitializeSetupInfo, "{\"fileName\": \"setup.abc123.exe\"}");
+            try
+            {
+                // As MainViewModel.initializeApp does on the first start (no AppUpdate yet); the
+                // queue is not sent here: its address is outside this machine.
+                var melveren = new Melveren(ds);
+                Assert.Equal("abc123", melveren.MelverenEidep);
+                Assert.Null(ds.GetLastAppUpdate());
+                melveren.AppRun();
+
+                ServerMelverenReport queued = ds.GetServerMelverenReportsToSend().Single();
+                Assert.Equal("abc123", queued.Eidep);
+                Assert.Equal("FIRST_RUN_FREE_VERSION", queued.ActionName);
+                Assert.Equal(AppVer.ApplicationVersion, queued.ActionDetails);
+                Assert.Equal(0L, queued.ServerReportSendStatus);
+            }
+            finally
+            {
+                File.Delete(Paths.FileInitializeSetupInfo);
+            }
+            // The next start, without the setup file, keeps the stored id.
+            Assert.Equal("abc123", new Melveren(new SqliteDataService()).MelverenEidep);
         }
     }
 }
