@@ -371,6 +371,17 @@ namespace CefSharp.Wpf.Example.ViewModels
             get { return _settingsColumns; }
         }
 
+        private ManageSitesListItemsManager<Site> _sitesListItemsManager;
+
+        /// <summary>
+        /// The sites list's column commands (change, show all, hide all) and their SettingsColumns, made when
+        /// the view first binds them (the list manager needs WPF's CollectionViewSource).
+        /// </summary>
+        public ManageSitesListItemsManager<Site> SitesListItemsManager
+        {
+            get { return _sitesListItemsManager ?? (_sitesListItemsManager = new ManageSitesListItemsManager<Site>(_dataService, FilteredSites, SiteVisualListSymbol.MANAGE_LIST, false)); }
+        }
+
 
 
 
