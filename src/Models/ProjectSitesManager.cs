@@ -184,7 +184,7 @@ namespace CefSharp.Wpf.Example.Models
         /// <summary>
         /// Broken is kept as a separate flag from the status. Setting it removes the site from its
         /// status list except Added, so an added site shows in both Added and Broken. Clearing it
-        /// returns the site to ToAdd only when it has no other status.
+        /// takes the site out of Broken and returns it to its status list (Added keeps it).
         /// </summary>
         private void ChangeSiteIsBrokenList(SiteAtProject siteAtProject, bool newIsBrokenStatus)
         {
@@ -211,10 +211,10 @@ namespace CefSharp.Wpf.Example.Models
             }
             else
             {
-                if (actualProjectSiteStatusId == ProjectSiteStatusId.ToAdd)
+                ViewListItemsManager[ProjectSiteStatusId.Broken].SelectedSite = null;
+                SitesListsByStatus[ProjectSiteStatusId.Broken].Remove(siteAtProject);
+                if (actualProjectSiteStatusId != ProjectSiteStatusId.Added)
                 {
-                    ViewListItemsManager[ProjectSiteStatusId.Broken].SelectedSite = null;
-                    SitesListsByStatus[ProjectSiteStatusId.Broken].Remove(siteAtProject);
                     SitesListsByStatus[actualProjectSiteStatusId].Add(siteAtProject);
                 }
 

@@ -172,10 +172,10 @@ namespace CefSharp.Wpf.Example.ViewModels
                                 (be).UpdateSource();
 
                                 // Read after UpdateSource so the report carries the value just
-                                // written; a null value would make ToString throw.
+                                // written; a cleared (null) value is reported as null.
                                 var propertyValue = source.GetType().GetProperty(propertyName).GetValue(source, null);
 
-                                editedProps.Add(propertyName, propertyValue.ToString());
+                                editedProps.Add(propertyName, propertyValue?.ToString());
                             }
 
                             // One save for all pushed values, made only when at least one binding

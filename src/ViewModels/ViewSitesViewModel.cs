@@ -551,6 +551,8 @@ namespace CefSharp.Wpf.Example.ViewModels
                             // next ChangeFilterCommand only acts on a real change made in this
                             // view.
                             ObjectTools.CopyProperties(ActualSitesFilter, BeforeActualSitesFilter); // sync properties
+                            BeforeActualSitesFilter.Scripts = ActualSitesFilter.Scripts.ToList(); // fields, which CopyProperties skips
+                            BeforeActualSitesFilter.Themes = ActualSitesFilter.Themes.ToList();
                             FilterSites(ActualSitesFilter);
                             ActualizeViewFilterMultiselects(ActualSitesFilter);
                             // Returns the now-active filter to the requesting screen through the
@@ -562,6 +564,8 @@ namespace CefSharp.Wpf.Example.ViewModels
                             // brought in line, so ChangeFilterCommand treats the current state as
                             // already applied.
                             ObjectTools.CopyProperties(ActualSitesFilter, BeforeActualSitesFilter); // sync properties
+                            BeforeActualSitesFilter.Scripts = ActualSitesFilter.Scripts.ToList(); // fields, which CopyProperties skips
+                            BeforeActualSitesFilter.Themes = ActualSitesFilter.Themes.ToList();
                             break;
                     }
                 });
