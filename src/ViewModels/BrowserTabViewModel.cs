@@ -838,12 +838,11 @@ namespace CefSharp.Wpf.Example.ViewModels
                     string text = projectTitle.Text;
                     string cssSelector = ActiveHtmlElementInfo.DataElementIdCSSSelector;
                     FillElementContextMenuIsOpen = false;
-                    // The title group is always looked up for site type 1.
                     var formFieldGroup = (
                         from p
                             in TextsToFormFill
                             where (p.Key.ext_id_form_field_group == 1) 
-                            where (p.Key.SiteTypeId == 1) 
+                            where (p.Key.SiteTypeId == CurrentSiteTypeId) 
                             select p.Key).FirstOrDefault();
                     await fillFormElement(
                         cssSelector,
@@ -1051,11 +1050,9 @@ namespace CefSharp.Wpf.Example.ViewModels
                             where (p.Key.FormFieldGroupId == formFieldGroupId)
                             select p.Key).FirstOrDefault();
 
-                        // formFieldGroup is passed as null, so the record's UsedFormFieldGroup
-                        // ends up null while the group id still goes to the page.
                         await fillFormElement(cssSelector,
                             isFilledByUser: true,
-                            formFieldGroup: null,
+                            formFieldGroup: formFieldGroup,
                             formFieldGroupId: formFieldGroup.FormFieldGroupId,
                             textInfo: Tuple.Create<ITextSeletableItem, string>(projectUserCreatedFormFieldText, text));
                     }
@@ -1399,9 +1396,9 @@ namespace CefSharp.Wpf.Example.ViewModels
             if(UserSettings.Setting.HighlightProjectCategories == true)
             {
                 string color = UserSettings.Setting.ProjectCategoriesHighlightColor;
-                // Reads the field rather than the property, so no category request is sent from
-                // here. A null list is skipped by executeMarkTextJsCustomScript.
-                executeMarkTextJsCustomScript(color, _projectCategoriesToHighlight);
+                // The property asks the project for its categories when none are cached. A null
+                // list is skipped by executeMarkTextJsCustomScript.
+                executeMarkTextJsCustomScript(color, ProjectCategoriesToHighlight);
             }
         }
 
@@ -1496,6 +1493,14 @@ namespace CefSharp.Wpf.Example.ViewModels
                 }
             }
         }
+        /// <summary>
+        /// The current site's type, or 1 when no site is open.
+        /// </summary>
+        private long? CurrentSiteTypeId
+        {
+            get { return ((CurrentSiteAtProject != null) && (CurrentSiteAtProject.Site != null)) ? CurrentSiteAtProject.Site.SiteTypeId : 1; }
+        }
+
         private string GetFormFieldGroupSelector
             (FormFieldGroup formFieldGroup)
         {
@@ -1509,10 +1514,11 @@ namespace CefSharp.Wpf.Example.ViewModels
         {
             string cssSelector = null;
             // FirstOrDefault on key-value pairs yields a default pair whose Key is null when
-            // nothing matches, hence the check. The first group with that ext id wins, whatever
-            // its site type.
+            // nothing matches, hence the check. The first group with that ext id of the current
+            // site's type wins.
             var formFieldGroup = (from p in UserSettings.FormFieldsCSSSelectors
                                   where p.Key.ext_id_form_field_group == (long)id_form_field_group
+                                  where p.Key.SiteTypeId == CurrentSiteTypeId
                                   select p).FirstOrDefault().Key;
             if (formFieldGroup != null)
             {
@@ -1632,7 +1638,8 @@ namespace CefSharp.Wpf.Example.ViewModels
             // carries escape sequences rather than a raw line break or a bare quote.
             var textValue = new StringBuilder(text);
             textValue.Replace("\\", "\\\\");
-            textValue.Replace("\r\n", "\\r\\n");
+            textValue.Replace("\r", "\\r");
+            textValue.Replace("\n", "\\n");
             textValue.Replace("'", "\\'");
             // _formFillJsCustomScript must already be loaded. Placeholders are replaced in this
             // order on a fresh copy, so the cached template is never changed.
