@@ -45,6 +45,12 @@ namespace CefSharp.Wpf.Example.Views
         {
             InitializeComponent();
 
+            // The context menus are outside the view's tree: they take the tab's view model from the view.
+            foreach (var contextMenuResourceName in new[] { "DefaultContextMenu", "FillElementContextMenu" })
+            {
+                ((FrameworkElement)Resources[contextMenuResourceName]).SetBinding(DataContextProperty, new System.Windows.Data.Binding("DataContext") { Source = this });
+            }
+
             // Each zoom command step moves ZoomLevel by 0.5. The wheel handler's limits of 10 and
             // -10 are counted in these levels.
             browser.ZoomLevelIncrement = 0.5;
