@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using CefSharp;
 using CefSharp.Wpf;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace CefSharp.Wpf.Example.Tests
@@ -28,6 +29,7 @@ namespace CefSharp.Wpf.Example.Tests
                 UseShellExecute = false,
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
+                StandardOutputEncoding = System.Text.Encoding.UTF8,
             });
             Run(html);
         }
@@ -41,7 +43,7 @@ namespace CefSharp.Wpf.Example.Tests
         /// </summary>
         public JavascriptResponse Run(string script)
         {
-            node.StandardInput.WriteLine(new JValue(script).ToString(Newtonsoft.Json.Formatting.None));
+            node.StandardInput.WriteLine(JsonConvert.SerializeObject(script, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii }));
             node.StandardInput.Flush();
             var line = node.StandardOutput.ReadLine() ?? throw new InvalidOperationException("node ended; is jsdom installed in tests/js (.ci/run)?");
             var answer = JObject.Parse(line);
