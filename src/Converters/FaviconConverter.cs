@@ -1,0 +1,37 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Windows.Data;
+using System.Windows.Media.Imaging;
+using CefSharp.Wpf.Example.Helpers;
+
+namespace CefSharp.Wpf.Example.Converters
+{
+    /// <summary>
+    /// A site's address to the favicon Favicon.GetPngIcon stored for it, or null while there is none.
+    /// </summary>
+    public class UrlFaviconConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string url = value as string;
+            if (String.IsNullOrEmpty(url) || !File.Exists(Favicon.MakeFilePath(url)))
+            {
+                return null;
+            }
+
+            // Read at once, so the file stays free for the next download of the icon.
+            var image = new BitmapImage();
+            image.BeginInit();
+            image.CacheOption = BitmapCacheOption.OnLoad;
+            image.UriSource = new Uri(Favicon.MakeFilePath(url));
+            image.EndInit();
+            return image;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
