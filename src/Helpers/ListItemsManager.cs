@@ -1202,7 +1202,7 @@ namespace CefSharp.Wpf.Example.Helpers
             // keep the same instance and edits do not reach the selected item until Save.
             ObjectTools.CopyProperties(sourceElement, ModifiedItem);
 
-            RaisePropertyChanged("ModifyElement");
+            RaisePropertyChanged("ModifiedItem");
 
             IsItemInEditMode = true;
         }
@@ -1216,7 +1216,7 @@ namespace CefSharp.Wpf.Example.Helpers
             // saved or added.
             ModifiedItem = CreateNewItem();
 
-            RaisePropertyChanged("ModifyElement");
+            RaisePropertyChanged("ModifiedItem");
 
             IsItemInEditMode = false;
         }
@@ -1400,23 +1400,24 @@ namespace CefSharp.Wpf.Example.Helpers
         }
 
         /// <summary>
-        /// Shifts every selected item down by the same offset, Count - 1 - firstSelected. Example:
-        /// 10 items, selection at indexes 3 and 5: offset 6, so index 3 moves to 9 and then index 5
-        /// (now 4 after the first move) moves to 10, which is out of range for Move. Selection must
-        /// be non-empty, because First() throws.
+        /// Shifts every selected item down by the same offset, Count - 1 - the lowest selected
+        /// index, lowest item first. Example: 10 items, selection at indexes 3 and 5: offset 4, so
+        /// index 5 moves to 9 and then index 3 to 7. Selection must be non-empty, because First()
+        /// throws.
         /// </summary>
         public void MoveBottomItems(List<T> itemsToMove)
         {
             OnBeforeMoveBottomItemsCommand?.Invoke(itemsToMove);
 
-            var firstSelected = Items.IndexOf(itemsToMove.First());
-            T lastItem = itemsToMove.Last();
+            var orderedItems = itemsToMove.OrderByDescending(item => Items.IndexOf(item)).ToList();
+            var firstSelected = Items.IndexOf(orderedItems.First());
+            T lastItem = orderedItems.Last();
             var lastSelected = Items.IndexOf(lastItem);
 
-            // The offset is fixed from the first selected item, so it lands on the last index.
+            // The offset is fixed from the lowest selected item, so it lands on the last index.
             int bottomItemsPosition = Items.Count - 1 - firstSelected;
 
-            foreach (var item in itemsToMove)
+            foreach (var item in orderedItems)
             {
                 var currentPosition = Items.IndexOf(item);
 

@@ -771,9 +771,7 @@ namespace CefSharp.Wpf.Example.Models
             if (SelectedProject != null)
             {
                 var elements = ProjectTitles;
-                // Titles are picked with the description selection method. The project has no
-                // separate title method here.
-                var selectionItemMethod = SelectedProject.SelectionItemMethodIdProjectDescription;
+                var selectionItemMethod = SelectedProject.SelectionItemMethodIdProjectTitle;
                 var manager = new SelectionItemMethodManager<ProjectTitle>(elements, selectionItemMethod);
                 result = manager.GetElement();
             }
@@ -991,10 +989,8 @@ namespace CefSharp.Wpf.Example.Models
 
             var formFieldGroups = _dataService.GetFormFieldGroups(true, true);
             IQueryable<ProjectUserCreatedFormFieldGroup> projectUserCreatedFormFieldGroups = _dataService.GetEntities<ProjectUserCreatedFormFieldGroup>(p => p.ProjectId == SelectedProject.ProjectId);
-            // A group is kept only when every project link has a different group id and is active.
-            // An inactive link to any group therefore excludes all groups, and a project with no
-            // links includes all of them.
-            foreach (var item in formFieldGroups.Where(p => projectUserCreatedFormFieldGroups.All(p2 => p2.FormFieldGroupId != p.FormFieldGroupId && p2.IsActive == true)))
+            // A group is kept when no active project link names it.
+            foreach (var item in formFieldGroups.Where(p => !projectUserCreatedFormFieldGroups.Any(p2 => p2.FormFieldGroupId == p.FormFieldGroupId && p2.IsActive == true)))
             {
                 ProjectUserCreatedFormFieldGroupsNotInProject.Add(item);
             }

@@ -1150,11 +1150,12 @@ namespace CefSharp.Wpf.Example.ViewModels
                 newItem.CreateDate = DateTime.Now;
                 newItem.IsActive = true;
                 newItem.IsEnabled = true;
-                // New projects start with selection method 1 for titles, descriptions and
-                // description groups. That is the first entry in SelectionItemMethods.
+                // New projects start with selection method 1 for titles, descriptions,
+                // description groups and own texts. That is the first entry in SelectionItemMethods.
                 newItem.SelectionItemMethodIdProjectDescription = 1;
                 newItem.SelectionItemMethodIdProjectDescriptionGroup = 1;
                 newItem.SelectionItemMethodIdProjectTitle = 1;
+                newItem.SelectionItemMethodIdProjectFormFieldGroupUserCreatedText = 1;
                 // A new project gets status 0 when its URL is valid and 5 otherwise.
                 if (Url.IsValid(newItem.Url))
                 {
