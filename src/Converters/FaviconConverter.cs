@@ -20,13 +20,21 @@ namespace CefSharp.Wpf.Example.Converters
                 return null;
             }
 
-            // Read at once, so the file stays free for the next download of the icon.
-            var image = new BitmapImage();
-            image.BeginInit();
-            image.CacheOption = BitmapCacheOption.OnLoad;
-            image.UriSource = new Uri(Favicon.MakeFilePath(url));
-            image.EndInit();
-            return image;
+            // Read at once, so the file stays free for the next download of the icon; a file that
+            // is no image shows none.
+            try
+            {
+                var image = new BitmapImage();
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.UriSource = new Uri(Favicon.MakeFilePath(url));
+                image.EndInit();
+                return image;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
