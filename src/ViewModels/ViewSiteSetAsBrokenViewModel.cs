@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using CommonServiceLocator;
+using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Data;
@@ -135,7 +136,15 @@ namespace CefSharp.Wpf.Example.ViewModels
                                       // Setting the property rather than the field raises the
                                       // change notifications for the commands.
                                       Window = new ViewSiteSetAsBroken();
-                                      Window.ShowDialog();
+                                      // Opened from a sites list, OK marks the site broken (the
+                                      // reason and comment are saved by ButtonOKCommand).
+                                      if (Window.ShowDialog() == true)
+                                      {
+                                          SelectedSite.IsBroken = true;
+                                          SelectedSite.IsBrokenSetByUser = true;
+                                          SelectedSite.BrokenDateSetByUser = DateTime.Now;
+                                          _dataService.UpdateEntity(SelectedSite);
+                                      }
                                   },
                                   selectedSite => selectedSite != null && selectedSite.IsBroken == false));
             }
