@@ -392,12 +392,20 @@ namespace CefSharp.Wpf.Example.Models
 
             return qry;
         }
+        /// <summary>
+        /// The sites of the free edition: the first ones marked available in it.
+        /// </summary>
+        private IQueryable<Site> SitesAvailableInFreeApp()
+        {
+            return context.Sites.Where(site => site.IsAvailableInFreeApp == true)
+                .OrderBy(site => site.SiteId)
+                .Take(AppVer.SitesCountAvailableInFreeVersion);
+        }
+
         public ObservableCollection<SiteAtProject> GetSitesAtProjectToAdd(Project Prj)
         {
             IQueryable<Site> qry;
-            qry = context.Sites.Where(site => site.IsAvailableInFreeApp == true)
-                .OrderBy(site => site.SiteId)
-                .Take(AppVer.SitesCountAvailableInFreeVersion);
+            qry = SitesAvailableInFreeApp();
 
             qry = qry.Where(site => site.IsBroken != true && !(context.ProjectSites
                                 .Where(ps => ps.ProjectId == Prj.ProjectId)
@@ -436,10 +444,7 @@ namespace CefSharp.Wpf.Example.Models
         /// </summary>
         public ObservableCollection<SiteAtProject> GetSitesBrokenAtProject(Project Prj)
         {
-            var freeSiteIds = context.Sites.Where(site => site.IsAvailableInFreeApp == true)
-                .OrderBy(site => site.SiteId)
-                .Take(AppVer.SitesCountAvailableInFreeVersion)
-                .Select(site => site.SiteId);
+            var freeSiteIds = SitesAvailableInFreeApp().Select(site => site.SiteId);
 
             var qry = from site in context.Sites
                       join ps in context.ProjectSites.Where(p => p.ProjectId == Prj.ProjectId) on site.SiteId equals ps.SiteId into projectSites
