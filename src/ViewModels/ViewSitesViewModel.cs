@@ -430,6 +430,17 @@ namespace CefSharp.Wpf.Example.ViewModels
 
 
 
+        /// <summary>
+        /// Makes BeforeActualSitesFilter equal to ActualSitesFilter, its Scripts and Themes fields
+        /// too, which CopyProperties skips.
+        /// </summary>
+        private void SyncBeforeActualSitesFilter()
+        {
+            ObjectTools.CopyProperties(ActualSitesFilter, BeforeActualSitesFilter); // sync properties
+            BeforeActualSitesFilter.Scripts = ActualSitesFilter.Scripts.ToList();
+            BeforeActualSitesFilter.Themes = ActualSitesFilter.Themes.ToList();
+        }
+
         private void _sendMessageSitesFilterChanged()
         {
             // The token must match the one receivers register with. The message carries the
@@ -550,9 +561,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                             // Keeps BeforeActualSitesFilter equal to the incoming filter, so the
                             // next ChangeFilterCommand only acts on a real change made in this
                             // view.
-                            ObjectTools.CopyProperties(ActualSitesFilter, BeforeActualSitesFilter); // sync properties
-                            BeforeActualSitesFilter.Scripts = ActualSitesFilter.Scripts.ToList(); // fields, which CopyProperties skips
-                            BeforeActualSitesFilter.Themes = ActualSitesFilter.Themes.ToList();
+                            SyncBeforeActualSitesFilter();
                             FilterSites(ActualSitesFilter);
                             ActualizeViewFilterMultiselects(ActualSitesFilter);
                             // Returns the now-active filter to the requesting screen through the
@@ -563,9 +572,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                             // The filter stays the same here. Only the "before" snapshot is
                             // brought in line, so ChangeFilterCommand treats the current state as
                             // already applied.
-                            ObjectTools.CopyProperties(ActualSitesFilter, BeforeActualSitesFilter); // sync properties
-                            BeforeActualSitesFilter.Scripts = ActualSitesFilter.Scripts.ToList(); // fields, which CopyProperties skips
-                            BeforeActualSitesFilter.Themes = ActualSitesFilter.Themes.ToList();
+                            SyncBeforeActualSitesFilter();
                             break;
                     }
                 });
