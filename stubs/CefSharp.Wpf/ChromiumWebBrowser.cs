@@ -38,7 +38,6 @@ namespace CefSharp.Wpf
         {
             mainFrame = new Page(this);
             Scripts = new List<string>();
-            ScriptResults = new Queue<object>();
             JsObjects = new Dictionary<string, object>();
             ZoomLevelIncrement = 0.1;
 
@@ -128,12 +127,6 @@ namespace CefSharp.Wpf
         /// Every script and HTML text the program handed over, in order.
         /// </summary>
         public List<string> Scripts { get; private set; }
-
-        /// <summary>
-        /// Results a test queues as the page's answers; each evaluated script takes the next one.
-        /// When empty, an evaluation fails because there is no JavaScript engine.
-        /// </summary>
-        public Queue<object> ScriptResults { get; private set; }
 
         /// <summary>
         /// The objects registered for the page's scripts, by name.
@@ -239,10 +232,7 @@ namespace CefSharp.Wpf
             public Task<JavascriptResponse> EvaluateScriptAsync(string script)
             {
                 owner.Scripts.Add(script);
-                var response = owner.ScriptResults.Count > 0
-                    ? new JavascriptResponse { Success = true, Result = owner.ScriptResults.Dequeue() }
-                    : new JavascriptResponse { Success = false, Message = "No JavaScript engine: this browser stand-in runs no scripts." };
-                return Task.FromResult(response);
+                return Task.FromResult(new JavascriptResponse { Success = false, Message = "No JavaScript engine: this browser stand-in runs no scripts." });
             }
 
             public void LoadStringForUrl(string html, string url)
