@@ -15,7 +15,8 @@ namespace CefSharp.Wpf.Example.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string url = value as string;
-            if (String.IsNullOrEmpty(url) || !File.Exists(Favicon.MakeFilePath(url)))
+            string filePath = String.IsNullOrEmpty(url) ? null : Favicon.MakeFilePath(url);
+            if (filePath == null || !File.Exists(filePath))
             {
                 return null;
             }
@@ -27,7 +28,7 @@ namespace CefSharp.Wpf.Example.Converters
                 var image = new BitmapImage();
                 image.BeginInit();
                 image.CacheOption = BitmapCacheOption.OnLoad;
-                image.UriSource = new Uri(Favicon.MakeFilePath(url));
+                image.UriSource = new Uri(filePath);
                 image.EndInit();
                 return image;
             }
