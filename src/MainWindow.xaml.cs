@@ -1,8 +1,10 @@
-using System.Collections.ObjectModel;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using CefSharp.Wpf.Example.MessageInfrastructure;
 using CefSharp.Wpf.Example.ViewModels;
+using CefSharp.Wpf.Example.Views;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace CefSharp.Wpf.Example
@@ -15,9 +17,9 @@ namespace CefSharp.Wpf.Example
     {
         public const string StartPageUrl = "info://i/start.html";
 
-        public ObservableCollection<BrowserTabViewModel> BrowserTabs { get; } = new ObservableCollection<BrowserTabViewModel>();
+        private IEnumerable<BrowserTabViewModel> BrowserTabs => browserTabs.Items.Cast<TabItem>().Select(t => (BrowserTabViewModel)t.DataContext);
 
-        private BrowserTabViewModel SelectedTab => browserTabs.SelectedItem as BrowserTabViewModel;
+        private BrowserTabViewModel SelectedTab => (browserTabs.SelectedItem as TabItem)?.DataContext as BrowserTabViewModel;
 
         public MainWindow()
         {
@@ -61,7 +63,8 @@ namespace CefSharp.Wpf.Example
         }
 
         /// <summary>
-        /// Adds a tab and selects it; with a null address the caller opens a site or an address in it.
+        /// Adds a tab with its own view and browser, kept while the tab lives, and selects it; with a null
+        /// address the caller opens a site or an address in it.
         /// </summary>
         private BrowserTabViewModel AddTab(string address)
         {
@@ -73,8 +76,11 @@ namespace CefSharp.Wpf.Example
                     SendSiteInSelectedTab();
                 }
             };
-            BrowserTabs.Add(tab);
-            browserTabs.SelectedItem = tab;
+            var header = new TextBlock { MaxWidth = 200, TextTrimming = TextTrimming.CharacterEllipsis };
+            header.SetBinding(TextBlock.TextProperty, "TitleTab");
+            var tabItem = new TabItem { DataContext = tab, Header = header, Content = new BrowserTabView() };
+            browserTabs.Items.Add(tabItem);
+            browserTabs.SelectedItem = tabItem;
             return tab;
         }
 
