@@ -20,7 +20,7 @@ namespace CefSharp.Wpf.Example.Tests
     /// </summary>
     public class BrowserTabTests
     {
-        private const string Html = "<form><input name=title><input name=tytul_art><textarea name=opis></textarea><input name=gg>"
+        private const string Html = "<form><input name=title><input name=tytul_art><textarea name=opis></textarea><input name=gg><input name=skype>"
             + "<select id=cat name=cat><option value=1>Meble</option><option value=2>Dom</option></select></form>";
 
         private readonly ProjectTitle title = new ProjectTitle { ProjectTitleId = 11, Text = "Tanie meble" };
@@ -29,12 +29,14 @@ namespace CefSharp.Wpf.Example.Tests
         private readonly object projectManager = new object();
         private FormFieldGroup titleGroup;
         private FormFieldGroup userGroup;
+        private FormFieldGroup secondUserGroup;
         private SiteAtProject site;
 
         /// <summary>
-        /// A fresh database with the bundled settings, an own form-field group "gg" and the title
-        /// selector of site type 2 changed; the project's texts handed over on FORM_FILL_TOKEN the
-        /// way ProjectManager does; a tab showing a site of type 2 in the page.
+        /// A fresh database with the bundled settings, own form-field groups "gg" and "skype" and the
+        /// title selector of site type 2 changed; the project's texts handed over on FORM_FILL_TOKEN
+        /// the way ProjectManager does, the title chosen anew (the other one) at each request; a tab
+        /// showing a site of type 2 in the page.
         /// </summary>
         private BrowserTabViewModel NewTab(PageDom page)
         {
@@ -48,30 +50,34 @@ namespace CefSharp.Wpf.Example.Tests
                 field.CSSSelector = "input[name=tytul_art]";
                 ds.UpdateEntity(field);
             }
-            userGroup = new FormFieldGroup { Name = "Numer GG", SiteTypeId = 2, SiteType = siteType, IsUserCreated = true, IsEnabled = true, IsActive = true };
-            ds.AddEntity(userGroup);
-            ds.AddEntity(new FormField { FormFieldGroupId = userGroup.FormFieldGroupId, CSSSelector = "input[name=gg]", IsUserCreated = true, IsEnabled = true, IsActive = true });
+            userGroup = UserGroup(ds, siteType, "gg");
+            secondUserGroup = UserGroup(ds, siteType, "skype");
             var userSettings = new UserSettings(ds);
             SimpleIoc.Default.Register(() => userSettings);
 
-            var inputsToFill = new Dictionary<FormFieldGroup, Tuple<ITextSeletableItem, string>>();
-            foreach (var group in ds.GetFormFieldGroups(true, false))
+            var requests = 0;
+            Messenger.Default.Register<NotificationMessageAction<MessageFormFill>>(projectManager, "FORM_FILL_TOKEN", m =>
             {
-                switch (group.ext_id_form_field_group_site_type)
+                var chosenTitle = requests++ % 2 == 0 ? title : otherTitle;
+                var inputsToFill = new Dictionary<FormFieldGroup, Tuple<ITextSeletableItem, string>>();
+                foreach (var group in ds.GetFormFieldGroups(true, false))
                 {
-                    case 1:
-                    case 10:
-                        inputsToFill.Add(group, Tuple.Create<ITextSeletableItem, string>(title, title.Text));
-                        break;
-                    case 2:
-                    case 11:
-                        inputsToFill.Add(group, Tuple.Create<ITextSeletableItem, string>(description, description.Text));
-                        break;
+                    switch (group.ext_id_form_field_group_site_type)
+                    {
+                        case 1:
+                        case 10:
+                            inputsToFill.Add(group, Tuple.Create<ITextSeletableItem, string>(chosenTitle, chosenTitle.Text));
+                            break;
+                        case 2:
+                        case 11:
+                            inputsToFill.Add(group, Tuple.Create<ITextSeletableItem, string>(description, description.Text));
+                            break;
+                    }
                 }
-            }
-            inputsToFill.Add(userGroup, Tuple.Create<ITextSeletableItem, string>(UserText("111"), "111"));
-            Messenger.Default.Register<NotificationMessageAction<MessageFormFill>>(projectManager, "FORM_FILL_TOKEN",
-                m => m.Execute(new MessageFormFill { InputsToFill = inputsToFill }));
+                inputsToFill.Add(userGroup, Tuple.Create<ITextSeletableItem, string>(UserText(userGroup, "111"), "111"));
+                inputsToFill.Add(secondUserGroup, Tuple.Create<ITextSeletableItem, string>(UserText(secondUserGroup, "222"), "222"));
+                m.Execute(new MessageFormFill { InputsToFill = inputsToFill });
+            });
 
             site = new SiteAtProject { Site = new Site { Url = "http://katalog.example/dodaj", UrlUnified = "katalog.example/dodaj", SiteTypeId = 2, SiteType = siteType } };
             // The constructor and these fields' setters refresh WPF commands (CommandManager), which
@@ -84,9 +90,17 @@ namespace CefSharp.Wpf.Example.Tests
             return tab;
         }
 
-        private ProjectUserCreatedFormFieldText UserText(string text)
+        private static FormFieldGroup UserGroup(SqliteDataService ds, SiteType siteType, string inputName)
         {
-            return new ProjectUserCreatedFormFieldText { ProjectUserCreatedFormFieldTextId = text.Length, Text = text, ProjectUserCreatedFormFieldGroup = new ProjectUserCreatedFormFieldGroup { FormFieldGroupId = userGroup.FormFieldGroupId } };
+            var group = new FormFieldGroup { Name = inputName, SiteTypeId = 2, SiteType = siteType, IsUserCreated = true, IsEnabled = true, IsActive = true };
+            ds.AddEntity(group);
+            ds.AddEntity(new FormField { FormFieldGroupId = group.FormFieldGroupId, CSSSelector = "input[name=" + inputName + "]", IsUserCreated = true, IsEnabled = true, IsActive = true });
+            return group;
+        }
+
+        private static ProjectUserCreatedFormFieldText UserText(FormFieldGroup group, string text)
+        {
+            return new ProjectUserCreatedFormFieldText { ProjectUserCreatedFormFieldTextId = text.Length, Text = text, ProjectUserCreatedFormFieldGroup = new ProjectUserCreatedFormFieldGroup { FormFieldGroupId = group.FormFieldGroupId } };
         }
 
         private static void SetField(object o, string name, object value)
@@ -122,9 +136,10 @@ namespace CefSharp.Wpf.Example.Tests
                 Assert.Equal("", Value(page, "title"));
                 Assert.Equal(description.Text, Value(page, "opis"));
                 Assert.Equal("111", Value(page, "gg"));
+                Assert.Equal("222", Value(page, "skype"));
 
                 var filled = tab.FormElementsFilled.Values.ToDictionary(f => f.HtmlElementInfo.Name);
-                Assert.Equal(new[] { "gg", "opis", "tytul_art" }, filled.Keys.OrderBy(k => k).ToArray());
+                Assert.Equal(new[] { "gg", "opis", "skype", "tytul_art" }, filled.Keys.OrderBy(k => k).ToArray());
                 var titleRecord = filled["tytul_art"];
                 Assert.False(titleRecord.IsFilledByUser);
                 Assert.Same(title, titleRecord.UsedTextSource);
@@ -160,7 +175,7 @@ namespace CefSharp.Wpf.Example.Tests
                 tab.FillFormTitleCommand.Execute(title);
                 Assert.Equal("Tanie meble", Value(page, "tytul_art"));
                 Assert.Equal("", Value(page, "title"));
-                var userText = UserText("22222");
+                var userText = UserText(userGroup, "22222");
                 tab.FillFormUserCreatedFormFieldTextCommand.Execute(userText);
                 Assert.Equal("22222", Value(page, "gg"));
                 Assert.Same(userGroup, tab.FormElementsFilled.Values.Single(f => f.HtmlElementInfo.Name == "gg").UsedFormFieldGroup);
@@ -183,6 +198,42 @@ namespace CefSharp.Wpf.Example.Tests
                 Assert.Contains(title, site.UsedFormFillTextsElements);
                 Assert.Contains(userText, site.UsedFormFillTextsElements);
             }
+        }
+
+        [Fact]
+        public void TheNextSiteGetsNewTextsAnOwnTextFillsItsOwnGroupAndAnAddedFavouriteMarksOnlyItsTab()
+        {
+            using (var page = new PageDom(Html))
+            {
+                var tab = NewTab(page);
+                LoadAndFill(tab, page);
+                Assert.Equal("Tanie meble", Value(page, "tytul_art"));
+
+                // The next site opened in the tab (set beforehand: the site setter refreshes WPF commands).
+                var next = new SiteAtProject { Site = new Site { Url = "http://inny.example/dodaj", UrlUnified = "inny.example/dodaj", SiteTypeId = 2, SiteType = site.Site.SiteType } };
+                SetField(tab, "_currentSiteAtProject", next);
+                tab.OpenSite(next);
+                LoadAndFill(tab, page);
+                Assert.Equal("Meble kuchenne", Value(page, "tytul_art"));
+
+                tab.FillFormUserCreatedFormFieldTextCommand.Execute(UserText(secondUserGroup, "33333"));
+                Assert.Equal("33333", Value(page, "skype"));
+                Assert.Equal("111", Value(page, "gg"));
+            }
+
+            // The favourite messages reach every tab; the receiver is the one the tab's constructor registers.
+            var receiver = typeof(BrowserTabViewModel).GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Single(m => m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(NotificationMessage<MessageFavouritePage>) }));
+            var favourite = new FavouritePage { Url = "http://ulubiona.example/" };
+            var tabs = new[] { favourite.Url, "http://inna.example/" }.Select(address =>
+            {
+                var tab = (BrowserTabViewModel)FormatterServices.GetUninitializedObject(typeof(BrowserTabViewModel));
+                SetField(tab, "address", address);
+                receiver.Invoke(tab, new object[] { new NotificationMessage<MessageFavouritePage>(new MessageFavouritePage { FavouritePageMsg = favourite }, "AddedFavouritePage") });
+                return tab;
+            }).ToList();
+            Assert.Same(favourite, tabs[0].CurrentFavouritePage);
+            Assert.Null(tabs[1].CurrentFavouritePage);
         }
     }
 }

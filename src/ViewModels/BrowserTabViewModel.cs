@@ -451,7 +451,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             {
                 // Stays null until a recipient of FORM_FILL_TOKEN runs the callback. The fresh
                 // value is returned here only if that happens before Send returns. ProjectChanged
-                // sets it back to null, so the next read asks again.
+                // and OpenSite set it back to null, so the next read asks again.
                 if (_textsToFormFill == null)
                 {
                     Messenger.Default.Send(
@@ -1036,20 +1036,18 @@ namespace CefSharp.Wpf.Example.ViewModels
                 async (projectUserCreatedFormFieldText) =>
                 {
                     string text = projectUserCreatedFormFieldText.Text;
-                    var cssSelector = GetFormFieldGroupSelector(
-                        Id_form_field_group.UserCreated);
+                    var formFieldGroupId =
+                        projectUserCreatedFormFieldText.ProjectUserCreatedFormFieldGroup.FormFieldGroupId;
+
+                    var formFieldGroup = (
+                        from p
+                            in TextsToFormFill
+                        where (p.Key.FormFieldGroupId == formFieldGroupId)
+                        select p.Key).FirstOrDefault();
+                    var cssSelector = GetFormFieldGroupSelector(formFieldGroup);
 
                     if (cssSelector != null)
                     {
-                        var formFieldGroupId =
-                            projectUserCreatedFormFieldText.ProjectUserCreatedFormFieldGroup.FormFieldGroupId;
-
-                        var formFieldGroup = (
-                            from p
-                                in TextsToFormFill
-                            where (p.Key.FormFieldGroupId == formFieldGroupId)
-                            select p.Key).FirstOrDefault();
-
                         await fillFormElement(cssSelector,
                             isFilledByUser: true,
                             formFieldGroup: formFieldGroup,
@@ -1121,7 +1119,7 @@ namespace CefSharp.Wpf.Example.ViewModels
 
             AddressEditable = Address;
 
-            GoCommand = new RelayCommand(Go, () => !string.IsNullOrWhiteSpace(Address));
+            GoCommand = new RelayCommand(Go, () => !string.IsNullOrWhiteSpace(AddressEditable));
             HomeCommand = new RelayCommand(() =>
             {
                 // Assigns Address first, then copies it into AddressEditable.
@@ -1160,15 +1158,20 @@ namespace CefSharp.Wpf.Example.ViewModels
                  this, "FAVOURITE_PAGE_TOKEN", (message) =>
                  {
                      var favouritePage = message.Content.FavouritePageMsg;
-                     // Other notifications are ignored. No address comparison is made, so the
-                     // favourite is applied as received.
+                     // Other notifications are ignored. Only the tab showing the page takes it.
                      switch (message.Notification)
                      {
                          case "AddedFavouritePage":
-                             CurrentFavouritePage = favouritePage;
+                             if (favouritePage.Url == Address)
+                             {
+                                 CurrentFavouritePage = favouritePage;
+                             }
                              break;
                          case "DeletedFavouritePage":
-                             CurrentFavouritePage = null;
+                             if (Equals(favouritePage, CurrentFavouritePage))
+                             {
+                                 CurrentFavouritePage = null;
+                             }
                              break;
                      }
                  });
@@ -1339,11 +1342,11 @@ namespace CefSharp.Wpf.Example.ViewModels
 
         private void Go()
         {
-            // Clears the site and the favourite, then asks the site list for a site matching the
-            // new address. The answer sets CurrentSiteAtProject if the recipient calls back.
+            // The Address setter finds the new address's favourite; the site is cleared, then the
+            // site list is asked for a site matching the new address. The answer sets
+            // CurrentSiteAtProject if the recipient calls back.
             Address = AddressEditable;
             CurrentSiteAtProject = null;
-            CurrentFavouritePage = null;
             checkIsAddressSiteAtProject();
             Keyboard.ClearFocus();
         }
@@ -1609,6 +1612,7 @@ namespace CefSharp.Wpf.Example.ViewModels
         /// </summary>
         private async Task clearFillFormElement(string cssSelector)
         {
+            LoadFormFillJsCustomScript();
             var filledElementsInfo = await
                 executeFillFormJsCustomScript(cssSelector, "", -1, -1);
             if (filledElementsInfo == null)
@@ -1690,8 +1694,9 @@ namespace CefSharp.Wpf.Example.ViewModels
         public void OpenSite(SiteAtProject siteAtProject)
         {
             // Requires siteAtProject.Site. The site is set before the address so TitleTab and the
-            // command states match the new page.
+            // command states match the new page. The new site's fill chooses its texts anew.
             CurrentSiteAtProject = siteAtProject;
+            TextsToFormFill = null;
             OpenAddress(CurrentSiteAtProject.Site.Url);
         }
         public void OpenUrl(string url)
