@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Messaging;
 using CommonServiceLocator;
 using System;
 using System.Collections.ObjectModel;
@@ -137,13 +138,15 @@ namespace CefSharp.Wpf.Example.ViewModels
                                       // change notifications for the commands.
                                       Window = new ViewSiteSetAsBroken();
                                       // Opened from a sites list, OK marks the site broken (the
-                                      // reason and comment are saved by ButtonOKCommand).
+                                      // reason and comment are saved by ButtonOKCommand) and the
+                                      // sites window lists it among the broken ones.
                                       if (Window.ShowDialog() == true)
                                       {
                                           SelectedSite.IsBroken = true;
                                           SelectedSite.IsBrokenSetByUser = true;
                                           SelectedSite.BrokenDateSetByUser = DateTime.Now;
                                           _dataService.UpdateEntity(SelectedSite);
+                                          Messenger.Default.Send(new NotificationMessage("SITE_SET_AS_BROKEN"));
                                       }
                                   },
                                   selectedSite => selectedSite != null && selectedSite.IsBroken == false));

@@ -67,6 +67,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                            if(!ActualSitesFilter.Equals(BeforeActualSitesFilter))
                            {
                                FilterSites(ActualSitesFilter);
+                               SyncBeforeActualSitesFilter();
                                _sendMessageSitesFilterChanged();
                            }
                        }));
@@ -547,6 +548,15 @@ namespace CefSharp.Wpf.Example.ViewModels
             FilterSites(ActualSitesFilter);
 
             // Registering for messages
+            // A site marked broken from the list leaves the working sites for the broken ones.
+            Messenger.Default.Register<NotificationMessage>(this, m =>
+            {
+                if (m.Notification == "SITE_SET_AS_BROKEN")
+                {
+                    GetSites();
+                    FilterSites(ActualSitesFilter);
+                }
+            });
             // send back actually sites filter
             Messenger.Default.Register<NotificationMessageAction<SitesFilter>>(this,
                 "SitesVM_SITES_FILTER",
