@@ -385,9 +385,9 @@ namespace CefSharp.Wpf.Example.ViewModels
                 return _changeSettingGroupCommand ??
                        (_changeSettingGroupCommand = new RelayCommand<ListBoxItem>(selectedListBoxItem =>
                        {
-                           // Leaving the GENERAL tab writes the selected project's edits back
-                           // before another settings group is shown.
-                           if (lastSelectedTab == "GENERAL")
+                           // Leaving the GENERAL or FIRM_INFO tab writes the selected project's
+                           // edits back before another settings group is shown.
+                           if (lastSelectedTab == "GENERAL" || lastSelectedTab == "FIRM_INFO")
                            {
                                ProjectManager.UpdateSelectedProject();
                            }
@@ -482,6 +482,8 @@ namespace CefSharp.Wpf.Example.ViewModels
                     // upgrade info starts hidden.
                     IsFilterAppliedToProject = true;
                     IsInfoProVerVisible = false;
+                    // Form-field groups made in Settings since are offered too.
+                    ProjectManager.GetProjectUserCreatedFormFieldGroupsNotInProject();
 
                     // Open ViewProjects window
                     window = new ViewProjects();
@@ -955,6 +957,11 @@ namespace CefSharp.Wpf.Example.ViewModels
             ProjectCategoriesListItemsManager.OnAfterAddItemsCommand = ((selectedItems, newItem, itemsToAdd) =>
             {
                 // The available list is rebuilt so the categories just added drop out of it.
+                GetCategories();
+            });
+            ProjectCategoriesListItemsManager.OnAfterDeleteItemCommand = ((deletedItem) =>
+            {
+                // The available list is rebuilt so a deleted category returns to it.
                 GetCategories();
             });
 
