@@ -179,6 +179,39 @@ namespace CefSharp.Wpf.Example.Tests
             Assert.Null(new SelectionItemMethodManager<ProjectTitle>(new[] { disabled }, 1).GetElement());
         }
 
+        /// <summary>
+        /// ProjectManager cannot be built under Mono (its list managers need WPF): only the fields
+        /// the tested method reads are given.
+        /// </summary>
+        private static ProjectManager Manager(params (string, object)[] fields)
+        {
+            var manager = (ProjectManager)FormatterServices.GetUninitializedObject(typeof(ProjectManager));
+            foreach (var field in fields)
+            {
+                typeof(ProjectManager).GetField(field.Item1, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, field.Item2);
+            }
+            return manager;
+        }
+
+        [Fact]
+        public void ADeletedDescriptionDoesNotFillForms()
+        {
+            var ds = TestDatabase.Fresh();
+            var project = AddProject(ds, "sklep.example.com");
+            project.SelectionItemMethodIdProjectDescription = 3;
+            var group = new ProjectDescriptionGroup { ProjectId = project.ProjectId, Name = "Krótkie", CreateDate = DateTime.Now, IsEnabled = true, IsActive = true };
+            ds.AddEntity(group);
+            // The deleted one is the least used, which the project's selection method prefers.
+            var deleted = new ProjectDescription { ProjectDescriptionGroupId = group.ProjectDescriptionGroupId, Text = "Stary opis.", UseCount = 0, LastUseDate = DateTime.Now.AddDays(-9), CreateDate = DateTime.Now, IsEnabled = true, IsActive = false };
+            var active = new ProjectDescription { ProjectDescriptionGroupId = group.ProjectDescriptionGroupId, Text = "Zabawki drewniane.", UseCount = 0, LastUseDate = DateTime.Now, CreateDate = DateTime.Now, IsEnabled = true, IsActive = true };
+            ds.AddEntity(deleted);
+            ds.AddEntity(active);
+
+            var manager = Manager(("_selectedProject", project), ("_projectDescriptionGroupSelectedToFillForm", group));
+            var chosen = typeof(ProjectManager).GetMethod("GetProjectDescriptionToFillForm", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
+            Assert.Same(active, chosen);
+        }
+
         [Fact]
         public void AFormFieldGroupIsNotInTheProjectWhileNoActiveLinkNamesIt()
         {
@@ -189,15 +222,9 @@ namespace CefSharp.Wpf.Example.Tests
             ds.AddEntity(new ProjectUserCreatedFormFieldGroup { ProjectId = project.ProjectId, FormFieldGroupId = linked.FormFieldGroupId, CreateDate = DateTime.Now, IsEnabled = true, IsActive = true });
             ds.AddEntity(new ProjectUserCreatedFormFieldGroup { ProjectId = project.ProjectId, FormFieldGroupId = unlinked.FormFieldGroupId, CreateDate = DateTime.Now, IsEnabled = true, IsActive = false });
 
-            // ProjectManager cannot be built under Mono (its list managers need WPF): only the
-            // fields GetProjectUserCreatedFormFieldGroupsNotInProject reads are given.
-            var manager = (ProjectManager)FormatterServices.GetUninitializedObject(typeof(ProjectManager));
             var notInProject = new ObservableCollection<FormFieldGroup>();
-            foreach (var field in new[] { ("_dataService", (object)ds), ("_selectedProject", project), ("_projectUserCreatedFormFieldGroupsNotInProject", notInProject) })
-            {
-                typeof(ProjectManager).GetField(field.Item1, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, field.Item2);
-            }
-            manager.GetProjectUserCreatedFormFieldGroupsNotInProject();
+            Manager(("_dataService", ds), ("_selectedProject", project), ("_projectUserCreatedFormFieldGroupsNotInProject", notInProject))
+                .GetProjectUserCreatedFormFieldGroupsNotInProject();
 
             Assert.Contains(unlinked, notInProject);
             Assert.DoesNotContain(linked, notInProject);

@@ -455,13 +455,13 @@ namespace CefSharp.Wpf.Example.Models
                     SelectedProject.TodaySitesAddedCount = 0;
                 }
 
-                // The last description group remembered on the project is restored. If it is unset
-                // or no longer found, the first loaded group is used instead, which may be null
-                // when there are none.
+                // The last description group remembered on the project is restored. If it is unset,
+                // deleted or no longer found, the first loaded group is used instead, which may be
+                // null when there are none.
                 ProjectDescriptionGroup projectDescriptionGroup = null;
                 if (SelectedProject.LastProjectDescriptionGroupId != null)
                 {
-                    projectDescriptionGroup = _dataService.GetProjectDescriptionGroup(SelectedProject.LastProjectDescriptionGroupId ?? 0);
+                    projectDescriptionGroup = _dataService.GetProjectDescriptionGroup(SelectedProject.LastProjectDescriptionGroupId ?? 0, true);
                 }
                 if (projectDescriptionGroup == null)
                 {
@@ -949,8 +949,8 @@ namespace CefSharp.Wpf.Example.Models
             if (SelectedProject != null && ProjectDescriptionGroupSelectedToFillForm != null)
             {
                 // Descriptions are taken from the group's navigation collection, restricted to the
-                // group's own id.
-                var elements = ProjectDescriptionGroupSelectedToFillForm.ProjectDescriptions.Where(p => p.ProjectDescriptionGroupId == ProjectDescriptionGroupSelectedToFillForm.ProjectDescriptionGroupId);
+                // group's own id and to active (not deleted) ones.
+                var elements = ProjectDescriptionGroupSelectedToFillForm.ProjectDescriptions.Where(p => p.ProjectDescriptionGroupId == ProjectDescriptionGroupSelectedToFillForm.ProjectDescriptionGroupId && p.IsActive);
                 var selectionItemMethod = SelectedProject.SelectionItemMethodIdProjectDescription;
                 var manager = new SelectionItemMethodManager<ProjectDescription>(elements, selectionItemMethod);
                 result = manager.GetElement();
