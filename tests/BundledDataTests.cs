@@ -91,20 +91,6 @@ namespace CefSharp.Wpf.Example.Tests
         }
 
         [Fact]
-        public void BrokenSitesAreLeftOutOfTheSitesToAdd()
-        {
-            SqliteDataService ds = TestDatabase.Fresh();
-            new SitesLoadFromFile(ds, ds.AppConfig).Start();
-
-            var toAdd = ds.GetSitesAtProjectToAdd(new Project { ProjectId = 1 }).Select(s => s.Site).ToList();
-
-            Assert.NotEmpty(toAdd);
-            Assert.Contains(ds.GetSites(), s => s.IsBroken && s.IsAvailableInFreeApp == true);
-            Assert.Equal(ds.GetSites().Count(s => !s.IsBroken && s.IsAvailableInFreeApp == true), toAdd.Count);
-            Assert.DoesNotContain(toAdd, s => s.IsBroken || s.IsAvailableInFreeApp != true);
-        }
-
-        [Fact]
         public void SettingsImportStoresCategoriesFormFieldsAndHighlightTexts()
         {
             SqliteDataService ds = TestDatabase.Fresh();

@@ -13,7 +13,7 @@ namespace CefSharp.Wpf.Example.Tests
     /// </summary>
     public class LicenceTests
     {
-        private static MainViewModel MainViewModelOn(IDataService ds)
+        internal static MainViewModel MainViewModelOn(IDataService ds)
         {
             var vm = (MainViewModel)FormatterServices.GetUninitializedObject(typeof(MainViewModel));
             typeof(MainViewModel).GetField("_dataService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, ds);

@@ -20,17 +20,6 @@ namespace CefSharp.Wpf.Example.Tests
     {
         private static User User => ServiceLocator.Current.GetInstance<AppConfig>().User;
 
-        private static Project AddProject(SqliteDataService ds, string url)
-        {
-            var group = new ProjectGroup { Name = "Sklepy", Color = "#22B14C", CreateUserId = User.UserId, CreateDate = DateTime.Now, IsActive = true, IsEnabled = true };
-            ds.AddEntity(group);
-            var project = new Project { ProjectGroupId = group.ProjectGroupId, Url = url, CreateUserId = User.UserId, CreateDate = DateTime.Now, IsActive = true, IsEnabled = true,
-                                        SelectionItemMethodIdProjectTitle = 1, SelectionItemMethodIdProjectDescription = 1, SelectionItemMethodIdProjectDescriptionGroup = 1,
-                                        SelectionItemMethodIdProjectFormFieldGroupUserCreatedText = 1, ServerReportSendStatus = 0 };
-            ds.AddEntity(project);
-            return project;
-        }
-
         private static FormFieldGroup AddOwnFormFieldGroup(SqliteDataService ds, string name)
         {
             var siteTypeId = ds.GetEntities<SiteType>(s => s.IsActive == true).First().SiteTypeId;
@@ -43,7 +32,7 @@ namespace CefSharp.Wpf.Example.Tests
         public void ProjectGroupsAndProjectsAreAddedChangedSoftDeletedAndRemembered()
         {
             var ds = TestDatabase.Fresh();
-            var project = AddProject(ds, "sklep.example.com");
+            var project = TestDatabase.AddProject(ds, "sklep.example.com");
             var group = ds.GetProjectGroup(project.ProjectGroupId);
             Assert.NotEqual(0, project.ProjectId);
 
@@ -94,7 +83,7 @@ namespace CefSharp.Wpf.Example.Tests
         public void ProjectTextsCategoriesAddressesAndOwnFieldsAreStoredAndReadBack()
         {
             var ds = TestDatabase.Fresh();
-            var project = AddProject(ds, "sklep.example.com");
+            var project = TestDatabase.AddProject(ds, "sklep.example.com");
 
             var title = new ProjectTitle { ProjectId = project.ProjectId, Text = "Sklep z zabawkami", UseCount = 0, CreateDate = DateTime.Now, IsEnabled = true, IsActive = true };
             var title2 = new ProjectTitle { ProjectId = project.ProjectId, Text = "Zabawki", UseCount = 0, CreateDate = DateTime.Now, IsEnabled = true, IsActive = true };
@@ -197,7 +186,7 @@ namespace CefSharp.Wpf.Example.Tests
         public void ADeletedDescriptionDoesNotFillForms()
         {
             var ds = TestDatabase.Fresh();
-            var project = AddProject(ds, "sklep.example.com");
+            var project = TestDatabase.AddProject(ds, "sklep.example.com");
             project.SelectionItemMethodIdProjectDescription = 3;
             var group = new ProjectDescriptionGroup { ProjectId = project.ProjectId, Name = "Krótkie", CreateDate = DateTime.Now, IsEnabled = true, IsActive = true };
             ds.AddEntity(group);
@@ -216,7 +205,7 @@ namespace CefSharp.Wpf.Example.Tests
         public void AFormFieldGroupIsNotInTheProjectWhileNoActiveLinkNamesIt()
         {
             var ds = TestDatabase.Fresh();
-            var project = AddProject(ds, "sklep.example.com");
+            var project = TestDatabase.AddProject(ds, "sklep.example.com");
             var linked = AddOwnFormFieldGroup(ds, "Numer GG");
             var unlinked = AddOwnFormFieldGroup(ds, "Skype");
             ds.AddEntity(new ProjectUserCreatedFormFieldGroup { ProjectId = project.ProjectId, FormFieldGroupId = linked.FormFieldGroupId, CreateDate = DateTime.Now, IsEnabled = true, IsActive = true });

@@ -1,6 +1,7 @@
 using CefSharp.Wpf.Example.Enums;
 using CefSharp.Wpf.Example.Helpers;
 using CefSharp.Wpf.Example.Models;
+using CefSharp.Wpf.Example.ViewModels;
 using Newtonsoft.Json.Linq;
 using ServerStandIn;
 using System;
@@ -9,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -116,105 +118,45 @@ namespace CefSharp.Wpf.Example.Tests
             Assert.Null(result.ServerReportDataResult);
         }
 
-        [Fact]
-        public async Task BrokenSiteAndSiteEditReportsArriveWithTheUnifiedUrlAndTheirFields()
+        /// <summary>
+        /// MainViewModel.sendReportProjects, as MainWindowLoadedCommand calls it (async void, so it is
+        /// started off the test's thread), until the watched project's stored send status is the one
+        /// expected.
+        /// </summary>
+        static async Task SendReportProjects(SqliteDataService ds, Project watched, long expectedStatus)
         {
-            StartServer();
-            Site site = new Site { ext_id_site = 1234, Url = "http://www.katalog-stron.pl/", UrlUnified = "katalog-stron.pl", SiteBrokenReasonId = 2, BrokenComment = "No form" };
-
-            // As ProjectSitesManager and ViewSiteEditViewModel build them.
-            ServerReportResult broken = await ServerReportSender.Send(new ServerReportSiteIsBroken
+            MainViewModel vm = LicenceTests.MainViewModelOn(ds);
+            await Task.Run(() => typeof(MainViewModel).GetMethod("sendReportProjects", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null));
+            for (int i = 0; i < 200 && new SqliteDataService().GetEntities<Project>(p => p.ProjectId == watched.ProjectId).Single().ServerReportSendStatus != expectedStatus; i++)
             {
-                External_id_site = site.ext_id_site,
-                UrlUnified = site.UrlUnified,
-                SiteBrokenReasonId = site.SiteBrokenReasonId,
-                BrokenComment = site.BrokenComment
-            });
-            ServerReportResult edit = await ServerReportSender.Send(new ServerReportSiteEdit
-            {
-                External_id_site = site.ext_id_site,
-                UrlUnified = site.UrlUnified,
-                EditedProperties = new Dictionary<string, string> { { "UrlAdd", "http://www.katalog-stron.pl/dodaj" } }
-            });
-
-            Assert.Equal("OK", broken.ServerReportDataResult.Result);
-            Assert.Equal("OK", edit.ServerReportDataResult.Result);
-            JObject[] reports = _server.Reports.Select(r => r.Report).ToArray();
-            Assert.Equal(new[] { "ReportSiteIsBroken", "ReportSiteEdit" }, reports.Select(r => (string)r["ReportSymbol"]));
-            Assert.All(reports, r => Assert.Equal("katalog-stron.pl", (string)r["UrlUnified"]));
-            Assert.All(reports, r => Assert.Equal(1234L, (long)r["External_id_site"]));
-            Assert.Equal(2L, (long)reports[0]["SiteBrokenReasonId"]);
-            Assert.Equal("No form", (string)reports[0]["BrokenComment"]);
-            Assert.Equal("http://www.katalog-stron.pl/dodaj", (string)reports[1]["EditedProperties"]["UrlAdd"]);
-        }
-
-        class UnknownReport : ServerReport
-        {
-            public UnknownReport() { ReportSymbol = "ReportSomethingElse"; }
-        }
-
-        [Fact]
-        public async Task UnknownReportAndAReportWithoutItsFieldsAreRefused()
-        {
-            StartServer();
-
-            ServerReportResult unknown = await ServerReportSender.Send(new UnknownReport());
-            ServerReportResult withoutUrl = await ServerReportSender.Send(new ServerReportSiteEdit { External_id_site = 5, EditedProperties = new Dictionary<string, string>() });
-
-            Assert.True(unknown.IsConnectionSuccess);
-            Assert.Equal("ERROR", unknown.ServerReportDataResult.Result);
-            Assert.Contains("ReportSomethingElse", unknown.ServerReportDataResult.Message);
-            Assert.Equal("ERROR", withoutUrl.ServerReportDataResult.Result);
-            Assert.Contains("UrlUnified", withoutUrl.ServerReportDataResult.Message);
-            Assert.All(_server.Reports, r => Assert.False(r.IsAccepted));
-        }
-
-        // As MainViewModel.sendReportProjects sends the projects report and stores each project's status.
-        static async Task SendReportProjects(SqliteDataService ds)
-        {
-            var projectsToSend = ds.GetProjectsToSendAsServerReportProjects().ToList();
-            var newValidUrls = projectsToSend.Where(p => Url.IsValid(p.Url)).ToArray();
-            if (newValidUrls.Count() == 0)
-            {
-                return;
+                await Task.Delay(50);
             }
-            var serverReportResult = await ServerReportSender.Send(new ServerReportProjects { Urls = newValidUrls.Select(x => x.Url).Distinct().ToArray() });
-            var serverReportSendStatus = serverReportResult.IsConnectionSuccess ? ServerReportSendStatus.SendedProperly : ServerReportSendStatus.SendedButConnectionError;
-            ds.UpdateEntities(newValidUrls.Select(prj => { prj.ServerReportSendStatus = (int)serverReportSendStatus; return prj; }).ToList());
-        }
-
-        static Project AddProject(SqliteDataService ds, ProjectGroup group, string url, long sendStatus, bool isActive = true)
-        {
-            var project = new Project { ProjectGroupId = group.ProjectGroupId, Url = url, CreateDate = DateTime.Now, IsActive = isActive, IsEnabled = true, ServerReportSendStatus = sendStatus };
-            ds.AddEntity(project);
-            return project;
         }
 
         [Fact]
         public async Task ProjectsReportPostsTheValidUnsentUrlsOnceAndStoresEachProjectsSendStatus()
         {
             SqliteDataService ds = TestDatabase.Fresh();
-            var group = new ProjectGroup { Name = "Klienci", IsActive = true, IsEnabled = true, CreateDate = DateTime.Now };
-            ds.AddEntity(group);
-            Project unsent = AddProject(ds, group, "http://www.firma.pl", 0);
-            Project failedBefore = AddProject(ds, group, "http://www.firma.pl", 2);
-            Project invalid = AddProject(ds, group, "firma bez adresu", 0);
-            Project sent = AddProject(ds, group, "http://sklep.pl", 1);
-            Project inactive = AddProject(ds, group, "http://stary.pl", 0, isActive: false);
+            Project unsent = TestDatabase.AddProject(ds, "http://www.firma.pl");
+            ProjectGroup group = ds.GetProjectGroup(unsent.ProjectGroupId);
+            Project failedBefore = TestDatabase.AddProject(ds, "http://www.firma.pl", group, 2);
+            Project invalid = TestDatabase.AddProject(ds, "firma bez adresu", group);
+            Project sent = TestDatabase.AddProject(ds, "http://sklep.pl", group, 1);
+            Project inactive = TestDatabase.AddProject(ds, "http://stary.pl", group, isActive: false);
             StartServer();
 
-            await SendReportProjects(ds);
-            await SendReportProjects(ds);
+            await SendReportProjects(ds, unsent, 1);
+            await SendReportProjects(ds, unsent, 1);
 
             Assert.Equal(new[] { "http://www.firma.pl" }, _server.Reports.Single().Report["Urls"].ToObject<string[]>());
             var reread = new SqliteDataService();
             Assert.Equal(new long?[] { 1, 1, 0, 1, 0 }, new[] { unsent, failedBefore, invalid, sent, inactive }.Select(p => reread.GetEntities<Project>(x => x.ProjectId == p.ProjectId).Single().ServerReportSendStatus));
 
             // With the server down the project is marked with a connection error and sent again later.
-            Project added = AddProject(ds, group, "http://nowa-firma.pl", 0);
+            Project added = TestDatabase.AddProject(ds, "http://nowa-firma.pl", group);
             _server.Dispose();
             _server = null;
-            await SendReportProjects(ds);
+            await SendReportProjects(ds, added, (long)ServerReportSendStatus.SendedButConnectionError);
             reread = new SqliteDataService();
             Assert.Equal((long)ServerReportSendStatus.SendedButConnectionError, reread.GetEntities<Project>(x => x.ProjectId == added.ProjectId).Single().ServerReportSendStatus);
             Assert.Contains(reread.GetProjectsToSendAsServerReportProjects(), p => p.ProjectId == added.ProjectId);

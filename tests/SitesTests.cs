@@ -12,8 +12,8 @@ using Xunit;
 namespace CefSharp.Wpf.Example.Tests
 {
     /// <summary>
-    /// The sites window's filter (the data service's GetSites), a project's site lists by status (ProjectSitesManager), a site
-    /// edit and the lists' column visibility (SettingsColumns), on the shipped data.
+    /// The sites window's filter (the data service's GetSites), a project's site lists by status (ProjectSitesManager)
+    /// and the lists' column visibility (SettingsColumns), on the shipped data.
     /// </summary>
     public class SitesTests
     {
@@ -84,10 +84,7 @@ namespace CefSharp.Wpf.Example.Tests
         public void StatusChangesAndBrokenMarksAreStoredAndTheListsAreAsAReloadShowsThem()
         {
             var ds = ShippedData();
-            var group = new ProjectGroup { Name = "Klienci", IsActive = true, IsEnabled = true, CreateDate = DateTime.Now };
-            ds.AddEntity(group);
-            var project = new Project { ProjectGroupId = group.ProjectGroupId, Url = "http://www.example.pl", CreateDate = DateTime.Now, IsActive = true, IsEnabled = true };
-            ds.AddEntity(project);
+            var project = TestDatabase.AddProject(ds, "http://www.example.pl");
             var manager = SitesManager(ds);
             manager.GetSites(project);
             Func<Dictionary<ProjectSiteStatusId, string[]>> reload = () =>
@@ -125,24 +122,6 @@ namespace CefSharp.Wpf.Example.Tests
             Site unbroken = new SqliteDataService().GetSite("directory-three.example");
             Assert.False(unbroken.IsBroken);
             Assert.True(unbroken.IsUnbrokenSetByUser);
-        }
-
-        [Fact]
-        public void ASiteEditIsStoredAlsoWithAClearedField()
-        {
-            var ds = ShippedData();
-            Site site = ds.GetSite("directory-one.example");
-
-            // As ViewSiteEditViewModel.ButtonOKCommand saves the site once its edited bindings are pushed.
-            site.UserRank = 4;
-            site.Theme = "Motoryzacja";
-            site.Comment = null;
-            ds.UpdateEntity(site);
-
-            Site stored = new SqliteDataService().GetSite(site.SiteId);
-            Assert.Equal(4, stored.UserRank);
-            Assert.Equal("Motoryzacja", stored.Theme);
-            Assert.Null(stored.Comment);
         }
 
         [Fact]

@@ -37,6 +37,25 @@ namespace CefSharp.Wpf.Example.Tests
         }
 
         /// <summary>
+        /// A project with the given address, as the projects window adds it (with the selection methods
+        /// a new project gets), in the given group or in a new one.
+        /// </summary>
+        public static Project AddProject(SqliteDataService ds, string url, ProjectGroup group = null, long sendStatus = 0, bool isActive = true)
+        {
+            var userId = ServiceLocator.Current.GetInstance<AppConfig>().User.UserId;
+            if (group == null)
+            {
+                group = new ProjectGroup { Name = "Klienci", Color = "#22B14C", CreateUserId = userId, CreateDate = DateTime.Now, IsActive = true, IsEnabled = true };
+                ds.AddEntity(group);
+            }
+            var project = new Project { ProjectGroupId = group.ProjectGroupId, Url = url, CreateUserId = userId, CreateDate = DateTime.Now, IsActive = isActive, IsEnabled = true,
+                                        SelectionItemMethodIdProjectTitle = 1, SelectionItemMethodIdProjectDescription = 1, SelectionItemMethodIdProjectDescriptionGroup = 1,
+                                        SelectionItemMethodIdProjectFormFieldGroupUserCreatedText = 1, ServerReportSendStatus = sendStatus };
+            ds.AddEntity(project);
+            return project;
+        }
+
+        /// <summary>
         /// Imports the shipped Init sites and settings data into the database, as the program's start
         /// does: the settings (ViewSettingsViewModel), then the sites (MainViewModel.initializeApp).
         /// </summary>
