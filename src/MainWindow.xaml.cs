@@ -39,7 +39,13 @@ namespace CefSharp.Wpf.Example
             Messenger.Default.Register<MessageSiteAtProject>(this, "OPEN_AT_SITE_BROWSER", m =>
                 Dispatcher.Invoke(() => SelectedTab?.OpenSite(m.SiteAtProjectMsg)));
             Messenger.Default.Register<MessageSiteAtProject>(this, "OPEN_AT_SITE_BROWSER_NEW_CARDS", m =>
-                Dispatcher.Invoke(() => { foreach (var siteAtProject in m.SitesAtProjectMsg) AddTab(null).OpenSite(siteAtProject); }));
+                Dispatcher.Invoke(() =>
+                {
+                    foreach (var siteAtProject in m.SitesAtProjectMsg)
+                    {
+                        AddTab(null).OpenSite(siteAtProject);
+                    }
+                }));
             // Links to open in a new tab and popups come with NewTab true, favourite pages with false.
             Messenger.Default.Register<MessageOpenUrl>(this, m =>
                 Dispatcher.Invoke(() => (m.NewTab ? AddTab(null) : SelectedTab)?.OpenUrl(m.Url)));
@@ -52,7 +58,10 @@ namespace CefSharp.Wpf.Example
             {
                 if (m.Notification == "CHANGED_SETTINGS_CURRENT_PROJECT")
                 {
-                    foreach (var tab in BrowserTabs) tab.ProjectChanged();
+                    foreach (var tab in BrowserTabs)
+                    {
+                        tab.ProjectChanged();
+                    }
                 }
             });
             // Sent from the page's scripts, off the UI thread.

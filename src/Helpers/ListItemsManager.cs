@@ -1400,10 +1400,10 @@ namespace CefSharp.Wpf.Example.Helpers
         }
 
         /// <summary>
-        /// Shifts every selected item down by the same offset, Count - 1 - the lowest selected
-        /// index, lowest item first. Example: 10 items, selection at indexes 3 and 5: offset 4, so
-        /// index 5 moves to 9 and then index 3 to 7. Selection must be non-empty, because First()
-        /// throws.
+        /// Shifts every selected item down by the same offset, Count - 1 - the highest selected
+        /// index, the item with the highest index first. Example: 10 items, selection at indexes 3
+        /// and 5: offset 4, so index 5 moves to 9 and then index 3 to 7. Selection must be
+        /// non-empty, because First() throws.
         /// </summary>
         public void MoveBottomItems(List<T> itemsToMove)
         {
@@ -1414,7 +1414,8 @@ namespace CefSharp.Wpf.Example.Helpers
             T lastItem = orderedItems.Last();
             var lastSelected = Items.IndexOf(lastItem);
 
-            // The offset is fixed from the lowest selected item, so it lands on the last index.
+            // The offset is fixed from the highest selected index, so that item lands on the last
+            // index.
             int bottomItemsPosition = Items.Count - 1 - firstSelected;
 
             foreach (var item in orderedItems)
