@@ -9,6 +9,22 @@ using Drawing = System.Drawing;
 
 namespace CefSharp.Wpf.Example.Handlers
 {
+  public class NewTabEventArgs : EventArgs
+  {
+    private string _targetUrl;
+    public string TargetUrl
+    {
+      get
+      {
+        return _targetUrl;
+      }
+    }
+    public NewTabEventArgs(string targetUrl)
+    {
+      _targetUrl = targetUrl;
+    }
+  }
+
   public class DragHandler : IDragHandler, IDisposable
   {
     public event Action<Drawing.Region> RegionsChanged;

@@ -5,8 +5,6 @@ using System;
 
 namespace CefSharp.Example
 {
-    using CefSharp.Wpf.Example.Handlers;
-
     public class RequestHandler : IRequestHandler
     {
     }
@@ -34,14 +32,6 @@ namespace CefSharp.Example
     public class LifespanHandler : ILifeSpanHandler
     {
         public event EventHandler OpenInNewTab;
-
-        /// <summary>
-        /// A popup opens in a new tab instead of a window.
-        /// </summary>
-        public void OnBeforePopup(string targetUrl)
-        {
-            OpenInNewTab?.Invoke(this, new NewTabEventArgs(targetUrl));
-        }
     }
 
     public class DownloadHandler : IDownloadHandler

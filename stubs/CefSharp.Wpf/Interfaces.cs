@@ -77,8 +77,6 @@ namespace CefSharp
 
     public interface ILifeSpanHandler
     {
-        // Called by a browser when a page asks for a popup; this stand-in runs no page, so nothing here asks.
-        void OnBeforePopup(string targetUrl);
     }
 
     public interface IDownloadHandler
