@@ -94,14 +94,8 @@ namespace CefSharp
     /// </summary>
     public class DownloadItem
     {
-        public string Url { get; set; }
         public string SuggestedFileName { get; set; }
-        public string FullPath { get; set; }
-        public long ReceivedBytes { get; set; }
-        public long TotalBytes { get; set; }
         public int PercentComplete { get; set; }
-        public bool IsInProgress { get; set; }
-        public bool IsComplete { get; set; }
     }
 
     public class DraggableRegion

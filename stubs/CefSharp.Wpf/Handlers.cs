@@ -1,6 +1,6 @@
 // A small stand-in for the CefSharp example handlers and bound objects, not the real example
 // project: the classes the program creates, with the events it listens to. The plain renderer runs
-// no page, so only the program (or a test) calls the methods that raise these events.
+// no page, so nothing here raises these events.
 using System;
 
 namespace CefSharp.Example
@@ -38,16 +38,6 @@ namespace CefSharp.Example
     {
         public event EventHandler<DownloadItem> OnBeforeDownloadFired;
         public event EventHandler<DownloadItem> OnDownloadUpdatedFired;
-
-        public void OnBeforeDownload(DownloadItem downloadItem)
-        {
-            OnBeforeDownloadFired?.Invoke(this, downloadItem);
-        }
-
-        public void OnDownloadUpdated(DownloadItem downloadItem)
-        {
-            OnDownloadUpdatedFired?.Invoke(this, downloadItem);
-        }
     }
 
     /// <summary>

@@ -81,9 +81,6 @@ namespace CefSharp
 
     public interface IDownloadHandler
     {
-        // Called by a browser for a download; this stand-in fetches nothing, so nothing here downloads.
-        void OnBeforeDownload(DownloadItem downloadItem);
-        void OnDownloadUpdated(DownloadItem downloadItem);
     }
 
     public interface IRequestHandler
