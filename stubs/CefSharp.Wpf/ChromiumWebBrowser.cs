@@ -1,6 +1,5 @@
 // A small stand-in for CefSharp's WPF browser control, not the real library: a plain renderer that
-// runs no JavaScript and fetches nothing. Setting Address raises the load events for its main frame;
-// the scripts and HTML the program hands it are kept in Scripts.
+// runs no JavaScript and fetches nothing. Setting Address raises the load events for its main frame.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -20,9 +19,6 @@ namespace CefSharp.Wpf
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register(
             "Title", typeof(string), typeof(ChromiumWebBrowser), new PropertyMetadata(null));
 
-        public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register(
-            "IsLoading", typeof(bool), typeof(ChromiumWebBrowser), new PropertyMetadata(false));
-
         public static readonly DependencyProperty ZoomLevelProperty = DependencyProperty.Register(
             "ZoomLevel", typeof(double), typeof(ChromiumWebBrowser), new PropertyMetadata(0.0));
 
@@ -37,8 +33,6 @@ namespace CefSharp.Wpf
         public ChromiumWebBrowser()
         {
             mainFrame = new Page(this);
-            Scripts = new List<string>();
-            JsObjects = new Dictionary<string, object>();
             ZoomLevelIncrement = 0.1;
 
             BackCommand = new Command(() => MoveInHistory(-1), () => historyIndex > 0);
@@ -81,12 +75,6 @@ namespace CefSharp.Wpf
             set { SetValue(TitleProperty, value); }
         }
 
-        public bool IsLoading
-        {
-            get { return (bool)GetValue(IsLoadingProperty); }
-            set { SetValue(IsLoadingProperty, value); }
-        }
-
         public double ZoomLevel
         {
             get { return (double)GetValue(ZoomLevelProperty); }
@@ -117,30 +105,21 @@ namespace CefSharp.Wpf
         public IRenderProcessMessageHandler RenderProcessMessageHandler { get; set; }
 
         /// <summary>
-        /// True once a page has loaded: scripts are then accepted (and kept in Scripts).
+        /// True once a page has loaded: scripts are then accepted.
         /// </summary>
         public bool CanExecuteJavascriptInMainFrame { get; private set; }
 
         public bool IsDisposed { get; private set; }
 
         /// <summary>
-        /// Every script and HTML text the program handed over, in order.
+        /// The plain renderer runs no page scripts, so nothing is bound for them.
         /// </summary>
-        public List<string> Scripts { get; private set; }
-
-        /// <summary>
-        /// The objects registered for the page's scripts, by name.
-        /// </summary>
-        public Dictionary<string, object> JsObjects { get; private set; }
-
         public void RegisterJsObject(string name, object objectToBind, BindingOptions options = null)
         {
-            JsObjects[name] = objectToBind;
         }
 
         public void RegisterAsyncJsObject(string name, object objectToBind, BindingOptions options = null)
         {
-            JsObjects[name] = objectToBind;
         }
 
         public IBrowser GetBrowser()
@@ -195,13 +174,11 @@ namespace CefSharp.Wpf
                 {
                     return;
                 }
-                IsLoading = true;
                 LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(true));
                 mainFrame.Url = url;
                 FrameLoadStart?.Invoke(this, new FrameLoadStartEventArgs(mainFrame));
                 CanExecuteJavascriptInMainFrame = true;
                 Title = url;
-                IsLoading = false;
                 FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(mainFrame));
                 LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(false));
             }), DispatcherPriority.Background);
@@ -226,18 +203,15 @@ namespace CefSharp.Wpf
 
             public void ExecuteJavaScriptAsync(string script)
             {
-                owner.Scripts.Add(script);
             }
 
             public Task<JavascriptResponse> EvaluateScriptAsync(string script)
             {
-                owner.Scripts.Add(script);
                 return Task.FromResult(new JavascriptResponse { Success = false, Message = "No JavaScript engine: this browser stand-in runs no scripts." });
             }
 
             public void LoadStringForUrl(string html, string url)
             {
-                owner.Scripts.Add(html);
                 Url = url;
             }
 
