@@ -22,22 +22,17 @@ namespace CefSharp
 
     public class CefSettings
     {
-        public CefSettings()
-        {
-            CefCustomSchemes = new List<CefCustomScheme>();
-        }
-
         public string CachePath { get; set; }
 
         // Set by the program's start-up; the plain renderer draws nothing and has no message loop of its own.
         public bool WindowlessRenderingEnabled { get; set; }
         public bool MultiThreadedMessageLoop { get; set; }
 
-        public List<CefCustomScheme> CefCustomSchemes { get; private set; }
-
+        /// <summary>
+        /// The plain renderer fetches nothing, so no scheme is served.
+        /// </summary>
         public void RegisterScheme(CefCustomScheme scheme)
         {
-            CefCustomSchemes.Add(scheme);
         }
     }
 
