@@ -1,35 +1,22 @@
 // A small stand-in for AvalonEdit's document types, not the real library: a text document
 // holding one string, with the members the program calls.
 using System;
-using System.ComponentModel;
 
 namespace ICSharpCode.AvalonEdit.Document
 {
     /// <summary>
-    /// A piece of a document: where it starts and how long it is.
+    /// A piece of a document; the program only names it.
     /// </summary>
     public interface ISegment
     {
-        int Offset { get; }
-        int Length { get; }
-        int EndOffset { get; }
     }
 
     /// <summary>
-    /// The text a TextEditor edits; tells of each change by TextChanged and PropertyChanged.
+    /// The text a TextEditor edits; tells of each change by TextChanged.
     /// </summary>
-    public class TextDocument : INotifyPropertyChanged
+    public class TextDocument
     {
         private string _text = string.Empty;
-
-        public TextDocument()
-        {
-        }
-
-        public TextDocument(string text)
-        {
-            _text = text ?? string.Empty;
-        }
 
         public string Text
         {
@@ -45,8 +32,6 @@ namespace ICSharpCode.AvalonEdit.Document
                 _text = value;
 
                 TextChanged?.Invoke(this, EventArgs.Empty);
-                OnPropertyChanged("Text");
-                OnPropertyChanged("TextLength");
             }
         }
 
@@ -56,12 +41,5 @@ namespace ICSharpCode.AvalonEdit.Document
         }
 
         public event EventHandler TextChanged;
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        private void OnPropertyChanged(string propertyName)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

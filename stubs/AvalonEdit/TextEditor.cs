@@ -4,9 +4,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using System.Windows.Media;
 using ICSharpCode.AvalonEdit.Document;
-using ICSharpCode.AvalonEdit.Editing;
 
 [assembly: XmlnsDefinition("http://icsharpcode.net/sharpdevelop/avalonedit", "ICSharpCode.AvalonEdit")]
 
@@ -107,20 +105,9 @@ namespace ICSharpCode.AvalonEdit.Editing
 namespace ICSharpCode.AvalonEdit.CodeCompletion
 {
     /// <summary>
-    /// One entry of a completion list.
+    /// One entry of a completion list; the program only names it.
     /// </summary>
     public interface ICompletionData
     {
-        ImageSource Image { get; }
-
-        string Text { get; }
-
-        object Content { get; }
-
-        object Description { get; }
-
-        double Priority { get; }
-
-        void Complete(TextArea textArea, ISegment completionSegment, EventArgs insertionRequestEventArgs);
     }
 }
