@@ -77,15 +77,10 @@ namespace CefSharp
 
     public interface ILifeSpanHandler
     {
-        // Called by a browser when a page asks for a popup; this stand-in runs no page, so nothing here asks.
-        void OnBeforePopup(string targetUrl);
     }
 
     public interface IDownloadHandler
     {
-        // Called by a browser for a download; this stand-in fetches nothing, so nothing here downloads.
-        void OnBeforeDownload(DownloadItem downloadItem);
-        void OnDownloadUpdated(DownloadItem downloadItem);
     }
 
     public interface IRequestHandler
