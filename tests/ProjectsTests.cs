@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -180,6 +181,33 @@ namespace CefSharp.Wpf.Example.Tests
                 typeof(ProjectManager).GetField(field.Item1, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, field.Item2);
             }
             return manager;
+        }
+
+        [Fact]
+        public void ChangingToAProjectOfAnotherGroupSelectsTheGroupAndTheProjectWithItsTexts()
+        {
+            var ds = TestDatabase.Fresh();
+            var first = TestDatabase.AddProject(ds, "sklep.example.com");
+            var second = TestDatabase.AddProject(ds, "hurtownia.example.com");
+            ds.AddEntity(new ProjectCategory { ProjectId = second.ProjectId, Name = "Hurt", OrderNo = 1, IsEnabled = true, IsActive = true });
+            // Both favicons are there, so selecting a project fetches none.
+            foreach (var project in new[] { first, second })
+            {
+                File.WriteAllBytes(Favicon.MakeFilePath(project.Url), new byte[0]);
+            }
+            var manager = Manager(("_dataService", ds), ("_projectSitesManager", SitesTests.SitesManager(ds)));
+            foreach (var list in typeof(ProjectManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(ObservableCollection<>)))
+            {
+                list.SetValue(manager, Activator.CreateInstance(list.FieldType));
+            }
+            manager.ActualUser = User;
+            manager.ChangeProjectGroup(ds.GetProjectGroup(first.ProjectGroupId));
+
+            manager.ChangeProjectAndProjectGroup(second);
+
+            Assert.Equal(second.ProjectGroupId, manager.SelectedProjectGroup.ProjectGroupId);
+            Assert.Same(second, manager.SelectedProject);
+            Assert.Equal(new[] { "Hurt" }, manager.ProjectCategories.Select(c => c.Name));
         }
 
         [Fact]

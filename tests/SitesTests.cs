@@ -52,7 +52,7 @@ namespace CefSharp.Wpf.Example.Tests
         /// ProjectSitesManager as the program builds it, less its lists' views (SitesListItemsManager needs
         /// WPF's CollectionViewSource): a list and a view-less list manager for every status.
         /// </summary>
-        private static ProjectSitesManager SitesManager(IDataService ds)
+        internal static ProjectSitesManager SitesManager(IDataService ds)
         {
             var manager = (ProjectSitesManager)FormatterServices.GetUninitializedObject(typeof(ProjectSitesManager));
             var lists = new Dictionary<ProjectSiteStatusId, ObservableCollection<SiteAtProject>>();

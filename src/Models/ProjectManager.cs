@@ -295,18 +295,22 @@ namespace CefSharp.Wpf.Example.Models
         }
 
         /// <summary>
-        /// Order matters here. The selected project is cleared first, so the limit flags and any
-        /// listeners never see the old project paired with the new group. The group choice is
-        /// persisted before the projects are loaded. The returned project is always null, because
-        /// GetProjects does not select one and newSelectedProject is not used.
+        /// Order matters here. The selected project and its lists are cleared first, so the limit
+        /// flags and any listeners never see the old project paired with the new group. The group
+        /// choice is persisted before the projects are loaded. newSelectedProject, when given, is
+        /// then selected and returned; otherwise no project is selected and null is returned.
         /// </summary>
         public Project ChangeProjectGroup(ProjectGroup newSelectedProjectGroup, Project newSelectedProject = null)
         {
-            SelectedProject = null;
+            ChangeProject(SelectedProject, null);
             SelectedProjectGroup = newSelectedProjectGroup;
             // This dereferences SelectedProjectGroup, so a null group throws here.
             SaveLastProjectGroup();
             GetProjects(newSelectedProjectGroup);
+            if (newSelectedProject != null)
+            {
+                ChangeProject(SelectedProject, newSelectedProject);
+            }
             return SelectedProject;
         }
 
@@ -358,6 +362,7 @@ namespace CefSharp.Wpf.Example.Models
         }
 
         private Project _selectedProject;
+        private System.ComponentModel.PropertyChangedEventHandler _selectedProjectPropagators;
         public Project SelectedProject
         {
             get
@@ -428,6 +433,11 @@ namespace CefSharp.Wpf.Example.Models
         /// </summary>
         public void ChangeProject(Project oldSelectedProject, Project newSelectedProject)
         {
+            // The project being left loses the propagators it was given when it was selected.
+            if (SelectedProject != null)
+            {
+                SelectedProject.PropertyChanged -= _selectedProjectPropagators;
+            }
             SelectedProject = newSelectedProject;
 
             GetProjectCategories(SelectedProject);
@@ -441,11 +451,12 @@ namespace CefSharp.Wpf.Example.Models
             {
                 SaveLastProject(SelectedProject);
 
-                // Handlers are added on every selection and are never removed. Returning to a
-                // project again adds a further copy of each propagator.
-                SelectedProject.PropertyChanged += PropertyChangedPropagator.Create(() => SelectedProject.TotalSitesAddedLimit, () => IsTotalSitesAddedLimitExceeded, RaisePropertyChanged);
-                SelectedProject.PropertyChanged += PropertyChangedPropagator.Create(() => SelectedProject.DailySitesAddedLimit, () => IsDailySitesAddedLimitExceeded, RaisePropertyChanged);
-                SelectedProject.PropertyChanged += PropertyChangedPropagator.Create(() => SelectedProject.TodaySitesAddedCount, () => IsDailySitesAddedLimitExceeded, RaisePropertyChanged);
+                // The propagators are kept while the project is selected and removed when another
+                // one is chosen, so a project returned to has each of them once.
+                _selectedProjectPropagators = PropertyChangedPropagator.Create(() => SelectedProject.TotalSitesAddedLimit, () => IsTotalSitesAddedLimitExceeded, RaisePropertyChanged)
+                    + PropertyChangedPropagator.Create(() => SelectedProject.DailySitesAddedLimit, () => IsDailySitesAddedLimitExceeded, RaisePropertyChanged)
+                    + PropertyChangedPropagator.Create(() => SelectedProject.TodaySitesAddedCount, () => IsDailySitesAddedLimitExceeded, RaisePropertyChanged);
+                SelectedProject.PropertyChanged += _selectedProjectPropagators;
 
                 // A missing date counts as DateTime.MinValue, so a project never added to today
                 // starts at 0. Only the count is reset here. TodaySitesAddedDate is left
@@ -523,8 +534,6 @@ namespace CefSharp.Wpf.Example.Models
         public void ChangeProjectAndProjectGroup(Project newSelectedProject)
         {
             ProjectGroup newSelectedProjectGroup = _dataService.GetProjectGroup(newSelectedProject.ProjectGroupId);
-            // newSelectedProject is passed on but ChangeProjectGroup ignores it. After the call no
-            // project is selected.
             ChangeProjectGroup(newSelectedProjectGroup, newSelectedProject);
         }
         #endregion

@@ -238,8 +238,8 @@ namespace CefSharp.Wpf.Example.Models
             if (!IsAllThemes.Equals(other.IsAllThemes))
                 return false;
 
-            // Compares as sets by count and membership: {a,b} equals {b,a}. With duplicates,
-            // {a,a,b} equals {a,b,b}, since the counts match and every item is found.
+            // Compares by count and by how often each item occurs: {a,b} equals {b,a}, {a,a,b}
+            // does not equal {a,b,b}.
             if (!IsAllScripts)
             {
                 if (Scripts.Count != other.Scripts.Count())
@@ -249,7 +249,7 @@ namespace CefSharp.Wpf.Example.Models
 
                 foreach (var ls in Scripts)
                 {
-                    if (!other.Scripts.Contains(ls))
+                    if (other.Scripts.Count(s => s == ls) != Scripts.Count(s => s == ls))
                     {
                         return false;
                     }
@@ -266,7 +266,7 @@ namespace CefSharp.Wpf.Example.Models
 
                 foreach (var ls in Themes)
                 {
-                    if (!other.Themes.Contains(ls))
+                    if (other.Themes.Count(s => s == ls) != Themes.Count(s => s == ls))
                     {
                         return false;
                     }

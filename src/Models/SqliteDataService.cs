@@ -82,7 +82,9 @@ namespace CefSharp.Wpf.Example.Models
                         context.Database.ExecuteSqlCommand(sqlCommand);
                     }
                     catch {
-                        // nothing to do...
+                        // The script's transaction is rolled back and its version is not recorded,
+                        // so the next start runs it again.
+                        throw;
                     }
 #endif
                 }
