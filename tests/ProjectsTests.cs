@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -208,6 +209,41 @@ namespace CefSharp.Wpf.Example.Tests
             Assert.Equal(second.ProjectGroupId, manager.SelectedProjectGroup.ProjectGroupId);
             Assert.Same(second, manager.SelectedProject);
             Assert.Equal(new[] { "Hurt" }, manager.ProjectCategories.Select(c => c.Name));
+        }
+
+        /// <summary>
+        /// A list manager as the projects window's categories use it, less its view (its Items setter needs
+        /// WPF's CollectionViewSource): items added one by one, moves stored through the bulk update.
+        /// </summary>
+        private static ListItemsManager<ProjectCategory> Categories(ObservableCollection<ProjectCategory> items, Func<ProjectCategory, long> add)
+        {
+            var manager = (ListItemsManager<ProjectCategory>)FormatterServices.GetUninitializedObject(typeof(ListItemsManager<ProjectCategory>));
+            foreach (var field in new Dictionary<string, object> { ["_items"] = items, ["_modifiedElement"] = new ProjectCategory(), ["_functionAddItemDB"] = add, ["_functionUpdateItemsDB"] = (Action<List<ProjectCategory>>)(moved => { }) })
+            {
+                typeof(ListItemsManager<ProjectCategory>).GetField(field.Key, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, field.Value);
+            }
+            return manager;
+        }
+
+        [Fact]
+        public void CategoriesMovedInSelectionOrderLandInPlaceAndOnlyStoredOnesAreAdded()
+        {
+            var items = new ObservableCollection<ProjectCategory>("abcdef".Select(c => new ProjectCategory { Name = c.ToString() }));
+            Func<string, ProjectCategory> named = name => items.Single(c => c.Name == name);
+            Func<string> order = () => string.Concat(items.Select(c => c.Name));
+            var manager = Categories(items, category => category.Name == "x" ? 0 : 1);
+
+            // Two adjacent ones moved down, the upper one selected first.
+            manager.MoveDownItems(new List<ProjectCategory> { named("b"), named("c") });
+            Assert.Equal("adbcef", order());
+            // Two apart to the bottom, the upper one selected first.
+            manager.MoveBottomItems(new List<ProjectCategory> { named("b"), named("e") });
+            Assert.Equal("adcbfe", order());
+
+            // Several added without a bulk add: the one the database refused is not listed.
+            manager.OnBeforeAddItemsCommand = (selected, newItem, newItems) => newItems.AddRange(new[] { "x", "y" }.Select(n => new ProjectCategory { Name = n }));
+            manager.AddItemsCommand.Execute(new List<string>());
+            Assert.Equal("adcbfey", order());
         }
 
         [Fact]

@@ -145,5 +145,25 @@ namespace CefSharp.Wpf.Example.Tests
             reread.ShowSitesAllColumns();
             Assert.Equal(flags(defaults), flags(new SettingsColumns(new SqliteDataService(), SiteVisualListSymbol.PROJECT_ADDED).ColVisibility));
         }
+
+        private class ComputedColumns
+        {
+            public bool Theme { get; set; }
+            public bool IsAllHidden => !Theme;
+            public string Name { get; set; }
+            public string Title => Name;
+        }
+
+        [Fact]
+        public void HideAllAndClearingLeaveComputedPropertiesAlone()
+        {
+            var columns = new ComputedColumns { Theme = true, Name = "Katalogi" };
+
+            ObjectTools.SetAllBooleanProperties(columns, newValue: false);
+            ObjectTools.ClearAllProperties(columns);
+
+            Assert.False(columns.Theme);
+            Assert.Null(columns.Name);
+        }
     }
 }

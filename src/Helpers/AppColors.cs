@@ -17,7 +17,7 @@ namespace CefSharp.Wpf.Example.Helpers
         // ToArgb includes alpha, so the hex string keeps the alpha byte. Opaque Red gives
         // 0xFFFF0000, formatted as "#ffff0000" with eight digits.
         int colorAsArgb = Color.FromName(colorName.Name).ToArgb();
-        string hexValue = $"#{colorAsArgb:x6}";
+        string hexValue = $"#{colorAsArgb:x8}";
         systemColors.Add(hexValue);
       }
       // The sort is ordinal on the hex text, not by hue or name.

@@ -140,9 +140,8 @@ namespace CefSharp.Wpf.Example.Helpers {
 				}
 			}
 
-			// Always false whatever branch ran, so callers cannot learn from the return value
-			// whether an import happened.
-			return false;
+			// True when one of the branches above imported the data.
+			return _curentDataDatabaseUpdate != null;
 		}
 
 		protected void ExtractDataFile() {

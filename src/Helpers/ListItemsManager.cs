@@ -685,7 +685,8 @@ namespace CefSharp.Wpf.Example.Helpers
             FunctionAddItemDB = functionAddItemDB;
             FunctionUpdateItemDB = functionUpdateItemDB;
             FunctionDeleteItemDB = functionDeleteItemDB;
-            FunctionUpdateItemsDB = functionUpdatesItemsDB;
+            // Without a bulk update, moved items are stored one by one.
+            FunctionUpdateItemsDB = functionUpdatesItemsDB ?? (items => items.ForEach(FunctionUpdateItemDB));
             FunctionAddItemsDB = functionAddItemsDB;
             ModifiedItem = CreateNewItem();
         }
@@ -736,9 +737,8 @@ namespace CefSharp.Wpf.Example.Helpers
         /// </summary>
         public T SelectedItem
         {
-            // The before-hook gets (new, old) and the after-hook gets (new, new) because the field
-            // has already been replaced. Changing the selection always discards any edit in
-            // progress.
+            // The before-hook gets (new, old) and the after-hook gets (old, new). Changing the
+            // selection always discards any edit in progress.
             get { return _selectedItem; }
             set
             {
@@ -748,6 +748,7 @@ namespace CefSharp.Wpf.Example.Helpers
                 }
 
                 OnBeforeChangeSelectedItemCommand?.Invoke(value, _selectedItem);
+                T oldSelectedItem = _selectedItem;
 
                 if (IsItemInEditMode)
                 {
@@ -758,7 +759,7 @@ namespace CefSharp.Wpf.Example.Helpers
                 // sends a second notification.
                 Set(() => SelectedItem, ref _selectedItem, value);
 
-                OnAfterChangeSelectedItemCommand?.Invoke(value, _selectedItem);
+                OnAfterChangeSelectedItemCommand?.Invoke(oldSelectedItem, value);
 
                 RaisePropertyChanged(() => SelectedItem);
             }
@@ -879,13 +880,17 @@ namespace CefSharp.Wpf.Example.Helpers
                             }
                             else
                             {
-                                // Without a bulk callback each item is stored one by one, but only
-                                // the last result is kept, so an earlier failure followed by a
-                                // success still adds all items to Items.
-                                foreach (T item in newItemsList)
+                                // Without a bulk callback each item is stored one by one; an item
+                                // whose insert fails (0) is left out, and the count of the stored
+                                // ones is the result.
+                                foreach (T item in newItemsList.ToList())
                                 {
-                                    result = FunctionAddItemDB.Invoke(item);
+                                    if (FunctionAddItemDB.Invoke(item) == 0)
+                                    {
+                                        newItemsList.Remove(item);
+                                    }
                                 }
+                                result = newItemsList.Count;
                             }
 
                             // 0 counts as failure, in the same way as for a single add.
@@ -1233,8 +1238,8 @@ namespace CefSharp.Wpf.Example.Helpers
         }
 
         /// <summary>
-        /// Moves each item one slot up, in the order given; stops at the first item already at
-        /// index 0, so later items in the list are left in place. Returns true when any item
+        /// Moves each item one slot up, the one with the lowest index first; stops at the first item
+        /// already at index 0, so later items in the list are left in place. Returns true when any item
         /// reached or started at the top. Items not found give IndexOf -1, which passes the check
         /// and makes ElementAt(-2) throw.
         /// </summary>
@@ -1246,7 +1251,7 @@ namespace CefSharp.Wpf.Example.Helpers
 
             bool limitTop = false;
 
-            foreach (var item in itemsToMove)
+            foreach (var item in itemsToMove.OrderBy(selected => Items.IndexOf(selected)).ToList())
             {
                 var currentPosition = Items.IndexOf(item);
 
@@ -1290,19 +1295,17 @@ namespace CefSharp.Wpf.Example.Helpers
 
             OnAfterMoveUpItemsCommand?.Invoke(itemsToMove);
 
-            // FunctionUpdateItemsDB is optional in the constructor, but this call has no null
-            // check, so reordering requires it to be supplied. It is called even when nothing
-            // moved, with an empty list.
+            // FunctionUpdateItemsDB is optional in the constructor, which then stores the items
+            // one by one. It is called even when nothing moved, with an empty list.
             FunctionUpdateItemsDB(movedItems);
 
             return limitTop;
         }
 
         /// <summary>
-        /// Mirror of MoveUpItems: each item moves one slot down in the given order and the loop
-        /// stops at the first one already on the last index. For a multi-selection the caller
-        /// should pass the lowest item first, otherwise an item can swap with another selected item
-        /// that has already moved.
+        /// Mirror of MoveUpItems: each item moves one slot down, the one with the highest index
+        /// first, so no item swaps with another selected item that has already moved; the loop
+        /// stops at the first one already on the last index.
         /// </summary>
         public bool MoveDownItems(List<T> itemsToMove)
         {
@@ -1315,7 +1318,7 @@ namespace CefSharp.Wpf.Example.Helpers
             // throughout the loop.
             int limit = Items.Count;
 
-            foreach (var item in itemsToMove)
+            foreach (var item in itemsToMove.OrderByDescending(selected => Items.IndexOf(selected)).ToList())
             {
                 var currentPosition = Items.IndexOf(item);
 
@@ -1359,10 +1362,10 @@ namespace CefSharp.Wpf.Example.Helpers
         }
 
         /// <summary>
-        /// Shifts every selected item up by the index of the first selected item, keeping their
-        /// relative gaps. Example: selection at indexes 3 and 5 in order moves index 3 to 0 and
-        /// then index 5 to 2. The list must be in ascending index order and non-empty, because
-        /// First() throws on an empty list.
+        /// Shifts every selected item up by the lowest selected index, the item with the lowest
+        /// index first, keeping their relative gaps. Example: selection at indexes 3 and 5 moves
+        /// index 3 to 0 and then index 5 to 2. The list must be non-empty, because First() throws
+        /// on an empty list.
         /// </summary>
         public void MoveTopItems(List<T> itemsToMove)
         {
@@ -1370,10 +1373,11 @@ namespace CefSharp.Wpf.Example.Helpers
 
             // Both indexes are taken before any move; lastSelected bounds the range whose
             // positions can have changed.
-            var firstSelected = Items.IndexOf(itemsToMove.First());
-            var lastSelected = Items.IndexOf(itemsToMove.Last());
+            var orderedItems = itemsToMove.OrderBy(item => Items.IndexOf(item)).ToList();
+            var firstSelected = Items.IndexOf(orderedItems.First());
+            var lastSelected = Items.IndexOf(orderedItems.Last());
 
-            foreach (var item in itemsToMove)
+            foreach (var item in orderedItems)
             {
                 var currentPosition = Items.IndexOf(item);
 

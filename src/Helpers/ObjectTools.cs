@@ -30,7 +30,7 @@ namespace CefSharp.Wpf.Example.Helpers
 		}
 		public static void SetAllBooleanProperties(object src, bool newValue, string[] propertyNameExcluded = null)
 		{
-			var pDestCollection = src.GetType().GetProperties().Where(p => p.CanRead && p.PropertyType == typeof(bool));
+			var pDestCollection = src.GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.PropertyType == typeof(bool));
 
 			if (propertyNameExcluded != null)
 			{
@@ -44,7 +44,7 @@ namespace CefSharp.Wpf.Example.Helpers
 		}
 		public static void ClearAllProperties(object src, string[] propertyNameExcluded = null)
 		{
-			var pSrcCollection = src.GetType().GetProperties().Where(p => p.CanRead);
+			var pSrcCollection = src.GetType().GetProperties().Where(p => p.CanRead && p.CanWrite);
 
 			if (propertyNameExcluded != null)
 			{

@@ -24,10 +24,12 @@ namespace CefSharp.Wpf.Example.Helpers
 			return new PropertyChangedEventHandler(
 				(sender, args) =>
 				{
+					// Other properties return before the try, so their raises, even nested in
+					// this one, leave the flag set.
+					if (args.PropertyName != sourcePropertyName)
+						return;
 					try
 					{
-						if (args.PropertyName != sourcePropertyName)
-							return;
 						// The flag is set only while the dependant is being raised. If that raise
 						// re-enters this handler for the source property, it throws instead of
 						// looping forever.

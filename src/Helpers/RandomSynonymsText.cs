@@ -7,7 +7,10 @@ namespace CefSharp.Wpf.Example.Helpers
 {
     public class RandomSynonymsText: ViewModelBase
     {
-        
+        // One generator for all calls: generators made in quick succession share a clock seed and
+        // would choose the same options.
+        private static readonly Random random = new Random();
+
         public RandomSynonymsText()
         {
         }
@@ -68,7 +71,6 @@ namespace CefSharp.Wpf.Example.Helpers
             string tempTextToRandom = textToRandom;
             bool isTextReplaced = true;
             int replaceCount = 0;
-            Random random = new Random();
             
             while (isTextReplaced)
             {
@@ -112,7 +114,6 @@ namespace CefSharp.Wpf.Example.Helpers
 
             string tempTextToRandom = textToRandom;
             bool isTextReplaced = true;
-            Random random = new Random();
             long replaceCount = 0;
             while (isTextReplaced)
             {
@@ -128,9 +129,9 @@ namespace CefSharp.Wpf.Example.Helpers
                             .Select(m => m.Groups[0].Value)
                             .ToArray();
                     // Only options with at least one character are produced, so "{a||b}" chooses
-                    // between "a" and "b". A group with no characters inside is not matched at
-                    // all.
-                    string newTemp = set[random.Next(0, set.Length)];
+                    // between "a" and "b", and "{||}" gives an empty text. A group with no
+                    // characters inside is not matched at all.
+                    string newTemp = set.Length == 0 ? "" : set[random.Next(0, set.Length)];
                     isTextReplaced = true;
                     replaceCount++;
                     return newTemp;

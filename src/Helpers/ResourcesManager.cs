@@ -58,7 +58,7 @@ namespace CefSharp.Wpf.Example.Helpers
 
 
       resourcePath = resourcePath.Replace("/", ".");
-      resourcePath = resources.FirstOrDefault(r => r.Contains(resourcePath));
+      resourcePath = resources.FirstOrDefault(r => r == resourcePath || r.EndsWith("." + resourcePath));
 
       if (resourcePath == null)
       {
