@@ -186,6 +186,15 @@ namespace CefSharp.Wpf.Example.Tests
                 var categories = (Dictionary<string, string[]>)typeof(BrowserTabViewModel).GetField("CategoriesSelectedOnSite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tab);
                 Assert.Equal(new[] { "2" }, categories["cat_cat"]);
 
+                // A site type without a description group: the double-clicked description field still
+                // takes the description from the context menu.
+                page.Run("document.querySelector('[name=opis]').dispatchEvent(new MouseEvent('dblclick', { bubbles: true }))");
+                SetField(tab, "_activeHtmlElementInfo", JsonConvert.DeserializeObject<HtmlFormElementInfo>((string)page.Events.Last(e => (string)e["name"] == "doubleClicked")["data"]));
+                SetField(tab, "_textsToFormFill", tab.TextsToFormFill.Where(t => t.Key.ext_id_form_field_group != 2).ToDictionary(t => t.Key, t => t.Value));
+                var otherDescription = new ProjectDescription { ProjectDescriptionId = 22, Text = "Meble z drewna" };
+                tab.FillSelectedFormElementDescriptionCommand.Execute(otherDescription);
+                Assert.Equal("Meble z drewna", Value(page, "opis"));
+
                 // Added: the tab asks for the sites in tabs (as the main window answers) and sends the change.
                 var mainWindow = new object();
                 MessageSiteAtProject sent = null;
@@ -197,6 +206,21 @@ namespace CefSharp.Wpf.Example.Tests
                 Assert.Equal(ProjectSiteStatusId.Added, sent.ProjectSiteStatusIdMsg);
                 Assert.Contains(title, site.UsedFormFillTextsElements);
                 Assert.Contains(userText, site.UsedFormFillTextsElements);
+            }
+        }
+
+        [Fact]
+        public void AFramesLoadErrorPutsTheErrorPageIntoThatFrameOnly()
+        {
+            using (var page = new PageDom(Html))
+            using (var frame = new PageDom("<iframe></iframe>"))
+            {
+                var tab = NewTab(page);
+                typeof(BrowserTabViewModel).GetMethod("OnWebBrowserLoadError", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(tab, new object[] { page, new CefSharp.LoadErrorEventArgs(frame, CefSharp.CefErrorCode.None, "Not found", "http://reklama.example/") });
+
+                Assert.Contains("http://reklama.example/", frame.LoadedHtml);
+                Assert.Null(page.LoadedHtml);
             }
         }
 

@@ -39,6 +39,11 @@ namespace CefSharp.Wpf.Example.Tests
         public List<string> Scripts { get; } = new List<string>();
 
         /// <summary>
+        /// The last page loaded into this frame as text (LoadStringForUrl).
+        /// </summary>
+        public string LoadedHtml { get; private set; }
+
+        /// <summary>
         /// Runs a script in the page; the answer's result is the script's value as text.
         /// </summary>
         public JavascriptResponse Run(string script)
@@ -94,7 +99,7 @@ namespace CefSharp.Wpf.Example.Tests
         public ICommand ZoomOutCommand => null;
         public ICommand ZoomResetCommand => null;
 
-        public void LoadStringForUrl(string html, string url) => throw new NotSupportedException();
+        public void LoadStringForUrl(string html, string url) => LoadedHtml = html;
         public IRequest CreateRequest() => throw new NotSupportedException();
         public void LoadRequest(IRequest request) => throw new NotSupportedException();
     }

@@ -578,7 +578,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                          var formElementsFilled = from p in FormElementsFilled
                                                   where p.Value.IsFilledByUser
                                                   where (p.Value.FormFieldGroupFromSettings != p.Value.UsedFormFieldGroup)
-                                                  where (p.Value.UsedFormFieldGroup.IsUserCreated == false)
+                                                  where (p.Value.UsedFormFieldGroup?.IsUserCreated == false)
                                                       select new
                                                       {
                                                           DataElementId = p.Value.HtmlElementInfo.Id,
@@ -844,11 +844,13 @@ namespace CefSharp.Wpf.Example.ViewModels
                             where (p.Key.ext_id_form_field_group == 1) 
                             where (p.Key.SiteTypeId == CurrentSiteTypeId) 
                             select p.Key).FirstOrDefault();
+                    // Without a title group for the site type the text is filled without a group
+                    // (-1 on the page, as for a cleared element).
                     await fillFormElement(
                         cssSelector,
                         isFilledByUser: true,
                         formFieldGroup: formFieldGroup,
-                        formFieldGroupId: formFieldGroup.FormFieldGroupId,
+                        formFieldGroupId: formFieldGroup?.FormFieldGroupId ?? -1,
                         textInfo: Tuple.Create<ITextSeletableItem, string>(projectTitle, text));
                 },
                 (projectTitle) =>
@@ -886,11 +888,13 @@ namespace CefSharp.Wpf.Example.ViewModels
                         where (p.Key.ext_id_form_field_group == 2)
                         where (p.Key.SiteTypeId == siteTypeId)
                         select p.Key).FirstOrDefault();
+                    // Without a description group for the site type the text is filled without a
+                    // group (-1 on the page, as for a cleared element).
                     await fillFormElement(
                         cssSelector,
                         isFilledByUser: true,
                         formFieldGroup: formFieldGroup,
-                        formFieldGroupId: formFieldGroup.FormFieldGroupId,
+                        formFieldGroupId: formFieldGroup?.FormFieldGroupId ?? -1,
                         textInfo: Tuple.Create<ITextSeletableItem, string>(projectDescription, text));
                 },
                 (projectDescription) =>
@@ -1330,9 +1334,9 @@ namespace CefSharp.Wpf.Example.ViewModels
                 return;
             }
 
-            // The error page is loaded under the failed URL, so the address still shows what was
-            // requested.
-            webBrowser.LoadHtml(
+            // The error page is loaded into the failed frame under the failed URL, so the address
+            // still shows what was requested and a failed sub-frame leaves the page around it.
+            args.Frame.LoadStringForUrl(
                 CefSharp.Wpf.Example.Helpers.HtmlSite.GetOpenUrlErrorSite(
                     args.FailedUrl,
                     args.ErrorText,
@@ -1684,7 +1688,8 @@ namespace CefSharp.Wpf.Example.ViewModels
         {
             LoadFormFillInsertTextAtCursorJsCustomScript();
             var customScript = new StringBuilder(_formFillInsertTextAtCursorJsCustomScript);
-            customScript.Replace("{%TEXT%}", text);
+            // The text goes in as a JavaScript string literal, whatever quotes or line breaks it holds.
+            customScript.Replace("{%TEXT%}", JsonConvert.ToString(text));
             customScript.Replace("{%CSS_SELECTOR%}", cssSelector);
             string execResult = customScript.ToString();
 

@@ -228,7 +228,7 @@ namespace CefSharp.Wpf.Example.ViewModels {
             } else {
                 Version lastAppUpdateVer;
                 if (!Version.TryParse(lastAppUpdate.Version, out lastAppUpdateVer)) {
-                    string.Format(LangTexts.GetTranslateText("LNG_INFO/ERROR_NO"), "3##");
+                    MessageBox.Show(string.Format(LangTexts.GetTranslateText("LNG_INFO/ERROR_NO"), "3##"), LangTexts.GetTranslateText("LNG_INFO/ERROR"), MessageBoxButton.OK, MessageBoxImage.Error);
 
                     return;
                 }
@@ -347,7 +347,9 @@ namespace CefSharp.Wpf.Example.ViewModels {
 
                             Application.Current.MainWindow.Close();
                         }
-                    } catch { }
+                    } catch (Exception e) {
+                        MessageBox.Show(e.Message, LangTexts.GetTranslateText("LNG_UPDATE/APPLICATION"), MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
                 }
                 
             }

@@ -414,6 +414,8 @@ namespace CefSharp.Wpf.Example.ViewModels
             SiteTypesItemsManager.OnAfterChangeSelectedItemCommand = (oldSelectedItem, newSelectedItem) =>
             {
                 GetFormFieldGroups(newSelectedItem);
+                GetFormFieldGroupsBuildIn();
+                GetFormFieldGroupsUserCreated();
                 FormFieldGroupsItemsManager.SelectFirst();
             };
 

@@ -139,7 +139,10 @@ namespace CefSharp.Wpf.Example.ViewModels
             get { return _importFromFileCommand ?? (_importFromFileCommand = new RelayCommand(
                         () =>
                         {
-                            var content = File.ReadLines(@"D:\telvenia\zz_sk-pozycjonowanie\exe\4.04\CefSharp.Wpf.Example\sites.map").First();
+                            // The sites map beside the program; a missing or empty file gives no
+                            // columns.
+                            var fileMapSitesPath = Path.Combine(Paths.DirAppLocation, "sites.map");
+                            var content = File.Exists(fileMapSitesPath) ? File.ReadLines(fileMapSitesPath).FirstOrDefault() ?? "" : "";
                             var values = content.Split(',').ToList();
 
                             // The loader receives the same data service and config that this view

@@ -33,7 +33,8 @@ namespace CefSharp.Wpf.Example.Views
 
         /// <summary>
         /// Tracked only from the browser's own preview key events for either Ctrl key, and read
-        /// only by the mouse-wheel zoom.
+        /// only by the mouse-wheel zoom, together with the keyboard's state, as a Ctrl released
+        /// outside the browser leaves it set.
         /// </summary>
         private bool isControlKeyPressed = false;
         #endregion
@@ -283,7 +284,7 @@ namespace CefSharp.Wpf.Example.Views
         /// <param name="e"></param>
         private void BrowserPreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if (isControlKeyPressed)
+            if (isControlKeyPressed && Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
             {
                 int thousandPosition = 10;
                 int thousendNegative = -10;
