@@ -32,15 +32,15 @@ namespace CefSharp.Wpf.Example.Models
         private Dictionary<ProjectSiteStatusId, ObservableCollection<SiteAtProject>> _sitesListsByStatus = new Dictionary<ProjectSiteStatusId, ObservableCollection<SiteAtProject>>();
         private Project _actualProject;
         private Dictionary<ProjectSiteStatusId, ProjectSitesListItemsManager<SiteAtProject>> _viewListItemsManager = new Dictionary<ProjectSiteStatusId, ProjectSitesListItemsManager<SiteAtProject>>();
-        private RelayCommand _importFromFileCommand;
+        private RelayCommand _selectNextSiteToAddCommand;
 
-        public RelayCommand ImportFromFileCommand
+        public RelayCommand SelectNextSiteToAddCommand
         {
             get
             {
                 // Built lazily once. The sites already open in tabs are excluded when choosing the
                 // next ToAdd site to select.
-                return _importFromFileCommand ?? (_importFromFileCommand = new RelayCommand(() =>
+                return _selectNextSiteToAddCommand ?? (_selectNextSiteToAddCommand = new RelayCommand(() =>
                 {
                     //List of sites in all the tabs of the Sites view
                     Messenger.Default.Send<NotificationMessageAction<MessageSiteAtProject>>(
@@ -68,7 +68,7 @@ namespace CefSharp.Wpf.Example.Models
                     return;
                 }
                 _sitesListsByStatus = value;
-                RaisePropertyChanged("ImportFromFileCommand");
+                RaisePropertyChanged("SelectNextSiteToAddCommand");
                 RaisePropertyChanged("SitesAddedCount");
                 RaisePropertyChanged("SitesListsByStatus");
             }
@@ -83,7 +83,7 @@ namespace CefSharp.Wpf.Example.Models
                     return;
                 }
                 _viewListItemsManager = value;
-                RaisePropertyChanged("ImportFromFileCommand");
+                RaisePropertyChanged("SelectNextSiteToAddCommand");
                 RaisePropertyChanged("ViewListItemsManager");
             }
         }
