@@ -790,7 +790,7 @@ namespace CefSharp.Wpf.Example.Models
         /// <summary>
         /// Only the first category is used for forms. It is null when there are none.
         /// </summary>
-        private ProjectCategory GetProjectCategoriesToFillForm()
+        private ProjectCategory GetProjectCategoryToFillForm()
         {
             ProjectCategory result = null;
             if (ProjectCategories.Count > 0)
@@ -1159,10 +1159,10 @@ namespace CefSharp.Wpf.Example.Models
                     // same kind get the same text.
                     var projectDescription = GetProjectDescriptionToFillForm();
                     var projectTitle = GetProjectTitleToFillForm();
-                    var projectCategories = GetProjectCategoriesToFillForm();
+                    var projectCategory = GetProjectCategoryToFillForm();
                     var projectDescriptionText = projectDescription != null ? projectDescription.Text : "";
                     var projectTitleText = projectTitle != null ? projectTitle.Text : "";
-                    var projectCategoryName = projectCategories != null ? projectCategories.Name : "";
+                    var projectCategoryName = projectCategory != null ? projectCategory.Name : "";
                     // Each form field group maps to the selectable item it came from, which is
                     // null for plain project fields, and the text to enter. Add throws if the
                     // user-created pass below returns a group already mapped in the first pass.
