@@ -361,11 +361,11 @@ namespace CefSharp.Wpf.Example.Models
         /// </summary>
         private SiteAtProject FindSiteAtProjectInLists(string url)
         {
-            string _urlUnified = CefSharp.Wpf.Example.Helpers.Url.Unify(url);
+            string urlUnified = CefSharp.Wpf.Example.Helpers.Url.Unify(url);
             SiteAtProject siteAtProjectFound = null;
             foreach (var item in _sitesListsByStatus)
             {
-                siteAtProjectFound = _sitesListsByStatus[item.Key].Where(p => p.Site.UrlUnified == _urlUnified).FirstOrDefault();
+                siteAtProjectFound = _sitesListsByStatus[item.Key].Where(p => p.Site.UrlUnified == urlUnified).FirstOrDefault();
                 if (siteAtProjectFound != null)
                 {
                     SelectSiteAtProjectInLists(siteAtProjectFound);
