@@ -129,7 +129,7 @@ namespace CefSharp.Wpf.Example.Models
                 ObservableCollection<SiteAtProject> sitesAtProject;
                 // Broken and ToAdd use dedicated queries; every other status is queried by its
                 // numeric id.
-                switch ((ProjectSiteStatusId)row.Key)
+                switch (row.Key)
                 {
                     case ProjectSiteStatusId.Broken:
                         sitesAtProject = GetSitesBrokenAtProject(Prj);
@@ -138,7 +138,7 @@ namespace CefSharp.Wpf.Example.Models
                         sitesAtProject = GetSitesAtProjectToAdd(Prj);
                         break;
                     default:
-                        sitesAtProject = GetSitesAtProject(Prj, (ProjectSiteStatusId)row.Key);
+                        sitesAtProject = GetSitesAtProject(Prj, row.Key);
                         break;
                 }
 
@@ -336,7 +336,7 @@ namespace CefSharp.Wpf.Example.Models
         {
             // Search for  a site at project (StateId=ToAdd) after (excluded) actual one
             // with actual not created in browser card (excluded)
-            var sitesAtProjectToAdd = _sitesListsByStatus[ProjectSiteStatusId.ToAdd].Cast<SiteAtProject>().ToList();
+            var sitesAtProjectToAdd = _sitesListsByStatus[ProjectSiteStatusId.ToAdd].ToList();
             SiteAtProject siteAtProject = null;
             siteAtProject = sitesAtProjectToAdd
                 .SkipWhile(p => !p.Equals(actualSiteAtProject))
@@ -449,7 +449,7 @@ namespace CefSharp.Wpf.Example.Models
             {
                 var notificationMessageAction = messageFromSender;
                 // The address to look up travels in the notification text of the message.
-                string url = ((NotificationMessage)notificationMessageAction).Notification;
+                string url = notificationMessageAction.Notification;
                 notificationMessageAction.Execute(new MessageSiteAtProject { SiteAtProjectMsg = FindSiteAtProjectInLists(url) });
             });
 
