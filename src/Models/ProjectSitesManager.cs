@@ -46,11 +46,9 @@ namespace CefSharp.Wpf.Example.Models
                     Messenger.Default.Send<NotificationMessageAction<MessageSiteAtProject>>(
                            new NotificationMessageAction<MessageSiteAtProject>("get_sites_at_project_in_tabs", messageFromRecipient =>
                            {
-                               List<SiteAtProject> SitesAtProjectMsg = messageFromRecipient.SitesAtProjectMsg;
-
                                //// Determine the site to open with focus
                                ViewListItemsManager[ProjectSiteStatusId.ToAdd].SelectedSite = FindNextSiteAtProjectInListToAdd(
-                                    ViewListItemsManager[ProjectSiteStatusId.ToAdd].SelectedSite, SitesAtProjectMsg);
+                                    ViewListItemsManager[ProjectSiteStatusId.ToAdd].SelectedSite, messageFromRecipient.SitesAtProjectMsg);
                            }), "GET_SITES_AT_PROJECT_IN_TABS");
                 }));
             }
@@ -310,10 +308,9 @@ namespace CefSharp.Wpf.Example.Models
         /// </summary>
         private Site ChangeSiteIsBrokenStatus(Site siteToChange, bool newIsBrokenStatus)
         {
-            Boolean IS_BROKEN = true;
             siteToChange.IsBroken = newIsBrokenStatus;
 
-            if (newIsBrokenStatus == IS_BROKEN)
+            if (newIsBrokenStatus)
             {
                 siteToChange.BrokenDateSetByUser = DateTime.Now;
                 siteToChange.IsBrokenSetByUser = true;
@@ -337,8 +334,7 @@ namespace CefSharp.Wpf.Example.Models
             // Search for  a site at project (StateId=ToAdd) after (excluded) actual one
             // with actual not created in browser card (excluded)
             var sitesAtProjectToAdd = _sitesListsByStatus[ProjectSiteStatusId.ToAdd].ToList();
-            SiteAtProject siteAtProject = null;
-            siteAtProject = sitesAtProjectToAdd
+            SiteAtProject siteAtProject = sitesAtProjectToAdd
                 .SkipWhile(p => !p.Equals(actualSiteAtProject))
                 .Where(p => !sitesAtProjectExcluded.Contains(p))
                 .FirstOrDefault();
@@ -447,10 +443,9 @@ namespace CefSharp.Wpf.Example.Models
 
             Messenger.Default.Register<NotificationMessageAction<MessageSiteAtProject>>(this, "GET_SITEATPROJECT_FOR_ADDRESS", messageFromSender =>
             {
-                var notificationMessageAction = messageFromSender;
                 // The address to look up travels in the notification text of the message.
-                string url = notificationMessageAction.Notification;
-                notificationMessageAction.Execute(new MessageSiteAtProject { SiteAtProjectMsg = FindSiteAtProjectInLists(url) });
+                string url = messageFromSender.Notification;
+                messageFromSender.Execute(new MessageSiteAtProject { SiteAtProjectMsg = FindSiteAtProjectInLists(url) });
             });
 
             Messenger.Default.Register<MessageSiteAtProject>(this, "SITE_IN_SELECTED_BROWSER_CARD", messageOpenSite =>
