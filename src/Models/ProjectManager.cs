@@ -1174,71 +1174,71 @@ namespace CefSharp.Wpf.Example.Models
                         // Paired site type codes share a text source. The code pairs 1 and 10
                         // through 9 and 17 map to the same nine fields, while codes 18 to 26 map
                         // one company field each. Unlisted codes get no entry.
-                        switch (formFieldGroup.ext_id_form_field_group_site_type)
+                        switch ((id_form_field_group_site_type)formFieldGroup.ext_id_form_field_group_site_type)
                         {
-                            case 1:
-                            case 10:
+                            case id_form_field_group_site_type.SiteDirectory_Title:
+                            case id_form_field_group_site_type.FirmDirectory_Title:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(projectTitle, projectTitleText);
                                 break;
-                            case 2:
-                            case 11:
+                            case id_form_field_group_site_type.SiteDirectory_Description:
+                            case id_form_field_group_site_type.FirmDirectory_Description:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(projectDescription, projectDescriptionText);
                                 break;
-                            case 3:
-                            case 12:
+                            case id_form_field_group_site_type.SiteDirectory_Keywords:
+                            case id_form_field_group_site_type.FirmDirectory_Keywords:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectKeywords());
                                 break;
-                            case 4:
+                            case id_form_field_group_site_type.SiteDirectory_Backlink:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectBackLinkUrl());
                                 break;
-                            case 5:
-                            case 13:
+                            case id_form_field_group_site_type.SiteDirectory_Email:
+                            case id_form_field_group_site_type.FirmDirectory_Email:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectEmail());
                                 break;
-                            case 6:
-                            case 14:
+                            case id_form_field_group_site_type.SiteDirectory_Login:
+                            case id_form_field_group_site_type.FirmDirectory_Login:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectLogin());
                                 break;
-                            case 7:
-                            case 15:
+                            case id_form_field_group_site_type.SiteDirectory_Password:
+                            case id_form_field_group_site_type.FirmDirectory_Password:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectPassword());
                                 break;
-                            case 8:
-                            case 16:
+                            case id_form_field_group_site_type.SiteDirectory_Url:
+                            case id_form_field_group_site_type.FirmDirectory_Url:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectUrl());
                                 break;
-                            case 9:
-                            case 17:
+                            case id_form_field_group_site_type.SiteDirectory_Category:
+                            case id_form_field_group_site_type.FirmDirectory_Category:
                                 // The category name is already empty when no category exists. This
                                 // also blanks it when no project is selected.
                                 projectCategoryName = SelectedProject != null ? projectCategoryName : "";
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, projectCategoryName);
                                 break;
-                            case 18:
+                            case id_form_field_group_site_type.FirmDirectory_FirmName:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmName());
                                 break;
-                            case 25:
+                            case id_form_field_group_site_type.FirmDirectory_FirmNameDisplayed:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmNameDisplay());
                                 break;
-                            case 19:
+                            case id_form_field_group_site_type.FirmDirectory_AddressPostCode:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmPostCode());
                                 break;
-                            case 20:
+                            case id_form_field_group_site_type.FirmDirectory_AddressTown:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmTown());
                                 break;
-                            case 21:
+                            case id_form_field_group_site_type.FirmDirectory_AddressStreet:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmStreet());
                                 break;
-                            case 22:
+                            case id_form_field_group_site_type.FirmDirectory_AddressProvince:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmProvince());
                                 break;
-                            case 23:
+                            case id_form_field_group_site_type.FirmDirectory_FirmRegistrationNo:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmRegistrationNo());
                                 break;
-                            case 24:
+                            case id_form_field_group_site_type.FirmDirectory_FirmTaxNo:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmTaxNo());
                                 break;
-                            case 26:
+                            case id_form_field_group_site_type.FirmDirectory_Tel:
                                 value = System.Tuple.Create<ITextSeletableItem, string>(null, GetProjectFirmTel());
                                 break;
                         }
