@@ -68,7 +68,7 @@ namespace CefSharp.Wpf.Example.Models
                 dbSchemaVersion = context.DatabaseSchemaUpdates.Max(x => x.Version);
             }
 
-            while (dbSchemaVersion < 1)
+            while (dbSchemaVersion < AppVer.RequiredDataBaseSchemaVersion)
             {
                 dbSchemaVersion++;
                 foreach (string step in dbVersionsMigrations.GetSteps(dbSchemaVersion))
@@ -123,7 +123,7 @@ namespace CefSharp.Wpf.Example.Models
 
         public IQueryable<Project> GetProjectsToSendAsServerReportProjects()
         {
-            return context.Projects.Where(p => (p.ServerReportSendStatus == 0 || p.ServerReportSendStatus == 2 || p.ServerReportSendStatus == 4) && p.IsActive == true);
+            return context.Projects.Where(p => (p.ServerReportSendStatus == (long)ServerReportSendStatus.NotSended || p.ServerReportSendStatus == (long)ServerReportSendStatus.SendedButConnectionError || p.ServerReportSendStatus == (long)ServerReportSendStatus.NotSendedDataChanged) && p.IsActive == true);
         }
 
         public User GetUser(string UserHash)
@@ -787,7 +787,7 @@ namespace CefSharp.Wpf.Example.Models
         public IQueryable<ServerMelverenReport> GetServerMelverenReportsToSend()
         {
             IQueryable<ServerMelverenReport> qry = context.ServerMelverenReports;
-            qry = qry.Where(p => (p.ServerReportSendStatus == 0 || p.ServerReportSendStatus == 2) && p.IsActive == true);
+            qry = qry.Where(p => (p.ServerReportSendStatus == (long)ServerReportSendStatus.NotSended || p.ServerReportSendStatus == (long)ServerReportSendStatus.SendedButConnectionError) && p.IsActive == true);
             return qry;
         }
 
