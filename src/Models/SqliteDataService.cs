@@ -228,12 +228,9 @@ namespace CefSharp.Wpf.Example.Models
             var query2 = from q in query.AsEnumerable()
                          select new { ffg = q.Key, CSSSelectors = q.Select(si => si.CSSSelector) };
 
-            var query3 = query2.AsEnumerable()
+            return query2.AsEnumerable()
                               .Select(x => Tuple.Create(x.ffg, string.Join(",", x.CSSSelectors)))
                               .ToDictionary(x => x.Item1, x => x.Item2);
-
-
-            return query3;
         }
 
         public IQueryable<FormField> GetFormFields(FormFieldGroup formFieldGroup, bool isActive = true)
@@ -389,10 +386,7 @@ namespace CefSharp.Wpf.Example.Models
         }
         public IQueryable<Site> GetSites(SitesFilter sitesFilter, bool? isBroken = null)
         {
-            ObservableCollection<Site> oSites = new ObservableCollection<Site>();
-            var qry = SitesFilter2Query(sitesFilter, isBroken);
-
-            return qry;
+            return SitesFilter2Query(sitesFilter, isBroken);
         }
         /// <summary>
         /// The sites of the free edition: the first ones marked available in it.
@@ -741,8 +735,7 @@ namespace CefSharp.Wpf.Example.Models
 
         public IQueryable<FavouritePage> GetFavouritePages(bool isActive = true)
         {
-            var qry = context.FavouritePages.Where(p => p.IsActive == isActive);
-            return qry;
+            return context.FavouritePages.Where(p => p.IsActive == isActive);
         }
 
         public Variable GetVariable(string symbol)
@@ -832,7 +825,6 @@ namespace CefSharp.Wpf.Example.Models
                                         where T : class
         {
 
-            var meta = ((IObjectContextAdapter)context).ObjectContext.ObjectStateManager;
             context.Configuration.ValidateOnSaveEnabled = false;
 
             foreach (var entity in entities)
@@ -873,8 +865,7 @@ namespace CefSharp.Wpf.Example.Models
             }
             else
             {
-                IQueryable<T> list = qry;
-                return list;
+                return qry;
             }
         }
 
@@ -952,8 +943,6 @@ namespace CefSharp.Wpf.Example.Models
                                                                 , string tableName
                                                                 , bool excludePrimaryKey = true)
         {
-            Type recordsType = recordsToAdd.GetType().GetGenericArguments().Single();
-
             IEnumerable<string> propertiesNames = GetTableColumnsNames(tableName, excludePrimaryKey);
 
             return AddRecordsBulk(recordsToAdd, tableName, propertiesNames);
