@@ -915,7 +915,7 @@ namespace CefSharp.Wpf.Example.Models
                             cmd.CommandText = sqlCommand;
                             foreach (string property in propertiesNames)
                             {
-                                cmd.Parameters.AddWithValue("@" + property, record.GetType().GetProperty(property.ToString()).GetValue(record, null));
+                                cmd.Parameters.AddWithValue("@" + property, record.GetType().GetProperty(property).GetValue(record, null));
                             }
                             try
                             {
