@@ -58,8 +58,7 @@ namespace CefSharp.Wpf.Example.Models
                 // compared with the limit. With a limit of 50, the 50th added site already counts
                 // as exceeded. This assumes ProjectSitesManager is set and that its dictionary has
                 // an Added entry, or the indexer throws.
-                var result = SelectedProject.TotalSitesAddedLimit != 0 && ProjectSitesManager.SitesListsByStatus[ProjectSiteStatusId.Added].Count >= SelectedProject.TotalSitesAddedLimit;
-                return result;
+                return SelectedProject.TotalSitesAddedLimit != 0 && ProjectSitesManager.SitesListsByStatus[ProjectSiteStatusId.Added].Count >= SelectedProject.TotalSitesAddedLimit;
             }
         }
 
@@ -72,8 +71,7 @@ namespace CefSharp.Wpf.Example.Models
                 // Zero means no daily limit. TodaySitesAddedCount is reset to 0 in ChangeProject
                 // when TodaySitesAddedDate is not today, so this only compares today's count once
                 // a project has been opened through that method.
-                var result = SelectedProject.DailySitesAddedLimit != 0 && SelectedProject.TodaySitesAddedCount >= SelectedProject.DailySitesAddedLimit;
-                return result;
+                return SelectedProject.DailySitesAddedLimit != 0 && SelectedProject.TodaySitesAddedCount >= SelectedProject.DailySitesAddedLimit;
             }
         }
 
