@@ -19,8 +19,7 @@ namespace CefSharp.Wpf.Example.Models
             using(StreamReader sr = new StreamReader(filename))
             {
                 XmlSerializer xs = new XmlSerializer(typeof(T));
-                T obj = (T)xs.Deserialize(sr);
-                return obj;
+                return (T)xs.Deserialize(sr);
             }
         }
     }

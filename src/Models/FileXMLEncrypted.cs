@@ -28,8 +28,7 @@ namespace CefSharp.Wpf.Example.Models
                 using(CryptoStream decryptionStream = new CryptoStream(fs, desdecrypt, CryptoStreamMode.Read))
                 {
                     XmlSerializer xs = new XmlSerializer(typeof(T));
-                    T obj = (T)xs.Deserialize(decryptionStream);
-                    return obj;
+                    return (T)xs.Deserialize(decryptionStream);
                 }
             }
         }
