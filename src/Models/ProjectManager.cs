@@ -523,16 +523,14 @@ namespace CefSharp.Wpf.Example.Models
 
             // The filter is kept on the project as JSON, saved, and then the sites are reloaded.
             // SelectedProject must not be null.
-            string json = Newtonsoft.Json.JsonConvert.SerializeObject(siteFilter);
-            SelectedProject.SitesFilter = json;
+            SelectedProject.SitesFilter = Newtonsoft.Json.JsonConvert.SerializeObject(siteFilter);
             UpdateProject(SelectedProject);
             ProjectSitesManager.GetSites(SelectedProject);
         }
 
         public void ChangeProjectAndProjectGroup(Project newSelectedProject)
         {
-            ProjectGroup newSelectedProjectGroup = _dataService.GetProjectGroup(newSelectedProject.ProjectGroupId);
-            ChangeProjectGroup(newSelectedProjectGroup, newSelectedProject);
+            ChangeProjectGroup(_dataService.GetProjectGroup(newSelectedProject.ProjectGroupId), newSelectedProject);
         }
         #endregion
 
@@ -546,8 +544,7 @@ namespace CefSharp.Wpf.Example.Models
             }
             // The stored Url has no scheme. The protocol is prefixed here according to
             // IsSecuredUrlProtocol.
-            var urlProtocol = Url.DetermineUrlProtocol(SelectedProject.IsSecuredUrlProtocol);
-            return urlProtocol + SelectedProject.Url;
+            return Url.DetermineUrlProtocol(SelectedProject.IsSecuredUrlProtocol) + SelectedProject.Url;
         }
 
         /// <summary>
@@ -1257,12 +1254,9 @@ namespace CefSharp.Wpf.Example.Models
                         var manager = new SelectionItemMethodManager<ProjectUserCreatedFormFieldText>(elements, selectionItemMethod);
                         var ffText = manager.GetElement();
 
-                        var formFieldGroup = ff.Key;
-                        Tuple<ITextSeletableItem, string> value = System.Tuple.Create<ITextSeletableItem, string>(ffText, ffText.Text);
-                        inputsToFill.Add(formFieldGroup, value);
+                        inputsToFill.Add(ff.Key, System.Tuple.Create<ITextSeletableItem, string>(ffText, ffText.Text));
                     }
-                    var messageFormFill = new MessageFormFill { InputsToFill = inputsToFill };
-                    messageFromSender.Execute(messageFormFill);
+                    messageFromSender.Execute(new MessageFormFill { InputsToFill = inputsToFill });
                 }
             });
 
@@ -1273,8 +1267,7 @@ namespace CefSharp.Wpf.Example.Models
                     // Supplies every category name of the selected project for highlighting. The
                     // list is empty when no project is selected.
                     var categoriesToHighlight = ProjectCategories.Select(p => p.Name).ToList();
-                    MessageProjectTextsToHighlight messageHighlighTexts = new MessageProjectTextsToHighlight { CategoriesToHighlight = categoriesToHighlight };
-                    messageFromSender.Execute(messageHighlighTexts);
+                    messageFromSender.Execute(new MessageProjectTextsToHighlight { CategoriesToHighlight = categoriesToHighlight });
                 }
             });
         }
