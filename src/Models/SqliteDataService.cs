@@ -872,8 +872,7 @@ namespace CefSharp.Wpf.Example.Models
         public T GetEntity<T>(System.Linq.Expressions.Expression<Func<T, bool>> predicate)
                                        where T : class
         {
-            var qry = context.Set<T>();
-            return qry.Where(predicate).FirstOrDefault();
+            return context.Set<T>().Where(predicate).FirstOrDefault();
         }
 
         private long _getEntityKeyValue<T>(T entity)
