@@ -898,7 +898,6 @@ namespace CefSharp.Wpf.Example.Models
             string propertiesNamesText = "'" + string.Join("','", propertiesNames) + "'";
             string propertiesValuesText = "@" + string.Join(",@", propertiesNames);
             DataImportStats<T> stats = new DataImportStats<T>();
-            List<int> affectedRowsAccumulated = new List<int>();
             string quotedTableName = "\"" + (tableName ?? string.Empty).Replace("\"", "\"\"") + "\"";
             string sqlCommand = string.Format("INSERT INTO {0} ({1}) VALUES ({2});", quotedTableName, propertiesNamesText, propertiesValuesText);
 
