@@ -87,7 +87,7 @@ namespace CefSharp.Wpf.Example.Helpers {
 							string prop = fileMap[i];
 							string value = columnsData[i];
 							site.CreateDate = DateTime.Now;
-							site.CreateUserId = (long)_appConfig.User.UserId;
+							site.CreateUserId = _appConfig.User.UserId;
 							switch (prop) {
 								case "id_site_type":
 									if (long.TryParse(value, out long idTypeVal))

@@ -35,7 +35,7 @@ namespace CefSharp.Wpf.Example.Helpers
 				System.Windows.Application.Current.MainWindow.Activate();
 				// The window belongs to the splash thread, so Close must be marshalled onto that
 				// thread's dispatcher.
-				viewSplashScreen.Dispatcher.BeginInvoke((DispatcherPriority)System.Windows.Threading.DispatcherPriority.Input, new System.Action(delegate
+				viewSplashScreen.Dispatcher.BeginInvoke(DispatcherPriority.Input, new System.Action(delegate
 				{
 					viewSplashScreen.Close();
 				}));
