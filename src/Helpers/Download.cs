@@ -54,8 +54,6 @@ namespace CefSharp.Wpf.Example.Helpers
 		// Получение текста по адресу.
 		public static async Task<string> TextFromUrl(string url )
 		{
-			string textFromUrl;
-
 			if (InternetChecker.IsInternetAvaliable())
 			{
 				HttpWebRequest 
@@ -72,8 +70,7 @@ namespace CefSharp.Wpf.Example.Helpers
 					using ( Stream responseStream = response.GetResponseStream() )
 					using ( StreamReader textReader = new StreamReader(responseStream, Encoding.UTF8, true) )
 					{
-						textFromUrl = await textReader.ReadToEndAsync();
-						return textFromUrl;
+						return await textReader.ReadToEndAsync();
 					}
 				}
 				catch

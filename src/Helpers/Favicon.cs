@@ -25,8 +25,7 @@ namespace CefSharp.Wpf.Example.Helpers
         /// </summary>
         public static string MakeFileName(string domain)
         {
-            string fileName = Url.FileSystemValidFileName(domain);
-            return fileName + ".png";
+            return Url.FileSystemValidFileName(domain) + ".png";
         }
 
         public static string MakeFilePath(string domain)

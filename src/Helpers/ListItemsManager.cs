@@ -1445,11 +1445,9 @@ namespace CefSharp.Wpf.Example.Helpers
             // gives indexes 5 to 9.
             updatedItems = Items.Skip(lastSelected).Take(Items.Count - lastSelected).ToList();
 
-            T postItem = lastItem;
-
             // The last selected item is passed along with the updated tail so the hook can tell
             // which record ended the selection.
-            OnAfterMoveBottomItemsCommand?.Invoke(updatedItems, postItem);
+            OnAfterMoveBottomItemsCommand?.Invoke(updatedItems, lastItem);
 
             FunctionUpdateItemsDB(updatedItems);
         }

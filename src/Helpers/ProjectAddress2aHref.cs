@@ -11,8 +11,7 @@ namespace CefSharp.Wpf.Example.Helpers
         /// </summary>
         public static string GetLink(ProjectAddress projectAddress, string anhor)
         {
-            string link = String.Format(@"<a href=""{0}"" title=""{1}"">{2}</a>", projectAddress.Url, projectAddress.Title, anhor);
-            return link;
+            return String.Format(@"<a href=""{0}"" title=""{1}"">{2}</a>", projectAddress.Url, projectAddress.Title, anhor);
         }
     }
 }

@@ -65,8 +65,7 @@ namespace CefSharp.Wpf.Example.Helpers
         throw new FileNotFoundException("Resource not found");
       }
 
-      var resourceStream = assembly.GetManifestResourceStream(resourcePath);
-      return resourceStream;
+      return assembly.GetManifestResourceStream(resourcePath);
     }
 
     public static string GetTextFromEmbededTextFile(string resourceName)

@@ -99,9 +99,7 @@ namespace CefSharp.Wpf.Example.Helpers
                 });
             }
 
-            DataImportStats<Category> _categoryImportStats = _dataService.AddRecordsBulk<Category>(categories, "Categories", false);
-
-            return _categoryImportStats;
+            return _dataService.AddRecordsBulk<Category>(categories, "Categories", false);
         }
 
 

@@ -139,8 +139,7 @@ namespace CefSharp.Wpf.Example.Helpers
 					" AND " + (wordInfo["Przeszly"].Length > 0 ? "Przeszly=CAST(@Przeszly AS NUMERIC)" : "Przeszly is NULL"),
 					" AND " + (wordInfo["Rozkazujacy"].Length > 0 ? "Rozkazujacy=CAST(@Rozkazujacy AS NUMERIC)" : "Rozkazujacy is NULL")
 				};
-			var conditionString = String.Join("", conditionStringArray);
-			string sql = conditionString;
+			string sql = String.Join("", conditionStringArray);
 			SQLiteCommand command = new SQLiteCommand(sql, connection);
 			for (int i = 0; i < synonims.Length; i++)
 			{
