@@ -124,7 +124,7 @@ namespace CefSharp.Wpf.Example.Helpers {
 			MinAppVer = GetVersion((string)_settingsInfoJson.GetValue("minAppVer"));
 
 
-			if (GetVersion("2.0.3.0") >= MinAppVer) {
+			if (GetVersion(AppVer.Version) >= MinAppVer) {
 				// data databese versions (first db version is sitesData version. each next version must be greater then last)
 				if (_lastDataDatabaseSettingsUpdate == null) {
 					// The update record is created before the callback so the callback can fill

@@ -114,7 +114,7 @@ namespace CefSharp.Wpf.Example.Helpers
             serverMelverenReport.IsActive = true;
             // Status 0 marks the report as not yet sent. After a send it becomes 1 (all accepted),
             // 2 (connection failed) or 3 (reached the server but not every report was accepted).
-            serverMelverenReport.ServerReportSendStatus = 0L;
+            serverMelverenReport.ServerReportSendStatus = (long)ServerReportSendStatus.NotSended;
 
             _dataService.AddEntity<ServerMelverenReport>(serverMelverenReport);
         }
@@ -141,16 +141,16 @@ namespace CefSharp.Wpf.Example.Helpers
                     {
                         if (serverMelverenReportResult.ServerMelverenReportDataResult != null && serverMelverenReportResult.ServerMelverenReportDataResult.DataOKCount == repostsToSendCount)
                         {
-                            serverMelverenReport.ServerReportSendStatus = 1L;
+                            serverMelverenReport.ServerReportSendStatus = (long)ServerReportSendStatus.SendedProperly;
                         }
                         else
                         {
-                            serverMelverenReport.ServerReportSendStatus = 3L;
+                            serverMelverenReport.ServerReportSendStatus = (long)ServerReportSendStatus.SendedButDataError;
                         }
                     }
                     else
                     {
-                        serverMelverenReport.ServerReportSendStatus = 2L;
+                        serverMelverenReport.ServerReportSendStatus = (long)ServerReportSendStatus.SendedButConnectionError;
                         serverMelverenReport.SendError = serverMelverenReportResult.ConnectionError;
                     }
                     _dataService.UpdateEntity<ServerMelverenReport>(serverMelverenReport);
