@@ -45,7 +45,7 @@ namespace CefSharp.Wpf.Example.Helpers
       return ((resDictionary.GetType().GetProperty("Keys").GetValue(resDictionary, null)) as object[]).Cast<string>().ToList();
     }
 
-    public static Stream GetEmbeddedResourceStream1(string resourceName)
+    public static Stream GetEmbeddedResourceStreamByFullName(string resourceName)
     {
       return Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
     }
