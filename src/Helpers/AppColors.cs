@@ -12,11 +12,11 @@ namespace CefSharp.Wpf.Example.Helpers
     {
       List<string> systemColors = new List<string>();
       // Reflects the static colour properties declared on Color, which are the named colours.
-      foreach (var colorName in typeof(Color).GetProperties(BindingFlags.DeclaredOnly | BindingFlags.Static | BindingFlags.Public))
+      foreach (var colorProperty in typeof(Color).GetProperties(BindingFlags.DeclaredOnly | BindingFlags.Static | BindingFlags.Public))
       {
         // ToArgb includes alpha, so the hex string keeps the alpha byte. Opaque Red gives
         // 0xFFFF0000, formatted as "#ffff0000" with eight digits.
-        int colorAsArgb = Color.FromName(colorName.Name).ToArgb();
+        int colorAsArgb = Color.FromName(colorProperty.Name).ToArgb();
         string hexValue = $"#{colorAsArgb:x8}";
         systemColors.Add(hexValue);
       }

@@ -1420,7 +1420,7 @@ namespace CefSharp.Wpf.Example.Helpers
 
             // The offset is fixed from the highest selected index, so that item lands on the last
             // index.
-            int bottomItemsPosition = Items.Count - 1 - firstSelected;
+            int bottomOffset = Items.Count - 1 - firstSelected;
 
             foreach (var item in orderedItems)
             {
@@ -1431,7 +1431,7 @@ namespace CefSharp.Wpf.Example.Helpers
                 if (Items.Count - 1 == currentPosition)
                     break;
 
-                var newPosition = currentPosition + bottomItemsPosition;
+                var newPosition = currentPosition + bottomOffset;
 
                 OnBeforeMoveBottomItemCommand?.Invoke(item, newPosition);
                 Items.Move(currentPosition, newPosition);

@@ -40,10 +40,10 @@ namespace CefSharp.Wpf.Example.Helpers
         string getEidepFromSetupFileName()
         {
             string melverenEidep = string.Empty;
-            string lineSetupInfo = Paths.FileInitializeSetupInfo;
-            if (File.Exists(lineSetupInfo))
+            string fileSetupInfo = Paths.FileInitializeSetupInfo;
+            if (File.Exists(fileSetupInfo))
             {
-                string jsonString = File.ReadAllText(lineSetupInfo);
+                string jsonString = File.ReadAllText(fileSetupInfo);
                 dynamic jsonObj;
                 try
                 {

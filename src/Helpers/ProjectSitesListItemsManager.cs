@@ -91,8 +91,8 @@ namespace CefSharp.Wpf.Example.Helpers {
 												// CanExecute ensures selection is non-null when the
 												// command is run through its binding; a direct
 												// Execute with null would throw at ToList.
-												var ss = selection?.Cast<SiteAtProject>();
-												GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new MessageSiteAtProject() { SitesAtProjectMsg = ss.ToList() }, "OPEN_AT_SITE_BROWSER_NEW_CARDS");
+												var sitesToOpen = selection?.Cast<SiteAtProject>();
+												GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new MessageSiteAtProject() { SitesAtProjectMsg = sitesToOpen.ToList() }, "OPEN_AT_SITE_BROWSER_NEW_CARDS");
 											},
 											(System.Collections.IList selection) => selection != null && selection.Count > 0));
 			}

@@ -79,10 +79,10 @@ namespace CefSharp.Wpf.Example.Helpers
                 {
                     string[] set = m.Groups[1].Value.Split('|');
                   // Splitting "a|" gives an empty second option, so an empty result is possible.
-                  string newTemp = set[random.Next(0, set.Length)];
+                  string chosenOption = set[random.Next(0, set.Length)];
                     isTextReplaced = true;
                             replaceCount++;
-                  return newTemp;
+                  return chosenOption;
                     
             }); 
             }
@@ -131,10 +131,10 @@ namespace CefSharp.Wpf.Example.Helpers
                     // Only options with at least one character are produced, so "{a||b}" chooses
                     // between "a" and "b", and "{||}" gives an empty text. A group with no
                     // characters inside is not matched at all.
-                    string newTemp = set.Length == 0 ? "" : set[random.Next(0, set.Length)];
+                    string chosenOption = set.Length == 0 ? "" : set[random.Next(0, set.Length)];
                     isTextReplaced = true;
                     replaceCount++;
-                    return newTemp;
+                    return chosenOption;
 
                 });
             }

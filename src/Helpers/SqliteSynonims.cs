@@ -16,13 +16,13 @@ namespace CefSharp.Wpf.Example.Helpers
 		/// </summary>
 		public static List<Dictionary<string, string>> GetVarietySynonims(string word)
 		{
-			var dirDictionaries = Path.Combine(Paths.DirDictionaries, "pl_PL_s.s3db");
+			var dictionaryFilePath = Path.Combine(Paths.DirDictionaries, "pl_PL_s.s3db");
 
 			var sb = new StringBuilder("<dictionary-db-password>");
 			sb.Replace("A", "D");
 			sb.Replace("#", (7).ToString());
 
-			string connectionString = String.Format("Data Source={0};Version=3;Password={1};", dirDictionaries, sb);
+			string connectionString = String.Format("Data Source={0};Version=3;Password={1};", dictionaryFilePath, sb);
 			List<Dictionary<string, string>> synonimsVariety = null;
 
 			using (SQLiteConnection connection = new SQLiteConnection(connectionString))
