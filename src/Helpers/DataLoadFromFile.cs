@@ -23,7 +23,7 @@ namespace CefSharp.Wpf.Example.Helpers {
 		protected readonly IDataService _dataService;
 		protected readonly AppConfig _appConfig;
 
-		protected DataDatabaseUpdate _lastDataDatabaseSettingsUpdate;
+		protected DataDatabaseUpdate _lastDataDatabaseUpdate;
 		protected string _zipDataFileName = null;
 		protected string _zipDataFilePath = null;
 		protected string _zipExtractDirectory = null;
@@ -52,7 +52,7 @@ namespace CefSharp.Wpf.Example.Helpers {
 
 			// Runs in the constructor and calls the abstract DataDatabaseUpdateTypeId, so a
 			// derived class must not depend on its own constructor having run to return that id.
-			_lastDataDatabaseSettingsUpdate = GetLastDataDatabaseUpdate(DataDatabaseUpdateTypeId);
+			_lastDataDatabaseUpdate = GetLastDataDatabaseUpdate(DataDatabaseUpdateTypeId);
 			// Only parses when a finished update exists; otherwise _versionlLastDataDatabaseUpdate
 			// stays null and the first-import branch is taken.
 			GetLastDataDatabaseUpdateVersion();
@@ -126,7 +126,7 @@ namespace CefSharp.Wpf.Example.Helpers {
 
 			if (GetVersion(AppVer.Version) >= MinAppVer) {
 				// data databese versions (first db version is sitesData version. each next version must be greater then last)
-				if (_lastDataDatabaseSettingsUpdate == null) {
+				if (_lastDataDatabaseUpdate == null) {
 					// The update record is created before the callback so the callback can fill
 					// its counters through _curentDataDatabaseUpdate.
 					_curentDataDatabaseUpdate = NewDataDatabaseUpdate();
@@ -162,16 +162,16 @@ namespace CefSharp.Wpf.Example.Helpers {
 		protected DataDatabaseUpdate GetLastDataDatabaseUpdate(DataDatabaseUpdateTypeId dataDatabaseUpdateTypeId) {
 			// Returns null when no finished update of this type exists; also overwrites the cached
 			// field.
-			_lastDataDatabaseSettingsUpdate = _dataService.GetLastFinishedDataDatabaseUpdate((long)dataDatabaseUpdateTypeId);
-			return _lastDataDatabaseSettingsUpdate;
+			_lastDataDatabaseUpdate = _dataService.GetLastFinishedDataDatabaseUpdate((long)dataDatabaseUpdateTypeId);
+			return _lastDataDatabaseUpdate;
 		}
 
 		/// <summary>
 		/// Get last version in DataDatabaseUpdate (in table dbo.DataDatabaseUpdates) and set it to _versionlLastDataDatabaseUpdate.
 		/// </summary>
 		protected void GetLastDataDatabaseUpdateVersion() {
-			if (_lastDataDatabaseSettingsUpdate != null)
-				Version.TryParse(_lastDataDatabaseSettingsUpdate.VersionChanges, out _versionlLastDataDatabaseUpdate);
+			if (_lastDataDatabaseUpdate != null)
+				Version.TryParse(_lastDataDatabaseUpdate.VersionChanges, out _versionlLastDataDatabaseUpdate);
 		}
 
         protected void GetVersionAtFile(string versionFromFile) {
