@@ -45,7 +45,7 @@ namespace CefSharp.Wpf.Example.Helpers
       return ((resDictionary.GetType().GetProperty("Keys").GetValue(resDictionary, null)) as object[]).Cast<string>().ToList();
     }
 
-    public static Stream GetEmbeddedResourceStream1(string resourceName)
+    public static Stream GetEmbeddedResourceStreamByFullName(string resourceName)
     {
       return Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
     }
@@ -65,8 +65,7 @@ namespace CefSharp.Wpf.Example.Helpers
         throw new FileNotFoundException("Resource not found");
       }
 
-      var resourceStream = assembly.GetManifestResourceStream(resourcePath);
-      return resourceStream;
+      return assembly.GetManifestResourceStream(resourcePath);
     }
 
     public static string GetTextFromEmbededTextFile(string resourceName)

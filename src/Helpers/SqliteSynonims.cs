@@ -16,13 +16,13 @@ namespace CefSharp.Wpf.Example.Helpers
 		/// </summary>
 		public static List<Dictionary<string, string>> GetVarietySynonims(string word)
 		{
-			var dirDictionaries = Path.Combine(Paths.DirDictionaries, "pl_PL_s.s3db");
+			var dictionaryFilePath = Path.Combine(Paths.DirDictionaries, "pl_PL_s.s3db");
 
 			var sb = new StringBuilder("<dictionary-db-password>");
 			sb.Replace("A", "D");
 			sb.Replace("#", (7).ToString());
 
-			string connectionString = String.Format("Data Source={0};Version=3;Password={1};", dirDictionaries, sb);
+			string connectionString = String.Format("Data Source={0};Version=3;Password={1};", dictionaryFilePath, sb);
 			List<Dictionary<string, string>> synonimsVariety = null;
 
 			using (SQLiteConnection connection = new SQLiteConnection(connectionString))
@@ -139,8 +139,7 @@ namespace CefSharp.Wpf.Example.Helpers
 					" AND " + (wordInfo["Przeszly"].Length > 0 ? "Przeszly=CAST(@Przeszly AS NUMERIC)" : "Przeszly is NULL"),
 					" AND " + (wordInfo["Rozkazujacy"].Length > 0 ? "Rozkazujacy=CAST(@Rozkazujacy AS NUMERIC)" : "Rozkazujacy is NULL")
 				};
-			var conditionString = String.Join("", conditionStringArray);
-			string sql = conditionString;
+			string sql = String.Join("", conditionStringArray);
 			SQLiteCommand command = new SQLiteCommand(sql, connection);
 			for (int i = 0; i < synonims.Length; i++)
 			{
