@@ -841,7 +841,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                     var formFieldGroup = (
                         from p
                             in TextsToFormFill
-                            where (p.Key.ext_id_form_field_group == 1) 
+                            where (p.Key.ext_id_form_field_group == (long)Id_form_field_group.Title) 
                             where (p.Key.SiteTypeId == CurrentSiteTypeId) 
                             select p.Key).FirstOrDefault();
                     // Without a title group for the site type the text is filled without a group
@@ -880,12 +880,12 @@ namespace CefSharp.Wpf.Example.ViewModels
                     }
                     else
                     {
-                        siteTypeId = (long)1;
+                        siteTypeId = (long)SiteTypeId.SiteDirectory;
                     }
                     var formFieldGroup = (
                         from p
                             in TextsToFormFill
-                        where (p.Key.ext_id_form_field_group == 2)
+                        where (p.Key.ext_id_form_field_group == (long)Id_form_field_group.Description)
                         where (p.Key.SiteTypeId == siteTypeId)
                         select p.Key).FirstOrDefault();
                     // Without a description group for the site type the text is filled without a
@@ -962,12 +962,12 @@ namespace CefSharp.Wpf.Example.ViewModels
                         }
                         else
                         {
-                            siteTypeId = (long)1;
+                            siteTypeId = (long)SiteTypeId.SiteDirectory;
                         }
                         var formFieldGroup = (
                             from p
                                 in TextsToFormFill
-                            where (p.Key.ext_id_form_field_group == 1)
+                            where (p.Key.ext_id_form_field_group == (long)Id_form_field_group.Title)
                             where (p.Key.SiteTypeId == siteTypeId)
                             select p.Key).FirstOrDefault();
                         await fillFormElement(
@@ -1007,12 +1007,12 @@ namespace CefSharp.Wpf.Example.ViewModels
                         }
                         else
                         {
-                            siteTypeId = (long)1;
+                            siteTypeId = (long)SiteTypeId.SiteDirectory;
                         }
                         var formFieldGroup = (
                             from p
                                 in TextsToFormFill
-                            where (p.Key.ext_id_form_field_group == 2)
+                            where (p.Key.ext_id_form_field_group == (long)Id_form_field_group.Description)
                             where (p.Key.SiteTypeId == siteTypeId)
                             select p.Key).FirstOrDefault();
                         await fillFormElement(
@@ -1505,7 +1505,7 @@ namespace CefSharp.Wpf.Example.ViewModels
         /// </summary>
         private long? CurrentSiteTypeId
         {
-            get { return ((CurrentSiteAtProject != null) && (CurrentSiteAtProject.Site != null)) ? CurrentSiteAtProject.Site.SiteTypeId : 1; }
+            get { return ((CurrentSiteAtProject != null) && (CurrentSiteAtProject.Site != null)) ? CurrentSiteAtProject.Site.SiteTypeId : (long)SiteTypeId.SiteDirectory; }
         }
 
         private string GetFormFieldGroupSelector
@@ -1781,8 +1781,8 @@ namespace CefSharp.Wpf.Example.ViewModels
             {
                 switch (FillElementContextMenuSelectedFormFieldGroupFillAs.ext_id_form_field_group_site_type)
                 {
-                    case 1:
-                    case 10:
+                    case (long)id_form_field_group_site_type.SiteDirectory_Title:
+                    case (long)id_form_field_group_site_type.FirmDirectory_Title:
                         // UsedTextSource is cast to the type this tab lists, so it must match the
                         // kind of the group.
                         if ((formElementFilled != null) && (formElementFilled.UsedTextSource != null))
@@ -1791,8 +1791,8 @@ namespace CefSharp.Wpf.Example.ViewModels
                         }
                         FillElementContextMenuSelectedTabIndex = 1;
                         break;
-                    case 2:
-                    case 11:
+                    case (long)id_form_field_group_site_type.SiteDirectory_Description:
+                    case (long)id_form_field_group_site_type.FirmDirectory_Description:
                         if ((formElementFilled != null) && (formElementFilled.UsedTextSource != null))
                         {
                             FillElementContextMenuSelectedProjectDescription = (ProjectDescription)formElementFilled.UsedTextSource;
@@ -1800,7 +1800,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                         }
                         FillElementContextMenuSelectedTabIndex = 2;
                         break;
-                    case 0:
+                    case (long)id_form_field_group_site_type.UserCreated:
                         if ((formElementFilled != null) && (formElementFilled.UsedTextSource != null))
                         {
                             FillElementContextMenuSelectedProjectUserCreatedFormFieldText = (ProjectUserCreatedFormFieldText)formElementFilled.UsedTextSource;
@@ -1822,7 +1822,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 if (FillElementContextMenuSelectedProjectDescriptionGroup == null)
                 {
                     var pair =
-                        TextsToFormFill.Where(k => k.Key.ext_id_form_field_group == 2).FirstOrDefault();
+                        TextsToFormFill.Where(k => k.Key.ext_id_form_field_group == (long)Id_form_field_group.Description).FirstOrDefault();
                     if ((pair.Value != null) && (pair.Value.Item1 != null))
                     {
                         FillElementContextMenuSelectedProjectDescriptionGroup = ((ProjectDescription)pair.Value.Item1).ProjectDescriptionGroup;
@@ -1830,7 +1830,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 }
                 if (FillElementContextMenuSelectedProjectUserCreatedFormFieldGroup == null)
                 {
-                    var pair = TextsToFormFill.Where(k => k.Key.ext_id_form_field_group == 0).FirstOrDefault();
+                    var pair = TextsToFormFill.Where(k => k.Key.ext_id_form_field_group == (long)Id_form_field_group.UserCreated).FirstOrDefault();
                     if ((pair.Value != null) && (pair.Value.Item1 != null))
                     {
                         FillElementContextMenuSelectedProjectUserCreatedFormFieldGroup = ((ProjectUserCreatedFormFieldText)pair.Value.Item1).ProjectUserCreatedFormFieldGroup;
