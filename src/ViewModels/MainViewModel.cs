@@ -41,7 +41,7 @@ namespace CefSharp.Wpf.Example.ViewModels {
         public RelayCommand MainWindowLoadedCommand => _mainWindowLoadedCommand ?? (_mainWindowLoadedCommand = new RelayCommand(
             () => {
                 VariablesTable.Init(_dataService);
-                AppVer.SiteBuildinDatabase = _dataService.GetLastFinishedDataDatabaseUpdate(10);
+                AppVer.SiteBuildinDatabase = _dataService.GetLastFinishedDataDatabaseUpdate((long)DataDatabaseUpdateTypeId.Sites);
                 IsUnlockFormVisible = !isValidSavedLiceseKey();
                 sendReportProjects();
                 SplashScreenAnimated.Close();
@@ -284,7 +284,7 @@ namespace CefSharp.Wpf.Example.ViewModels {
             }
 
             Version appVer;
-            if (!Version.TryParse("2.0.3.0", out appVer)) {
+            if (!Version.TryParse(AppVer.Version, out appVer)) {
                 MessageBox.Show(string.Format(LangTexts.GetTranslateText("LNG_INFO/ERROR_NO"), "2"), LangTexts.GetTranslateText("LNG_UPDATE/APPLICATION"), MessageBoxButton.OK, MessageBoxImage.Error);
 
                 return;
