@@ -1,5 +1,6 @@
 #region
 
+using CefSharp.Wpf.Example.Enums;
 using CefSharp.Wpf.Example.Extensions;
 using CefSharp.Wpf.Example.Helpers;
 using CefSharp.Wpf.Example.MessageInfrastructure;
@@ -902,8 +903,8 @@ namespace CefSharp.Wpf.Example.ViewModels
             // Ids 1 and 3 are the stored selection-method values, and new projects default to 1.
             _selectionItemMethods = new ObservableCollection<ComboBoxIconItemInt>
             {
-                new ComboBoxIconItemInt {Id = 1, Description = "LNG_SELECTION_ITEM_METHOD/RANDOM", IconName = "IconMediacontrol42"},
-                new ComboBoxIconItemInt {Id = 3, Description = "LNG_SELECTION_ITEM_METHOD/SEQUENTIAL", IconName = "IconMediacontrol39"}
+                new ComboBoxIconItemInt {Id = (long)SelectionItemMethodId.Random, Description = "LNG_SELECTION_ITEM_METHOD/RANDOM", IconName = "IconMediacontrol42"},
+                new ComboBoxIconItemInt {Id = (long)SelectionItemMethodId.Sequential, Description = "LNG_SELECTION_ITEM_METHOD/SEQUENTIAL", IconName = "IconMediacontrol39"}
             };
 
             // The boolean Id is the value passed as IsSecuredUrlProtocol. true selects https.
@@ -1159,18 +1160,18 @@ namespace CefSharp.Wpf.Example.ViewModels
                 newItem.IsEnabled = true;
                 // New projects start with selection method 1 for titles, descriptions,
                 // description groups and own texts. That is the first entry in SelectionItemMethods.
-                newItem.SelectionItemMethodIdProjectDescription = 1;
-                newItem.SelectionItemMethodIdProjectDescriptionGroup = 1;
-                newItem.SelectionItemMethodIdProjectTitle = 1;
-                newItem.SelectionItemMethodIdProjectFormFieldGroupUserCreatedText = 1;
+                newItem.SelectionItemMethodIdProjectDescription = (long)SelectionItemMethodId.Random;
+                newItem.SelectionItemMethodIdProjectDescriptionGroup = (long)SelectionItemMethodId.Random;
+                newItem.SelectionItemMethodIdProjectTitle = (long)SelectionItemMethodId.Random;
+                newItem.SelectionItemMethodIdProjectFormFieldGroupUserCreatedText = (long)SelectionItemMethodId.Random;
                 // A new project gets status 0 when its URL is valid and 5 otherwise.
                 if (Url.IsValid(newItem.Url))
                 {
-                    newItem.ServerReportSendStatus = 0;
+                    newItem.ServerReportSendStatus = (long)ServerReportSendStatus.NotSended;
                 }
                 else
                 {
-                    newItem.ServerReportSendStatus = 5;
+                    newItem.ServerReportSendStatus = (long)ServerReportSendStatus.NotSendedBecauseDataError;
                 }
             });
 
@@ -1200,11 +1201,11 @@ namespace CefSharp.Wpf.Example.ViewModels
                 // save sets 5.
                 if (Url.IsValid(modifyItem.Url) && modifyItem.Url != oldItem.Url)
                 {
-                    modifyItem.ServerReportSendStatus = 4;
+                    modifyItem.ServerReportSendStatus = (long)ServerReportSendStatus.NotSendedDataChanged;
                 }
                 else
                 {
-                    modifyItem.ServerReportSendStatus = 5;
+                    modifyItem.ServerReportSendStatus = (long)ServerReportSendStatus.NotSendedBecauseDataError;
                 }
 
                 // The icon is fetched on every save, not only when the URL changes.
