@@ -592,8 +592,8 @@ namespace CefSharp.Wpf.Example.ViewModels
                                                                    {
                                                                        ElementName = i.DataElementName,
                                                                        ElementId = i.DataElementId,
-                                                                       FormFieldGroupIdSelectedBySettings = i.FormFieldGroupSelectedBySettings == null ? (long?)null : (long)i.FormFieldGroupSelectedBySettings.FormFieldGroupId,
-                                                                       FormFieldGroupIdSelectedByUser = (long)i.FormFieldGroupSelectedByUser.FormFieldGroupId
+                                                                       FormFieldGroupIdSelectedBySettings = i.FormFieldGroupSelectedBySettings == null ? (long?)null : i.FormFieldGroupSelectedBySettings.FormFieldGroupId,
+                                                                       FormFieldGroupIdSelectedByUser = i.FormFieldGroupSelectedByUser.FormFieldGroupId
                                                                    }).ToList();
                          // Nothing is sent when no element qualifies.
                          if (serverReportManualFillFormElements.Count() > 0)
