@@ -231,8 +231,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 },
                     (projectDescriptionGroup) =>
                     {
-                        var b = projectDescriptionGroup != null;
-                        return b;
+                        return projectDescriptionGroup != null;
                     });
             }
         }
@@ -1079,8 +1078,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 },
                 (url) =>
                 {
-                    bool retVal = !string.IsNullOrEmpty(url);
-                    return retVal;
+                    return !string.IsNullOrEmpty(url);
                 });
             }
         }
@@ -1098,8 +1096,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 },
                 (url) =>
                 {
-                    bool retVal = !string.IsNullOrEmpty(url);
-                    return retVal;
+                    return !string.IsNullOrEmpty(url);
                 });
             }
         }
@@ -1142,8 +1139,7 @@ namespace CefSharp.Wpf.Example.ViewModels
 
             PropertyChanged += OnPropertyChanged;
 
-            string x = "";
-            OutputMessage = x;
+            OutputMessage = "";
             DefaultBrowserIconName = "IconChrome1";
             DefaultBrowserIconName = CefSharp.Wpf.Example.Helpers.DefaultBrowser.GetIconName();
 
@@ -1563,8 +1559,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             }
             // The varied text is the one written to the page; the record below keeps the original
             // wording.
-            var work1 = new RandomSynonymsText();
-            text = work1.GetRandomizedText(text);
+            text = new RandomSynonymsText().GetRandomizedText(text);
             List<HtmlFormElementInfo> filledElementsInfo =
                 await executeFillFormJsCustomScript(
                         cssSelector,
@@ -1691,9 +1686,8 @@ namespace CefSharp.Wpf.Example.ViewModels
             // The text goes in as a JavaScript string literal, whatever quotes or line breaks it holds.
             customScript.Replace("{%TEXT%}", JsonConvert.ToString(text));
             customScript.Replace("{%CSS_SELECTOR%}", cssSelector);
-            string execResult = customScript.ToString();
 
-            ExecuteJavaScript(execResult);
+            ExecuteJavaScript(customScript.ToString());
         }
 
         public void OpenSite(SiteAtProject siteAtProject)
