@@ -213,8 +213,7 @@ namespace CefSharp.Wpf.Example.ViewModels
         private FavouritePage FindFavouritePage(string url)
         {
             // Exact, case-sensitive address match; gives the first match, or null when none.
-            FavouritePage result = FavouritePages.Where(p => p.Url == url).FirstOrDefault();
-            return result;
+            return FavouritePages.Where(p => p.Url == url).FirstOrDefault();
         }
 
         public ViewFavouritePagesViewModel(IDataService dataService)
@@ -229,8 +228,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             // address is not a favourite.
             GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<GalaSoft.MvvmLight.Messaging.NotificationMessageAction<MessageFavouritePage>>(this, "GET_FAVOURITEPAGE_FOR_ADDRESS", messageFromSender =>
             {
-                string payload = messageFromSender.Notification;
-                messageFromSender.Execute(new MessageFavouritePage() { FavouritePageMsg = FindFavouritePage(payload) });
+                messageFromSender.Execute(new MessageFavouritePage() { FavouritePageMsg = FindFavouritePage(messageFromSender.Notification) });
             });
         }
     }
