@@ -392,8 +392,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             if (UserSettings.Setting.SkinName != InterfaceSkin.SkinLight.ToString())
                 Skin.Apply(UserSettings.Setting.SkinName);
 
-            var settingsLoadFromFile = new SettingsLoadFromFile(_dataService, AppConfig);
-            settingsLoadFromFile.Start();
+            new SettingsLoadFromFile(_dataService, AppConfig).Start();
             _siteTypes = new ObservableCollection<SiteType>();
             GetSiteTypes();
 
