@@ -1477,20 +1477,20 @@ namespace CefSharp.Wpf.Example.ViewModels
         private async void FillForm(SiteType siteType)
         {
             LoadFormFillJsCustomScript();
-            var texts = UserSettings.FormFieldsCSSSelectors;
-            var filteredTexts = from p in texts
+            var selectors = UserSettings.FormFieldsCSSSelectors;
+            var siteTypeSelectors = from p in selectors
                                 where p.Key.SiteType.SiteTypeId == siteType.SiteTypeId
                                 select p;
-            foreach (var textFromTexts in filteredTexts)
+            foreach (var groupSelector in siteTypeSelectors)
             {
-                var id = textFromTexts.Key.FormFieldGroupId;
+                var id = groupSelector.Key.FormFieldGroupId;
                 Tuple<ITextSeletableItem, string> textInfo;
-                if (TextsToFormFill.TryGetValue(textFromTexts.Key, out textInfo))
+                if (TextsToFormFill.TryGetValue(groupSelector.Key, out textInfo))
                 {
                     await fillFormElement(
-                        textFromTexts.Value,
+                        groupSelector.Value,
                         isFilledByUser: false,
-                        formFieldGroup: textFromTexts.Key,
+                        formFieldGroup: groupSelector.Key,
                         formFieldGroupId: id,
                         textInfo: textInfo);
                 }
@@ -1651,11 +1651,11 @@ namespace CefSharp.Wpf.Example.ViewModels
             customScript.Replace("{%CSS_SELECTOR%}", cssSelector);
             customScript.Replace("{%FORM_FIELD_GROUP_ID%}", formFieldGroupId.ToString());
             customScript.Replace("{%ID_USED_TEXT_RECORD%}", idUsedTextRecord.ToString());
-            string execResult = customScript.ToString();
+            string script = customScript.ToString();
 
             List<HtmlFormElementInfo> filledElementsInfo = null;
             {
-                var response = await webBrowser.EvaluateScriptAsync(execResult);
+                var response = await webBrowser.EvaluateScriptAsync(script);
 
                 // The result is null when the script fails or returns nothing, and an empty list
                 // when the JSON string cannot be parsed. Callers treat both as nothing filled.
@@ -1737,8 +1737,8 @@ namespace CefSharp.Wpf.Example.ViewModels
         /// </summary>
         public async Task<HtmlFormElementInfo> GetActiveHtmlElementInfo()
         {
-            var activeElementInfo = ResourcesManager.GetTextFromEmbededTextFile("Js/activeElementInfo.js");
-            var response = await webBrowser.EvaluateScriptAsync(activeElementInfo);
+            var script = ResourcesManager.GetTextFromEmbededTextFile("Js/activeElementInfo.js");
+            var response = await webBrowser.EvaluateScriptAsync(script);
             if(!response.Success)
             {
                 throw new Exception(response.Message);
