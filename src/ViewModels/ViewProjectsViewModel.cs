@@ -281,20 +281,20 @@ namespace CefSharp.Wpf.Example.ViewModels
             }
         }
 
-        private Project pv;
+        private Project _nextProjectToSelect;
 
 
         private Project nextProjectToSelect
         {
-            get { return pv; }
+            get { return _nextProjectToSelect; }
             set
             {
-                if (Equals(pv, value))
+                if (Equals(_nextProjectToSelect, value))
                 {
                     return;
                 }
 
-                pv = value;
+                _nextProjectToSelect = value;
 
                 RaisePropertyChanged();
             }
@@ -323,9 +323,9 @@ namespace CefSharp.Wpf.Example.ViewModels
             // The project may belong to a group other than the one shown. In that case the group
             // has to be switched first, and the project is picked up by the group's after-change
             // handler below.
-            var projectGroupOld = this._dataService.GetProjectGroup(newSelectedProject.ProjectGroupId);
+            var newSelectedProjectGroup = this._dataService.GetProjectGroup(newSelectedProject.ProjectGroupId);
 
-            if (ProjectGroupsListItemsManager.SelectedItem.ProjectGroupId == projectGroupOld.ProjectGroupId)
+            if (ProjectGroupsListItemsManager.SelectedItem.ProjectGroupId == newSelectedProjectGroup.ProjectGroupId)
             {
                 ProjectsListItemsManager.SelectedItem = newSelectedProject;
             }
@@ -334,7 +334,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 // This must be set before the group changes. The group's after-change handler
                 // reads it and clears it right away.
                 nextProjectToSelect = newSelectedProject;
-                ProjectGroupsListItemsManager.SelectedItem = projectGroupOld;
+                ProjectGroupsListItemsManager.SelectedItem = newSelectedProjectGroup;
             }
         }
         
@@ -404,21 +404,21 @@ namespace CefSharp.Wpf.Example.ViewModels
                                {
                                    var pg = messageFromRecipient.ProjectGroup;
                                    var p = messageFromRecipient.Project;
-                                   SitesFilter filterssss;
+                                   SitesFilter sitesFilter;
 
                                    if (p.SitesFilter != null)
                                    {
-                                       filterssss = (SitesFilter)JsonConvert.DeserializeObject(p.SitesFilter, typeof(SitesFilter));
+                                       sitesFilter = (SitesFilter)JsonConvert.DeserializeObject(p.SitesFilter, typeof(SitesFilter));
 
                                    }
                                    else
                                    {
-                                       filterssss = new SitesFilter();
+                                       sitesFilter = new SitesFilter();
                                    }
 
 
 
-                                   Messenger.Default.Send(new NotificationMessageAction<SitesFilter>(filterssss, "setViewActualSiteFilter", messageFromRecipient2 =>
+                                   Messenger.Default.Send(new NotificationMessageAction<SitesFilter>(sitesFilter, "setViewActualSiteFilter", messageFromRecipient2 =>
                                    {
                                    }), "SitesVM_SITES_FILTER");
                                }), "PROJECT");
@@ -931,7 +931,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             {
                 // New rows continue after the highest existing OrderNo, or after 0 in an empty
                 // list. With existing 1, 2, 5, two added categories get 6 and 7.
-                var sortMin = (ProjectCategoriesListItemsManager.Items.Count == 0)
+                var maxOrderNo = (ProjectCategoriesListItemsManager.Items.Count == 0)
                     ? 0
                     : ProjectCategoriesListItemsManager.Items.MaxBy(x => x.OrderNo).OrderNo;
 
@@ -939,19 +939,19 @@ namespace CefSharp.Wpf.Example.ViewModels
 
                 // The selected items come from the list of categories not yet in the project. Each
                 // one becomes a new enabled ProjectCategory under the selected project.
-                var projectGroupsItems = selectedItems != null ? selectedItems.Cast<Category>().ToList() : null;
-                foreach (var selectedItem in projectGroupsItems)
+                var selectedCategories = selectedItems != null ? selectedItems.Cast<Category>().ToList() : null;
+                foreach (var selectedItem in selectedCategories)
                 {
-                    var pv = new ProjectCategory();
-                    pv.Name = selectedItem.Name;
-                    pv.ProjectId = ProjectManager.SelectedProject.ProjectId;
-                    pv.IsEnabled = true;
-                    pv.IsActive = true;
+                    var projectCategory = new ProjectCategory();
+                    projectCategory.Name = selectedItem.Name;
+                    projectCategory.ProjectId = ProjectManager.SelectedProject.ProjectId;
+                    projectCategory.IsEnabled = true;
+                    projectCategory.IsActive = true;
 
-                    sortMin++;
-                    pv.OrderNo = (sortMin);
+                    maxOrderNo++;
+                    projectCategory.OrderNo = (maxOrderNo);
 
-                    itemsToAdd.Add(pv);
+                    itemsToAdd.Add(projectCategory);
                 }
 
             });
@@ -984,11 +984,11 @@ namespace CefSharp.Wpf.Example.ViewModels
 
                 // A single added category goes one past the current maximum OrderNo, for example 5
                 // becomes 6.
-                var sortMin = (ProjectCategoriesListItemsManager.Items.Count == 0)
+                var maxOrderNo = (ProjectCategoriesListItemsManager.Items.Count == 0)
                     ? 0
                     : ProjectCategoriesListItemsManager.Items.MaxBy(x => x.OrderNo).OrderNo;
 
-                newItem.OrderNo = sortMin + 1;
+                newItem.OrderNo = maxOrderNo + 1;
 
             });
             ProjectCategoriesListItemsManager.OnCanAddItemCommand = ((newItem) =>
@@ -1573,18 +1573,18 @@ namespace CefSharp.Wpf.Example.ViewModels
             {
                 // The selected items come from the list of form-field groups not yet in the
                 // project. Each one is linked to the selected project.
-                var projectGroupsItems = selectedItems != null ? selectedItems.Cast<FormFieldGroup>().ToList() : null;
-                foreach (var selectedItem in projectGroupsItems)
+                var selectedFormFieldGroups = selectedItems != null ? selectedItems.Cast<FormFieldGroup>().ToList() : null;
+                foreach (var selectedItem in selectedFormFieldGroups)
                 {
-                    var pv = new ProjectUserCreatedFormFieldGroup();
-                    pv.FormFieldGroupId = (selectedItem.FormFieldGroupId);
-                    pv.ProjectId = ProjectManager.SelectedProject.ProjectId;
-                    pv.CreateUserId = AppConfig.User.UserId;
-                    pv.CreateDate = DateTime.Now;
-                    pv.IsActive = true;
-                    pv.IsEnabled = true;
+                    var projectUserCreatedFormFieldGroup = new ProjectUserCreatedFormFieldGroup();
+                    projectUserCreatedFormFieldGroup.FormFieldGroupId = (selectedItem.FormFieldGroupId);
+                    projectUserCreatedFormFieldGroup.ProjectId = ProjectManager.SelectedProject.ProjectId;
+                    projectUserCreatedFormFieldGroup.CreateUserId = AppConfig.User.UserId;
+                    projectUserCreatedFormFieldGroup.CreateDate = DateTime.Now;
+                    projectUserCreatedFormFieldGroup.IsActive = true;
+                    projectUserCreatedFormFieldGroup.IsEnabled = true;
 
-                    itemsToAdd.Add(pv);
+                    itemsToAdd.Add(projectUserCreatedFormFieldGroup);
                 }
 
             });
