@@ -402,7 +402,6 @@ namespace CefSharp.Wpf.Example.ViewModels
                                // filter gets a fresh default SitesFilter.
                                Messenger.Default.Send(new NotificationMessageAction<MessageProjectDetails>("getCurrentProjectDetail", messageFromRecipient =>
                                {
-                                   var pg = messageFromRecipient.ProjectGroup;
                                    var p = messageFromRecipient.Project;
                                    SitesFilter sitesFilter;
 
