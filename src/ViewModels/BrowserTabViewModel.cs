@@ -231,8 +231,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 },
                     (projectDescriptionGroup) =>
                     {
-                        var b = projectDescriptionGroup != null;
-                        return b;
+                        return projectDescriptionGroup != null;
                     });
             }
         }
@@ -592,8 +591,8 @@ namespace CefSharp.Wpf.Example.ViewModels
                                                                    {
                                                                        ElementName = i.DataElementName,
                                                                        ElementId = i.DataElementId,
-                                                                       FormFieldGroupIdSelectedBySettings = i.FormFieldGroupSelectedBySettings == null ? (long?)null : (long)i.FormFieldGroupSelectedBySettings.FormFieldGroupId,
-                                                                       FormFieldGroupIdSelectedByUser = (long)i.FormFieldGroupSelectedByUser.FormFieldGroupId
+                                                                       FormFieldGroupIdSelectedBySettings = i.FormFieldGroupSelectedBySettings == null ? (long?)null : i.FormFieldGroupSelectedBySettings.FormFieldGroupId,
+                                                                       FormFieldGroupIdSelectedByUser = i.FormFieldGroupSelectedByUser.FormFieldGroupId
                                                                    }).ToList();
                          // Nothing is sent when no element qualifies.
                          if (serverReportManualFillFormElements.Count() > 0)
@@ -841,7 +840,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                     var formFieldGroup = (
                         from p
                             in TextsToFormFill
-                            where (p.Key.ext_id_form_field_group == 1) 
+                            where (p.Key.ext_id_form_field_group == (long)Id_form_field_group.Title) 
                             where (p.Key.SiteTypeId == CurrentSiteTypeId) 
                             select p.Key).FirstOrDefault();
                     // Without a title group for the site type the text is filled without a group
@@ -880,12 +879,12 @@ namespace CefSharp.Wpf.Example.ViewModels
                     }
                     else
                     {
-                        siteTypeId = (long)1;
+                        siteTypeId = (long)SiteTypeId.SiteDirectory;
                     }
                     var formFieldGroup = (
                         from p
                             in TextsToFormFill
-                        where (p.Key.ext_id_form_field_group == 2)
+                        where (p.Key.ext_id_form_field_group == (long)Id_form_field_group.Description)
                         where (p.Key.SiteTypeId == siteTypeId)
                         select p.Key).FirstOrDefault();
                     // Without a description group for the site type the text is filled without a
@@ -962,12 +961,12 @@ namespace CefSharp.Wpf.Example.ViewModels
                         }
                         else
                         {
-                            siteTypeId = (long)1;
+                            siteTypeId = (long)SiteTypeId.SiteDirectory;
                         }
                         var formFieldGroup = (
                             from p
                                 in TextsToFormFill
-                            where (p.Key.ext_id_form_field_group == 1)
+                            where (p.Key.ext_id_form_field_group == (long)Id_form_field_group.Title)
                             where (p.Key.SiteTypeId == siteTypeId)
                             select p.Key).FirstOrDefault();
                         await fillFormElement(
@@ -1007,12 +1006,12 @@ namespace CefSharp.Wpf.Example.ViewModels
                         }
                         else
                         {
-                            siteTypeId = (long)1;
+                            siteTypeId = (long)SiteTypeId.SiteDirectory;
                         }
                         var formFieldGroup = (
                             from p
                                 in TextsToFormFill
-                            where (p.Key.ext_id_form_field_group == 2)
+                            where (p.Key.ext_id_form_field_group == (long)Id_form_field_group.Description)
                             where (p.Key.SiteTypeId == siteTypeId)
                             select p.Key).FirstOrDefault();
                         await fillFormElement(
@@ -1079,8 +1078,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 },
                 (url) =>
                 {
-                    bool retVal = !string.IsNullOrEmpty(url);
-                    return retVal;
+                    return !string.IsNullOrEmpty(url);
                 });
             }
         }
@@ -1098,8 +1096,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 },
                 (url) =>
                 {
-                    bool retVal = !string.IsNullOrEmpty(url);
-                    return retVal;
+                    return !string.IsNullOrEmpty(url);
                 });
             }
         }
@@ -1142,8 +1139,7 @@ namespace CefSharp.Wpf.Example.ViewModels
 
             PropertyChanged += OnPropertyChanged;
 
-            string x = "";
-            OutputMessage = x;
+            OutputMessage = "";
             DefaultBrowserIconName = "IconChrome1";
             DefaultBrowserIconName = CefSharp.Wpf.Example.Helpers.DefaultBrowser.GetIconName();
 
@@ -1481,20 +1477,20 @@ namespace CefSharp.Wpf.Example.ViewModels
         private async void FillForm(SiteType siteType)
         {
             LoadFormFillJsCustomScript();
-            var texts = UserSettings.FormFieldsCSSSelectors;
-            var filteredTexts = from p in texts
+            var selectors = UserSettings.FormFieldsCSSSelectors;
+            var siteTypeSelectors = from p in selectors
                                 where p.Key.SiteType.SiteTypeId == siteType.SiteTypeId
                                 select p;
-            foreach (var textFromTexts in filteredTexts)
+            foreach (var groupSelector in siteTypeSelectors)
             {
-                var id = textFromTexts.Key.FormFieldGroupId;
+                var id = groupSelector.Key.FormFieldGroupId;
                 Tuple<ITextSeletableItem, string> textInfo;
-                if (TextsToFormFill.TryGetValue(textFromTexts.Key, out textInfo))
+                if (TextsToFormFill.TryGetValue(groupSelector.Key, out textInfo))
                 {
                     await fillFormElement(
-                        textFromTexts.Value,
+                        groupSelector.Value,
                         isFilledByUser: false,
-                        formFieldGroup: textFromTexts.Key,
+                        formFieldGroup: groupSelector.Key,
                         formFieldGroupId: id,
                         textInfo: textInfo);
                 }
@@ -1505,7 +1501,7 @@ namespace CefSharp.Wpf.Example.ViewModels
         /// </summary>
         private long? CurrentSiteTypeId
         {
-            get { return ((CurrentSiteAtProject != null) && (CurrentSiteAtProject.Site != null)) ? CurrentSiteAtProject.Site.SiteTypeId : 1; }
+            get { return ((CurrentSiteAtProject != null) && (CurrentSiteAtProject.Site != null)) ? CurrentSiteAtProject.Site.SiteTypeId : (long)SiteTypeId.SiteDirectory; }
         }
 
         private string GetFormFieldGroupSelector
@@ -1563,8 +1559,7 @@ namespace CefSharp.Wpf.Example.ViewModels
             }
             // The varied text is the one written to the page; the record below keeps the original
             // wording.
-            var work1 = new RandomSynonymsText();
-            text = work1.GetRandomizedText(text);
+            text = new RandomSynonymsText().GetRandomizedText(text);
             List<HtmlFormElementInfo> filledElementsInfo =
                 await executeFillFormJsCustomScript(
                         cssSelector,
@@ -1656,11 +1651,11 @@ namespace CefSharp.Wpf.Example.ViewModels
             customScript.Replace("{%CSS_SELECTOR%}", cssSelector);
             customScript.Replace("{%FORM_FIELD_GROUP_ID%}", formFieldGroupId.ToString());
             customScript.Replace("{%ID_USED_TEXT_RECORD%}", idUsedTextRecord.ToString());
-            string execResult = customScript.ToString();
+            string script = customScript.ToString();
 
             List<HtmlFormElementInfo> filledElementsInfo = null;
             {
-                var response = await webBrowser.EvaluateScriptAsync(execResult);
+                var response = await webBrowser.EvaluateScriptAsync(script);
 
                 // The result is null when the script fails or returns nothing, and an empty list
                 // when the JSON string cannot be parsed. Callers treat both as nothing filled.
@@ -1691,9 +1686,8 @@ namespace CefSharp.Wpf.Example.ViewModels
             // The text goes in as a JavaScript string literal, whatever quotes or line breaks it holds.
             customScript.Replace("{%TEXT%}", JsonConvert.ToString(text));
             customScript.Replace("{%CSS_SELECTOR%}", cssSelector);
-            string execResult = customScript.ToString();
 
-            ExecuteJavaScript(execResult);
+            ExecuteJavaScript(customScript.ToString());
         }
 
         public void OpenSite(SiteAtProject siteAtProject)
@@ -1743,8 +1737,8 @@ namespace CefSharp.Wpf.Example.ViewModels
         /// </summary>
         public async Task<HtmlFormElementInfo> GetActiveHtmlElementInfo()
         {
-            var activeElementInfo = ResourcesManager.GetTextFromEmbededTextFile("Js/activeElementInfo.js");
-            var response = await webBrowser.EvaluateScriptAsync(activeElementInfo);
+            var script = ResourcesManager.GetTextFromEmbededTextFile("Js/activeElementInfo.js");
+            var response = await webBrowser.EvaluateScriptAsync(script);
             if(!response.Success)
             {
                 throw new Exception(response.Message);
@@ -1781,8 +1775,8 @@ namespace CefSharp.Wpf.Example.ViewModels
             {
                 switch (FillElementContextMenuSelectedFormFieldGroupFillAs.ext_id_form_field_group_site_type)
                 {
-                    case 1:
-                    case 10:
+                    case (long)id_form_field_group_site_type.SiteDirectory_Title:
+                    case (long)id_form_field_group_site_type.FirmDirectory_Title:
                         // UsedTextSource is cast to the type this tab lists, so it must match the
                         // kind of the group.
                         if ((formElementFilled != null) && (formElementFilled.UsedTextSource != null))
@@ -1791,8 +1785,8 @@ namespace CefSharp.Wpf.Example.ViewModels
                         }
                         FillElementContextMenuSelectedTabIndex = 1;
                         break;
-                    case 2:
-                    case 11:
+                    case (long)id_form_field_group_site_type.SiteDirectory_Description:
+                    case (long)id_form_field_group_site_type.FirmDirectory_Description:
                         if ((formElementFilled != null) && (formElementFilled.UsedTextSource != null))
                         {
                             FillElementContextMenuSelectedProjectDescription = (ProjectDescription)formElementFilled.UsedTextSource;
@@ -1800,7 +1794,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                         }
                         FillElementContextMenuSelectedTabIndex = 2;
                         break;
-                    case 0:
+                    case (long)id_form_field_group_site_type.UserCreated:
                         if ((formElementFilled != null) && (formElementFilled.UsedTextSource != null))
                         {
                             FillElementContextMenuSelectedProjectUserCreatedFormFieldText = (ProjectUserCreatedFormFieldText)formElementFilled.UsedTextSource;
@@ -1822,7 +1816,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 if (FillElementContextMenuSelectedProjectDescriptionGroup == null)
                 {
                     var pair =
-                        TextsToFormFill.Where(k => k.Key.ext_id_form_field_group == 2).FirstOrDefault();
+                        TextsToFormFill.Where(k => k.Key.ext_id_form_field_group == (long)Id_form_field_group.Description).FirstOrDefault();
                     if ((pair.Value != null) && (pair.Value.Item1 != null))
                     {
                         FillElementContextMenuSelectedProjectDescriptionGroup = ((ProjectDescription)pair.Value.Item1).ProjectDescriptionGroup;
@@ -1830,7 +1824,7 @@ namespace CefSharp.Wpf.Example.ViewModels
                 }
                 if (FillElementContextMenuSelectedProjectUserCreatedFormFieldGroup == null)
                 {
-                    var pair = TextsToFormFill.Where(k => k.Key.ext_id_form_field_group == 0).FirstOrDefault();
+                    var pair = TextsToFormFill.Where(k => k.Key.ext_id_form_field_group == (long)Id_form_field_group.UserCreated).FirstOrDefault();
                     if ((pair.Value != null) && (pair.Value.Item1 != null))
                     {
                         FillElementContextMenuSelectedProjectUserCreatedFormFieldGroup = ((ProjectUserCreatedFormFieldText)pair.Value.Item1).ProjectUserCreatedFormFieldGroup;
