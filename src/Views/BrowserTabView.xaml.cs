@@ -286,15 +286,15 @@ namespace CefSharp.Wpf.Example.Views
         {
             if (isControlKeyPressed && Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
             {
-                int thousandPosition = 10;
-                int thousendNegative = -10;
+                int zoomInLimit = 10;
+                int zoomOutLimit = -10;
                 // The limit is checked before each step, so with the 0.5 increment the level can
                 // reach 10.5 (at 10 one more step passes) or -10.5. A zero Delta does nothing.
-                if (e.Delta > 0 && browser.ZoomLevel <= thousandPosition)
+                if (e.Delta > 0 && browser.ZoomLevel <= zoomInLimit)
                     browser.ZoomInCommand.Execute(null);
                 else
                 {
-                    if (e.Delta < 0 && browser.ZoomLevel >= thousendNegative)
+                    if (e.Delta < 0 && browser.ZoomLevel >= zoomOutLimit)
                         browser.ZoomOutCommand.Execute(null);
                 }
             }
