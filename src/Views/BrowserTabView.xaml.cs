@@ -68,8 +68,7 @@ namespace CefSharp.Wpf.Example.Views
             browser.LifeSpanHandler = lifespanHandler;
             lifespanHandler.OpenInNewTab += LifespanHandler_OpenInNewTab;
 
-            MenuHandler menuHanlder = new MenuHandler();
-            browser.MenuHandler = menuHanlder;
+            browser.MenuHandler = new MenuHandler();
             browser.GeolocationHandler = new GeolocationHandler();
 
             DownloadHandler downloadHandler = new DownloadHandler();
