@@ -62,7 +62,7 @@ namespace CefSharp.Wpf.Example.Views
             browser.RegisterJsObject("bound", new BoundObject(), CefSharp.BindingOptions.DefaultBinder);
             // JavaScript objects are registered here in the constructor because CefSharp only
             // accepts them before the underlying browser is created.
-            browser.RegisterAsyncJsObject("boundAsync", new AsyncBoundObject(), (BindingOptions)null);
+            browser.RegisterAsyncJsObject("boundAsync", new AsyncBoundObject(), null);
 
             LifespanHandler lifespanHandler = new LifespanHandler();
             browser.LifeSpanHandler = lifespanHandler;
