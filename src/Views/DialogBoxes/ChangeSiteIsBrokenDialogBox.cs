@@ -91,7 +91,6 @@ namespace CefSharp.Wpf.Example.Views.DialogBoxes
         {
             execute = o =>
             {
-                bool lsdt = true;
                 if (window == null)
                 {
                     window = new ViewSiteSetAsBroken();
@@ -124,7 +123,7 @@ namespace CefSharp.Wpf.Example.Views.DialogBoxes
                     {
                         if (LastResult.GetValueOrDefault() == true)
                         {
-                            if (LastResult == lsdt)
+                            if (LastResult == true)
                             {
                                 //Force the CommandTrue
                                 ExecuteCommand(CommandTrue, CommandParameter);

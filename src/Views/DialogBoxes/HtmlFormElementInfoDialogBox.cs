@@ -51,8 +51,6 @@ namespace CefSharp.Wpf.Example.Views.DialogBoxes
         {
             execute = o =>
             {
-                bool lsdt = true;
-
                 if (window == null)
                 {
                     window = new ViewHtmlFormElementInfoDialogBox();
@@ -79,7 +77,7 @@ namespace CefSharp.Wpf.Example.Views.DialogBoxes
 
                     // Null, false and true all satisfy this condition, so CommandOK runs whatever
                     // the dialog returned. It receives CommandParameter, not o.
-                    if (LastResult == null || LastResult != true || LastResult == lsdt)
+                    if (LastResult == null || LastResult != true || LastResult == true)
                     {
                         //Force the CommandOK
                         ExecuteCommand(CommandOK, CommandParameter);
