@@ -1444,7 +1444,7 @@ namespace CefSharp.Wpf.Example.ViewModels
         {
             if (string.IsNullOrEmpty(_highlightTextJsCustomScript))
             {
-                _highlightTextJsCustomScript = ResourcesManager.GetTextFromEmbededTextFile("Js/script1.js");
+                _highlightTextJsCustomScript = ResourcesManager.GetTextFromEmbededTextFile("Js/highlightCustom.js");
             }
         }
 
