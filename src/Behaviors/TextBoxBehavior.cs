@@ -46,7 +46,7 @@ namespace CefSharp.Wpf.Example.Behaviors
                 ((TextBox)sender).Text = string.Empty;
             }
 
-            if (e.Key == Key.Return && e.Key == Key.Return)
+            if (e.Key == Key.Return)
             {
                 ((TextBox)sender).MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
