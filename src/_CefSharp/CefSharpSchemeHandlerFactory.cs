@@ -31,8 +31,7 @@ namespace CefSharp.Wpf.Example._CefSharp
 
         public IResourceHandler Create(IBrowser browser, IFrame frame, string schemeName, IRequest request)
         {
-            var url = new Uri(request.Url);
-            var urlPath = url.AbsolutePath;
+            var urlPath = new Uri(request.Url).AbsolutePath;
 
             // Only paths registered in the dictionary are served; any other path, or a registered
             // page with a null or empty body, returns null so the browser gets no handler for it.
@@ -65,9 +64,7 @@ namespace CefSharp.Wpf.Example._CefSharp
 
                     // The extension of the path, such as ".html", picks the MIME type of the
                     // response.
-                    var extension = Path.GetExtension(urlPath);
-
-                    return ResourceHandler.FromString(sb.ToString(), extension);
+                    return ResourceHandler.FromString(sb.ToString(), Path.GetExtension(urlPath));
                 }
             }
 
